@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class ButtonEffect : MonoBehaviour 
+{
+    public UITweener buttonTweener;
+
+    private void OnEnable()
+    {
+        DoStartTweener();
+    }
+
+    private void DoStartTweener()
+    {
+        this.buttonTweener.enabled = true;
+        this.buttonTweener.ResetToBeginning();
+        this.buttonTweener.PlayForward();
+    }
+}

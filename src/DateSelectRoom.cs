@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses only the layer behavior from RLayerController.
+/// </summary>
+public class DateSelectRoom : RLayerController {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to UIDragDropItem.
+/// </summary>
+public class DraggableObj : UIDragDropItem {
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace MelviRia
+{
+	/// <summary>
+	/// Empty placeholder class for iOS.
+	/// </summary>
+	public class IOSInterface
+	{
+	}
+}

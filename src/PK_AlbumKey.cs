@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the base package unit behaviour unchanged.
+/// </summary>
+public class PK_AlbumKey : ChargePKUnit
+{
+}
