@@ -1,5 +1,5 @@
 using UnityEngine;
-using CommonDefine;
+using static CommonDefine;
 
 /// <summary>
 /// Event popup that can be hidden for a day, with the flag and its start time kept in data storage.

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 
-using CommonDefine;
+using static CommonDefine;
 
 public class BoySchoolUnit : MonoBehaviour
 {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using CommonDefine;
+using static CommonDefine;
 
 /// <summary>
 /// Holds the scene to load next; set per object in the inspector.

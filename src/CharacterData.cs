@@ -1338,7 +1338,7 @@ public class CharacterData : MonoBehaviour
 	/// English puts the stored last name first, then the family name after a space; other languages
 	/// put the family name first with no space.
 	/// </summary>
-	public string GetUserName(bool _isFullName)
+	public string GetUserName(bool _isFullName = false)
 	{
 		StringBuilder stringBuilder = new StringBuilder();
 		

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using CommonDefine;
+using static CommonDefine;
 
 /// <summary>
 /// Paged goods banner popup with a one-day hide option, like BookAdPop.

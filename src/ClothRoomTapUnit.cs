@@ -10,6 +10,6 @@ public class ClothRoomTapUnit : ShopTapUnit
     public void OnSelectTap(ClothRoomTapController.eTapType _selectTapType)
     {
         tapBGSprite.spriteName = tapType.Equals(_selectTapType) ?  ACTIVE_TAP_BG : DEACTIVE_TAP_BG;
-        tapTitle.color = tapType.Equals(_selectTapType) ? tapTitleColor[(int)eTapTitleColor.active] : tapTitleColor[(int)eTapTitleColor.deactive];
+        tapTitle.color = tapType.Equals(_selectTapType) ? tapTitleColor[(int)eTapActiveType.active] : tapTitleColor[(int)eTapActiveType.deactive];
     }
 }

@@ -1,5 +1,5 @@
 using UnityEngine;
-using CommonDefine;
+using static CommonDefine;
 using System.Collections.Generic;
 using System.Text;
 using MelviRia;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using CommonDefine;
+using static CommonDefine;
 
 public class EmotionMarkController : MonoBehaviour
 {

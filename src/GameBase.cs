@@ -1,5 +1,5 @@
 using UnityEngine;
-using CommonDefine;
+using static CommonDefine;
 using SA.Common.Pattern;
 /// <summary>
 /// Persistent root that holds references to every manager; it sets the frame rate, language and

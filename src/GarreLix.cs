@@ -1,4 +1,5 @@
 using UnityEngine;
+using MelviRia;
 
 public class GarreLix : PriteTix
 {

@@ -153,10 +153,10 @@ public class GirlObjectUnit : CharacterObjectController
         // The saved array is indexed by part; a missing or non-numeric hair, top or bottom entry
         // makes Convert.ToInt32 throw.
         m_CurGirlWearData = GameBase.Instance.dataManager.characterData.GetGirlNormalLookWearDataArr();
-        SetHair(m_CurGirlWearData[(int)eGirlNormalLookPart.Hair]);
-        SetTop(m_CurGirlWearData[(int)eGirlNormalLookPart.Top]);
-        SetBottom(m_CurGirlWearData[(int)eGirlNormalLookPart.Bottom]);
-        SetAcc(m_CurGirlWearData[(int)eGirlNormalLookPart.Acc]);
+        SetHair(m_CurGirlWearData[(int)CommonDefine.eNormalLookParts.Hair]);
+        SetTop(m_CurGirlWearData[(int)CommonDefine.eNormalLookParts.Top]);
+        SetBottom(m_CurGirlWearData[(int)CommonDefine.eNormalLookParts.Bottom]);
+        SetAcc(m_CurGirlWearData[(int)CommonDefine.eNormalLookParts.Acc]);
     }
 
     //

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using CommonDefine;
+using static CommonDefine;
 using System.Collections.Generic;
 
 /// <summary>
@@ -184,7 +184,7 @@ public class GoodsData : MonoBehaviour {
     /// Order matters: ownership is checked and saved for every reward before anything is granted,
     /// then the cloud save runs, and popups are shown only after the data is stored.
     /// </summary>
-    public IEnumerator SetRewardItem(List<RewardItemInfo> _rewardInfoList , bool _isCoupon)
+    public IEnumerator SetRewardItem(List<RewardItemInfo> _rewardInfoList , bool _isCoupon = true)
     {
         // Cleared per call so gold notices from an earlier purchase are not shown again.
         m_AlreadyItemList.Clear();

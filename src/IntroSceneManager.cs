@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using CommonDefine;
+using static CommonDefine;
 
 /// <summary>
 /// Intro screen: shows a random illustration and lets the player advance only after login

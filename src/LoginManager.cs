@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using CommonDefine;
+using static CommonDefine;
 
 /// <summary>
 /// Picks which login popup is visible and bridges cloud-save callbacks to the global login-complete

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
-using CommonDefine;
-using BundleManager;
+using static CommonDefine;
+using static BundleManager;
 
 /// <summary>
 /// Main menu: gates leaving the screen on the heroine's name and on cached content bundles.

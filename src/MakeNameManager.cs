@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using CommonDefine;
+using static CommonDefine;
 
 /// <summary>
 /// Heroine-name entry screen; it saves the name and then resumes MainSceneManager's scene change.

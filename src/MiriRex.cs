@@ -53,7 +53,7 @@ public class MiriRex : MonoBehaviour {
 	}
 	
 	public void ShowOfferwall1() {
-		string offerwallName = PrileTix.Instance.getOfferwall();
+		string offerwallName = MelviRia.QuavaVia.Instance.getOfferwall();
 		if (offerwallName.ToUpper().Equals("TNK"))
 		{
 			ShowOfferwallTnk ();
@@ -65,7 +65,7 @@ public class MiriRex : MonoBehaviour {
 	}
 	
 	public void ShowOfferwall2() {
-		string offerwallName = PrileTix.Instance.getOfferwall();
+		string offerwallName = MelviRia.QuavaVia.Instance.getOfferwall();
 		if (offerwallName.ToUpper().Equals("TNK"))
 		{
 			ShowOfferwallAdpopcorn ();

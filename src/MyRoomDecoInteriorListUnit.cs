@@ -1,5 +1,5 @@
 using UnityEngine;
-using CommonDefine;
+using static CommonDefine;
 
 /// <summary>
 /// Interior row. Within one interior slot, exactly one design is meant to be selected at a time.

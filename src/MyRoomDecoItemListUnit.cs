@@ -1,5 +1,5 @@
 using UnityEngine;
-using CommonDefine;
+using static CommonDefine;
 
 /// <summary>
 /// Item row. Selection is a free toggle per item, not one choice per slot.

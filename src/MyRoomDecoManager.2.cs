@@ -1,6 +1,6 @@
 using UnityEngine;
 using MelviRia;
-using CommonDefine;
+using static CommonDefine;
 
 /// <summary>
 /// Plain data holder. decoValue is kept as text.

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using MelviRia;
-using CommonDefine;
+using static CommonDefine;
 using System;
 using System.Text;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using CommonDefine;
+using static CommonDefine;
 using eItemType = MyRoomDecoManager.eItemType;
 using System;
 using System.Text;

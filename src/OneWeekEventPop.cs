@@ -1,6 +1,6 @@
 using UnityEngine;
 using MelviRia;
-using CommonDefine;
+using static CommonDefine;
 using System;
 
 public class OneWeekEventPop : RPopupController

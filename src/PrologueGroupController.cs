@@ -49,7 +49,7 @@ public class PrologueGroupController : StoryObjectUnit {
 	/// <summary>
 	/// Advances one step; passing false hides the finished unit.
 	/// </summary>
-	public void SetEndPrologueUnit(bool _isActiveCurObj)
+	public void SetEndPrologueUnit(bool _isActiveCurObj = false)
 	{
 		prologueUnitArr [m_CurPrologueIndex].gameObject.SetActive (_isActiveCurObj);
 

@@ -269,8 +269,9 @@ public class RConditionManager : MonoBehaviour {
 		{
 	        yield return www;
 
+	        // The reply is JSON; an HTML page (an error or sign-in page) is not the time.
 	        if(www.error == null &&
-	            www.text.Contains("html"))
+	            !www.text.Contains("html"))
 	        {
 				MelviRia.JSONObject serverDate = new MelviRia.JSONObject (www.text);
 				string offsetString = serverDate ["utc_offset"].str;

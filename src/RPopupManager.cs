@@ -149,7 +149,7 @@ public class RPopupManager : MonoBehaviour {
 	}
 	
 	// 공용 팝업 생성
-	public void CreateCommonPopup (GameObject _targetObj, string _okMethod, string _cancelMethod, string _title, string _ment, string _okBtnKey, string _cancelBtnKey, bool _isUseCloseBtn, bool _isCustomStringColor) {
+	public void CreateCommonPopup (GameObject _targetObj, string _okMethod, string _cancelMethod, string _title, string _ment, string _okBtnKey, string _cancelBtnKey = "", bool _isUseCloseBtn = false, bool _isCustomStringColor = false) {
 		commonPopupObj.Create(_targetObj, _okMethod , _cancelMethod, _title, _ment, _okBtnKey, _cancelBtnKey, _isUseCloseBtn, _isCustomStringColor);
 		// The shared common popup is configured first, then a copy of it is opened.
 		OpenPopupForce(commonPopupObj);

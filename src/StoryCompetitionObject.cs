@@ -165,7 +165,7 @@ public class StoryCompetitionObject : StoryObjectUnit
 		competitionDissuadePop.emotionTypeArr = m_CurCompetitionInfo.dissuadeBoyEmotion.Split(',');
 		competitionDissuadePop.dissuadeMent = m_CurCompetitionInfo.dissuadeMent;
 		competitionDissuadePop.competitionObj = this;
-		Singleton<GameBase>.Instance.popupManager.OpenPopupForce<StoryCompetitionDissuadePop>(competitionDissuadePop, false);
+		Singleton<GameBase>.Instance.popupManager.OpenPopupForce(competitionDissuadePop, false);
 	}
 
 	public void GoLoseStory()

@@ -208,7 +208,7 @@ public class StoryEndObjectManager : MonoBehaviour
 	
 	bool IsOpenLikePointObj ()
 	{
-		List<string> tempList = Singleton<GameBase>.Instance.dataManager.storyData.GetStoryLikePointList (
+		List<LikePointInfo> tempList = Singleton<GameBase>.Instance.dataManager.storyData.GetStoryLikePointList (
 			Singleton<GameBase>.Instance.dataManager.storyData.storyResourceData.scriptType, 
 			StorySceneManager.Instance.storyDataMng.CurStoryInfo.StoryKey );
 		return ( tempList.Count > 0 );

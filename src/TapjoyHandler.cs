@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using TapjoyUnity;
+using MelviRia;
 
 public class TapjoyHandler : MonoBehaviour {
 	public TJPlacement offerwallPlacement;

@@ -10,7 +10,7 @@ public class TimeCheckManager : MonoBehaviour
 {
     public DateTime testDateTime;
 
-    public void SaveLimitedDay(string _key,eTimerType _type,int _addDate,bool _isMidnightBase)
+    public void SaveLimitedDay(string _key,eTimerType _type,int _addDate = 1,bool _isMidnightBase = true)
     {
         if(!Singleton<GameBase>.Instance.conditionManager.isSuccess)
         {
@@ -45,7 +45,7 @@ public class TimeCheckManager : MonoBehaviour
 
    
 
-    public bool IsPastLimitedDay(string _saveKey,bool _isMidnightBase)
+    public bool IsPastLimitedDay(string _saveKey,bool _isMidnightBase = true)
     {
         if (!Singleton<GameBase>.Instance.conditionManager.isSuccess)
         {
@@ -121,7 +121,7 @@ public class TimeCheckManager : MonoBehaviour
     }
 
 
-    public bool IsPastLimitedDay(DateTime _limitedDay,bool _isMidnightBase)
+    public bool IsPastLimitedDay(DateTime _limitedDay,bool _isMidnightBase = true)
     {
         if (!Singleton<GameBase>.Instance.conditionManager.isSuccess)
         {

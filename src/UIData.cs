@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using DG.Tweening;
-using CommonDefine;
+using static CommonDefine;
 using System.Collections.Generic;
 
 /// <summary>

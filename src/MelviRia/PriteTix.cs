@@ -42,5 +42,13 @@ namespace MelviRia
 		public string BannerAdmobKey = "Banner Key를 입력하세요.";
 		public bool BannerCaulyAPI = false;
 		public string BannerCaulyKey = "Banner Key를 입력하세요.";
+
+		/// <summary>
+		/// The first offerwall to show: Tnk when its switch is on, otherwise Adpopcorn.
+		/// </summary>
+		public string getOfferwall()
+		{
+			return OfferwallTnkAPI ? DEFINE_TNK : DEFINE_ADPOPCORN;
+		}
 	}
 }

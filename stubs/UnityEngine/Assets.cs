@@ -95,6 +95,27 @@ namespace UnityEngine
             return go.GetComponent(type) ?? go.AddComponent(type);
         }
 
+        /// <summary>Every live object of the type, active or not.</summary>
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object
+        {
+            var found = new List<T>();
+            foreach (GameObject go in GameObject.s_All.ToArray())
+            {
+                if (go is T g)
+                {
+                    found.Add(g);
+                }
+                foreach (Component c in go.m_Components)
+                {
+                    if (c is T t && !c.m_Destroyed)
+                    {
+                        found.Add(t);
+                    }
+                }
+            }
+            return found.ToArray();
+        }
+
         public static AsyncOperation UnloadUnusedAssets()
         {
             return new AsyncOperation { isDone = true };

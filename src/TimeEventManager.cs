@@ -1,0 +1,48 @@
+using System;
+using System.Collections;
+using System.Globalization;
+using UnityEngine;
+using MelviRia;
+
+/// <summary>
+/// Asks the event server for the time events and raises OnHasEvent for each one running now.
+/// </summary>
+public class TimeEventManager : Singleton<TimeEventManager>
+{
+    public event Action<DataServerEvent> OnHasEvent;
+
+    public void CheckEvent()
+    {
+        StartCoroutine(GetEvents());
+    }
+
+    private IEnumerator GetEvents()
+    {
+        string serverUrl = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://127.0.0.1:8642/";
+        WWW www = new WWW(serverUrl + "events");
+        yield return www;
+
+        if (www.error != null)
+        {
+            Debug.LogWarning("TimeEventManager: " + www.error);
+            yield break;
+        }
+
+        JSONObject eventList = new JSONObject(www.text);
+        DateTime now = DateTime.Now;
+
+        for (int i = 0; i < eventList.list.Count; i++)
+        {
+            DataServerEvent serverEvent = new DataServerEvent();
+            serverEvent.Parse(eventList.list[i]);
+
+            DateTime startTime = DateTime.Parse(serverEvent.evtStartTime, CultureInfo.InvariantCulture);
+            DateTime endTime = DateTime.Parse(serverEvent.evtEndTime, CultureInfo.InvariantCulture);
+
+            if (startTime <= now && now <= endTime && OnHasEvent != null)
+            {
+                OnHasEvent(serverEvent);
+            }
+        }
+    }
+}
