@@ -133,6 +133,19 @@ namespace UnityEngine
                 }
                 return copy;
             }
+            if (value != null && !(value is string) && value.GetType().IsClass && value.GetType().IsSerializable && value.GetType().Assembly != typeof(object).Assembly && !(value is Delegate))
+            {
+                // A [Serializable] class is stored inside the component, so the copy gets its own.
+                object copy = Activator.CreateInstance(value.GetType(), true);
+                foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (IsSerialized(f))
+                    {
+                        f.SetValue(copy, Remap(f.GetValue(value), map));
+                    }
+                }
+                return copy;
+            }
             return value;
         }
 

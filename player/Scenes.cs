@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using static CommonDefine;
+
+namespace Player
+{
+    /// <summary>A builder for each scene the game loads by name: its controller and the objects its code reaches.</summary>
+    public static class Scenes
+    {
+        private static readonly Dictionary<eScene, Type> s_Controllers = new Dictionary<eScene, Type>
+        {
+            { eScene.Scene_Intro, typeof(IntroSceneManager) },
+            { eScene.Scene_Main, typeof(MainSceneManager) },
+            { eScene.Scene_ResourceDown, typeof(ResourceDownSceneManager) },
+            { eScene.Scene_Prologue, typeof(PrologueSceneManager) },
+            { eScene.Scene_Story, typeof(StorySceneManager) },
+            { eScene.Scene_WaitRoom, typeof(WaitRoomSceneManager) },
+            { eScene.Scene_SelectDate, typeof(SelectDateSceneManager) },
+            { eScene.Scene_HisRoom, typeof(HisRoomSceneManager) },
+            { eScene.Scene_Gotya, typeof(GotyaSceneManager) },
+            { eScene.Scene_Album, typeof(AlbumSceneManager) },
+            { eScene.Scene_Record, typeof(RecordSceneManager) },
+            { eScene.Scene_MiniStory, typeof(MiniStorySceneManager) },
+        };
+
+        public static void RegisterAll()
+        {
+            foreach (eScene scene in Enum.GetValues(typeof(eScene)))
+            {
+                if (s_Controllers.ContainsKey(scene))
+                {
+                    eScene s = scene;
+                    SceneManager.AddSceneBuilder(s.ToString(), () => Build(s));
+                }
+            }
+        }
+
+        public static RSceneController Build(eScene scene)
+        {
+            SceneKit.BeginScene();
+            GameObject root = SceneKit.Root(scene.ToString());
+            var controller = (RSceneController)SceneKit.Attach(root, s_Controllers[scene]);
+            SceneKit.Set(controller, "m_CurScene", scene);
+            SceneKit.Fill(controller, 3);
+            switch (controller)
+            {
+                case IntroSceneManager intro:
+                    SceneKit.Set(controller, "m_NextScene", eScene.Scene_Main);
+                    SceneKit.Items(intro, "originSpriteArr", 3);
+                    SceneKit.Items(intro.loginManager, "loginPopArr", 4);
+                    break;
+            }
+            root.SetActive(true);
+            return controller;
+        }
+    }
+}
