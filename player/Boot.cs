@@ -11,7 +11,7 @@ namespace Player
         private static readonly Type[] s_Singletons =
         {
             typeof(DV_FacebookMgr), typeof(CloudSaveManager), typeof(TwitterManager), typeof(Day7GlobalVideoAdManager),
-            typeof(TimeEventManager), typeof(BecomeAdPlugin), typeof(CouponManager), typeof(CouponID), typeof(SPTwitter)
+            typeof(TimeEventManager), typeof(BecomeAdPlugin), typeof(CouponManager), typeof(CouponID), typeof(SPTwitter), typeof(MiriRex)
         };
 
         public static GameBase Build()
@@ -26,7 +26,6 @@ namespace Player
             SceneKit.Fill(gameBase, 3);
             gameBase.isTestMode = false;
             gameBase.NextScene = eScene.Scene_Intro;
-            SceneKit.Items(gameBase.pageEffectManager, "effectTweener", Enum.GetValues(typeof(RPageEffectManager.eEffectType)).Length);
             foreach (Component c in root.GetComponentsInChildren<MonoBehaviour>(true))
             {
                 SceneKit.Fill(c, 1);

@@ -46,6 +46,7 @@ namespace Player
                 PlayerLoop.RunFrames(90);
                 Console.WriteLine("[Player] scene: " + SceneManager.GetActiveScene().name);
             }
+            PlayerLoop.RunFrames(300);
             Application.Quit();
             GameServer.Stop();
             Console.WriteLine("[Player] ended in " + SceneManager.GetActiveScene().name + " with " + exceptions + " exception(s)");

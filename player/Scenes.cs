@@ -44,14 +44,6 @@ namespace Player
             var controller = (RSceneController)SceneKit.Attach(root, s_Controllers[scene]);
             SceneKit.Set(controller, "m_CurScene", scene);
             SceneKit.Fill(controller, 3);
-            switch (controller)
-            {
-                case IntroSceneManager intro:
-                    SceneKit.Set(controller, "m_NextScene", eScene.Scene_Main);
-                    SceneKit.Items(intro, "originSpriteArr", 3);
-                    SceneKit.Items(intro.loginManager, "loginPopArr", 4);
-                    break;
-            }
             root.SetActive(true);
             return controller;
         }

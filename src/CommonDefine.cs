@@ -4,7 +4,13 @@ public static class CommonDefine
 {
     public static string curServerTime
     {
-        get { return (Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://127.0.0.1:8642/") + "time"; }
+        get
+        {
+            string serverUrl = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+            if (string.IsNullOrEmpty(serverUrl))
+                serverUrl = "http://127.0.0.1:8642/";
+            return serverUrl.TrimEnd('/') + "/time";
+        }
     }
 
     public enum eScene

@@ -18,8 +18,10 @@ public class TimeEventManager : Singleton<TimeEventManager>
 
     private IEnumerator GetEvents()
     {
-        string serverUrl = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://127.0.0.1:8642/";
-        WWW www = new WWW(serverUrl + "events");
+        string serverUrl = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+        if (string.IsNullOrEmpty(serverUrl))
+            serverUrl = "http://127.0.0.1:8642/";
+        WWW www = new WWW(serverUrl.TrimEnd('/') + "/events");
         yield return www;
 
         if (www.error != null)
