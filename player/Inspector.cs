@@ -5,9 +5,41 @@ using static CommonDefine;
 namespace Player
 {
     /// <summary>The inspector values that the scenes and prefabs hold and the code relies on (array sizes, paths, ids).</summary>
-    public static class Inspector
+    public static partial class Inspector
     {
+        /// <summary>Values for a component just built; each part of the game adds its own in Inspector.*.cs.</summary>
         public static void Apply(Component c)
+        {
+            ApplyStart(c);
+            ApplyStory(c);
+            ApplyWaitRoom(c);
+            ApplyDates(c);
+            ApplyRooms(c);
+            ApplyShop(c);
+        }
+
+        /// <summary>Objects a scene holds beside its controller, added before the scene is activated.</summary>
+        public static void Scene(eScene scene, GameObject root)
+        {
+            SceneStory(scene, root);
+            SceneWaitRoom(scene, root);
+            SceneDates(scene, root);
+            SceneRooms(scene, root);
+            SceneShop(scene, root);
+        }
+
+        static partial void ApplyStory(Component c);
+        static partial void ApplyWaitRoom(Component c);
+        static partial void ApplyDates(Component c);
+        static partial void ApplyRooms(Component c);
+        static partial void ApplyShop(Component c);
+        static partial void SceneStory(eScene scene, GameObject root);
+        static partial void SceneWaitRoom(eScene scene, GameObject root);
+        static partial void SceneDates(eScene scene, GameObject root);
+        static partial void SceneRooms(eScene scene, GameObject root);
+        static partial void SceneShop(eScene scene, GameObject root);
+
+        private static void ApplyStart(Component c)
         {
             switch (c)
             {

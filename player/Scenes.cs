@@ -25,6 +25,14 @@ namespace Player
             { eScene.Scene_MiniStory, typeof(MiniStorySceneManager) },
         };
 
+        /// <summary>Scripts a scene holds that its controller does not reference.</summary>
+        private static readonly Dictionary<eScene, Type[]> s_Extras = new Dictionary<eScene, Type[]>
+        {
+            { eScene.Scene_Intro, new[] { typeof(Intro_Global) } },
+            { eScene.Scene_Main, new[] { typeof(MainScene_Global) } },
+            { eScene.Scene_ResourceDown, new[] { typeof(BundleManager), typeof(ResourceDown_Global) } },
+        };
+
         public static void RegisterAll()
         {
             foreach (eScene scene in Enum.GetValues(typeof(eScene)))
@@ -44,6 +52,14 @@ namespace Player
             var controller = (RSceneController)SceneKit.Attach(root, s_Controllers[scene]);
             SceneKit.Set(controller, "m_CurScene", scene);
             SceneKit.Fill(controller, 3);
+            if (s_Extras.TryGetValue(scene, out Type[] extras))
+            {
+                foreach (Type type in extras)
+                {
+                    SceneKit.Fill(SceneKit.Add(root, type, type.Name), 2);
+                }
+            }
+            Inspector.Scene(scene, root);
             root.SetActive(true);
             return controller;
         }

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using Player;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -37,5 +39,45 @@ public abstract class TestWorld : IDisposable
     protected static void Frames(int n)
     {
         PlayerLoop.RunFrames(n);
+    }
+
+    /// <summary>The player's start: the server stand-in, the scene builders and the boot scene, run until the ad SDK is up.</summary>
+    protected static GameBase Boot()
+    {
+        GameServer.Start();
+        Scenes.RegisterAll();
+        GameBase gameBase = Player.Boot.Build();
+        Frames(30);
+        return gameBase;
+    }
+
+    /// <summary>Boots and agrees to the permission popup, which opens the intro.</summary>
+    protected static GameBase BootToIntro()
+    {
+        GameBase gameBase = Boot();
+        Tap("RSDKManager.OnAgreementOK");
+        return gameBase;
+    }
+
+    /// <summary>Presses what a button calls, then lets the game run three seconds.</summary>
+    protected static void Tap(string tap)
+    {
+        Assert.True(Program.Tap(tap), "nothing to tap for " + tap);
+        Frames(90);
+    }
+
+    protected static string ActiveScene
+    {
+        get { return SceneManager.GetActiveScene().name; }
+    }
+
+    protected static T Find<T>() where T : Object
+    {
+        return Object.FindObjectOfType<T>();
+    }
+
+    protected static DataManager Data
+    {
+        get { return GameBase.Instance.dataManager; }
     }
 }
