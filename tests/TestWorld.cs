@@ -22,7 +22,10 @@ public abstract class TestWorld : IDisposable
     public void Dispose()
     {
         Clear();
-        Directory.Delete(SaveFolder, true);
+        if (Directory.Exists(SaveFolder))
+        {
+            Directory.Delete(SaveFolder, true);
+        }
     }
 
     private static void Clear()

@@ -1,0 +1,103 @@
+using System;
+using UnityEngine;
+using Xunit;
+using static CommonDefine;
+
+/// <summary>The way from the first start to the wait room: boot, intro and login, main menu, naming, asset download.</summary>
+public class StartTests : TestWorld
+{
+    [Fact]
+    public void BootShowsThePermissionThenTheIntroInEnglish()
+    {
+        GameBase gameBase = Boot();
+        Assert.True(gameBase.SDKManager.accessPermissionObj.activeSelf);
+        Assert.Equal("OK", Localization.Get("COMMON_OK"));
+
+        Tap("RSDKManager.OnAgreementOK");
+        Assert.Equal("Scene_Intro", ActiveScene);
+    }
+
+    [Fact]
+    public void AGuestGoesOnToTheMainMenuOnlyAfterLoggingIn()
+    {
+        BootToIntro();
+        Tap("IntroSceneManager.OnGoNextScene");
+        Assert.Equal("Scene_Intro", ActiveScene);
+
+        Tap("LoginManager.OnCheckGuest");
+        Tap("LoginManager.OnPlayGuest");
+        Tap("IntroSceneManager.OnGoNextScene");
+        Assert.Equal("Scene_Main", ActiveScene);
+        Assert.Equal("Guest", Data.GetLocalData(DataManager.LOGIN_TYPE, string.Empty));
+    }
+
+    [Fact]
+    public void ANewPlayerNamesTheHeroineThenDownloadsTheBundlesAndStartsThePrologue()
+    {
+        BootToIntro();
+        Tap("LoginManager.OnPlayGuest");
+        Tap("IntroSceneManager.OnGoNextScene");
+        Tap("MainSceneManager.OnChangeScene:Scene_WaitRoom");
+        Assert.Equal("Scene_Main", ActiveScene);
+
+        Tap("MakeNameManager.OnOKBtn:,");
+        Assert.Contains("Please enter a name.", GameBase.Instance.popupManager.commonPopupObj.mentLabel.text);
+        Assert.Equal(string.Empty, Data.GetData("GirlFirstlName"));
+
+        Tap("MakeNameManager.OnOKBtn:Kim,Yuna");
+        Tap("MakeNameManager.OnNameConfirmOK");
+        Assert.Equal("Kim", Data.GetData("GirlFirstlName"));
+        Assert.Equal("Yuna", Data.GetData("GirlLastlName"));
+        Assert.Contains(ActiveScene, new[] { "Scene_Prologue", "Scene_Story" });
+    }
+
+    [Fact]
+    public void AReturningPlayerGoesFromTheMainMenuToTheWaitRoom()
+    {
+        PlayerPrefs.SetString("GirlFirstlName", "Kim");
+        PlayerPrefs.SetString("GirlLastlName", "Yuna");
+        PlayerPrefs.SetString("isCompletePrologue", "True");
+        PlayerPrefs.SetString(DataManager.LOGIN_TYPE, "Guest");
+        BootToIntro();
+        Tap("IntroSceneManager.OnGoNextScene");
+        Tap("MainSceneManager.OnChangeScene:Scene_WaitRoom");
+        Frames(90);
+        Assert.Equal("Scene_WaitRoom", ActiveScene);
+    }
+
+    [Fact]
+    public void ACloudSaveComesBackOnAFreshInstall()
+    {
+        BootToIntro();
+        Tap("LoginManager.OnLogin");
+        Data.SaveCurData("CanBuyValue", "1234");
+        Data.SaveCloud();
+        Frames(30);
+
+        PlayerPrefs.DeleteAll();
+        Tap("LoginManager.OnCloud");
+        Tap("LoginManager.OnSaveCloudDataToLocal");
+        Assert.Equal("1234", Data.GetData("CanBuyValue"));
+        Assert.Equal("CloudLogin", Data.GetLocalData(DataManager.LOGIN_TYPE, string.Empty));
+    }
+
+    [Fact]
+    public void AnUnpaidPurchaseGivesNothing()
+    {
+        BootToIntro();
+        string gold = GameBase.Instance.goodsManager.canBuyValue;
+        GameBase.Instance.SDKManager.GetComponentInChildren<RInappManager>(true).InAppPurchase("gold_pack_1");
+        Frames(30);
+        Assert.Equal(gold, GameBase.Instance.goodsManager.canBuyValue);
+    }
+
+    [Fact]
+    public void TheServerTimeCountsANewAttendanceDay()
+    {
+        PlayerPrefs.SetString(eFinalSaveData.FinalDate.ToString(), DateTime.Now.AddDays(-2).ToString());
+        PlayerPrefs.SetString(eCondition.AttendanceCount.ToString(), "3");
+        Boot();
+        Assert.True(GameBase.Instance.conditionManager.isSuccess);
+        Assert.Equal(4, GameBase.Instance.conditionManager.attendCount);
+    }
+}
