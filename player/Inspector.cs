@@ -49,6 +49,11 @@ namespace Player
                 case RPageEffectManager effects:
                     SceneKit.Items(effects, "effectTweener", Enum.GetValues(typeof(RPageEffectManager.eEffectType)).Length);
                     break;
+                case GameBase gameBase:
+                    // The test tools sit in the boot prefab's test popup, shown only in test mode.
+                    SceneKit.Attach(gameBase.testPop, typeof(TestPopup));
+                    SceneKit.Attach(gameBase.testPop, typeof(Global_Cheat));
+                    break;
                 case CharacterData characters:
                     SceneKit.Set(characters, "m_CharacterInfoFilePath", "JsonDatas/{0}/CharacterInfoData");
                     break;
@@ -58,6 +63,13 @@ namespace Player
                     break;
                 case LoginManager login:
                     SceneKit.Items(login, "loginPopArr", 4);
+                    break;
+                case SettingPopup setting:
+                    setting.popupSize = new Vector2[Enum.GetValues(typeof(eLoginType)).Length];
+                    SceneKit.Items(setting, "volumeSlider", 2);
+                    break;
+                case SettingToggleManager toggles:
+                    SceneKit.Items(toggles, "toggleUnitArr", 2);
                     break;
             }
         }

@@ -101,3 +101,42 @@ public class StartTests : TestWorld
         Assert.Equal(4, GameBase.Instance.conditionManager.attendCount);
     }
 }
+
+/// <summary>The settings popup of the main menu, and the test tools behind the test mode.</summary>
+public class SettingsTests : TestWorld
+{
+    [Fact]
+    public void SettingsChangeVolumesAndVibrationAndKeepThem()
+    {
+        PlayerPrefs.SetString(DataManager.LOGIN_TYPE, "Guest");
+        BootToIntro();
+        Tap("IntroSceneManager.OnGoNextScene");
+        Tap("MainSceneManager.OnSettingPopBtn");
+        bool vibrate = Data.UIdata.vibrateState;
+
+        Tap("SettingPopup.OnBGMVolumeChange:0");
+        Tap("SettingPopup.OnSFXVolumeChange:0.5");
+        Tap("SettingToggleManager.OnToggle");
+        Assert.Equal(0f, Data.UIdata.BgmVolume);
+        Assert.Equal(0.5f, Data.UIdata.SfxVolume);
+        Assert.Equal(0f, AudioController.GetCategoryVolume("Music"));
+        Assert.Equal("progressbar_p1_4", Find<SettingPopup>().BGMThumb.spriteName);
+        Assert.Equal(!vibrate, Data.UIdata.vibrateState);
+    }
+
+    [Fact]
+    public void TestToolsWorkOnlyInTestMode()
+    {
+        GameBase gameBase = Boot();
+        gameBase.topBarManager.gameObject.SetActive(true);
+        Assert.False(gameBase.testPop.activeSelf);
+
+        gameBase.isTestMode = true;
+        gameBase.gameObject.SetActive(false);
+        gameBase.gameObject.SetActive(true);
+        Assert.True(gameBase.testPop.activeSelf);
+        string gold = gameBase.goodsManager.canBuyValue;
+        Tap("TestPopup.OnAddGoldBtn");
+        Assert.Equal(int.Parse(gold) + 500, int.Parse(gameBase.goodsManager.canBuyValue));
+    }
+}

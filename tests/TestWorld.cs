@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Player;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -30,6 +31,25 @@ public abstract class TestWorld : IDisposable
 
     private static void Clear()
     {
+        // Handlers that destroyed scripts left on the game's static events would fire into the next test.
+        foreach (Type type in typeof(GameBase).Assembly.GetTypes())
+        {
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !type.ContainsGenericParameters && f.GetValue(null) is Delegate d)
+                {
+                    Delegate kept = null;
+                    foreach (Delegate h in d.GetInvocationList())
+                    {
+                        if (!(h.Target is Object o) || o)
+                        {
+                            kept = Delegate.Combine(kept, h);
+                        }
+                    }
+                    f.SetValue(null, kept);
+                }
+            }
+        }
         foreach (GameObject go in Resources.FindObjectsOfTypeAll<GameObject>())
         {
             if (go && go.transform.parent == null)

@@ -204,7 +204,7 @@ namespace UnityEngine
 
         private static void Walk(GameObject go, bool activate)
         {
-            if (!go.activeSelf || go.m_Destroyed)
+            if (go.m_Destroyed)
             {
                 return;
             }
@@ -228,7 +228,11 @@ namespace UnityEngine
             }
             foreach (Transform child in go.transform.m_Children.ToArray())
             {
-                Walk(child.gameObject, activate);
+                // A child that is inactive itself was not active before, and stays so.
+                if (child.gameObject.activeSelf)
+                {
+                    Walk(child.gameObject, activate);
+                }
             }
         }
 

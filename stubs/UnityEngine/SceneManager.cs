@@ -80,8 +80,13 @@ namespace UnityEngine.SceneManagement
             foreach (var pending in s_Pending.ToArray())
             {
                 s_Pending.Remove(pending);
-                LoadScene(pending.Key, LoadSceneMode.Single);
                 pending.Value.isDone = true;
+                if (s_Builders.FindIndex(b => b.Key == pending.Key) < 0)
+                {
+                    Debug.LogError("Scene '" + pending.Key + "' couldn't be loaded because it has not been added to the build settings");
+                    continue;
+                }
+                LoadScene(pending.Key, LoadSceneMode.Single);
             }
         }
 
