@@ -66,6 +66,20 @@ public class StartTests : TestWorld
     }
 
     [Fact]
+    public void TheMainMenuButtonsOpenTheirPopupsAndTheRecord()
+    {
+        PlayerPrefs.SetString(DataManager.LOGIN_TYPE, "Guest");
+        BootToIntro();
+        Tap("IntroSceneManager.OnGoNextScene");
+        Tap("MainSceneManager.OnSettingPopBtn");
+        Assert.NotNull(Find<SettingPopup>());
+        Tap("MainSceneManager.OnCouponBtn");
+        Assert.NotNull(Find<CouponPop>());
+        Tap("MainSceneManager.OnGoRecordSceneBtn");
+        Assert.Equal("Scene_Record", ActiveScene);
+    }
+
+    [Fact]
     public void ACloudSaveComesBackOnAFreshInstall()
     {
         BootToIntro();

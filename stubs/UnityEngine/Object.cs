@@ -108,6 +108,11 @@ namespace UnityEngine
             return (T)FindObjectOfType(typeof(T));
         }
 
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
+        }
+
         public static Object[] FindObjectsOfType(Type type)
         {
             var found = new List<Object>();
