@@ -103,7 +103,7 @@ public class GotyaDailyBonusController : MonoBehaviour {
 		if(!string.IsNullOrEmpty(lastGotyaDate) && IsHaveDailyBonusTicket())
 		{
 			TimeSpan differenceTime = Singleton<GameBase>.Instance.dataManager.conditionData.GetDifferenceTme(lastGotyaDate);
-			// Only the Minutes and Seconds components of the elapsed span are used. Example:
+			// The whole minutes elapsed and the Seconds component are used. Example:
 			// timerMinute 30, elapsed 12:20 starts at 18 minutes, 40 seconds.
 			timerCoroutine = StartCoroutine(StartTimer(timerMinute - differenceTime.Minutes, 60 - differenceTime.Seconds));
 		}else if(string.IsNullOrEmpty(lastGotyaDate))

@@ -42,6 +42,11 @@ public class StorySceneManager : RSceneController
     public UI2DSprite storyBG;
 
     /// <summary>
+    /// Opens when the last story of the ending list is done and a boy reached his happy ending.
+    /// </summary>
+    public StoryEndingSelectPop endingSelectPop;
+
+    /// <summary>
     /// Like points added to every boy of a story of the matching script type (parallel arrays).
     /// </summary>
     public CommonDefine.eScriptType[] batchLikePointTypes = new CommonDefine.eScriptType[0];
@@ -49,6 +54,7 @@ public class StorySceneManager : RSceneController
 
     private bool m_IsOnCoverPage;
     private bool m_IsEndStory;
+    private bool m_IsCompleteEndingList;
     private string m_BGMFile = string.Empty;
     private string m_CurBGName = string.Empty;
     private string m_ConnectingStoryPath = string.Empty;
@@ -58,9 +64,11 @@ public class StorySceneManager : RSceneController
         _instance = this;
     }
 
-    public override void SceneEnable()
+    /// <summary>
+    /// The story begins once every object of the scene is awake and enabled.
+    /// </summary>
+    void Start()
     {
-        base.SceneEnable();
         InitStory();
     }
 
@@ -103,7 +111,7 @@ public class StorySceneManager : RSceneController
         m_ConnectingStoryPath = string.Empty;
         storyData.curStoryType = storyData.storyResourceData.scriptType;
         storyData.ResetBatchUseState();
-        storyData.boyLikePointDic.Clear();
+        LoadSavedLikePoints(storyData, storyInfo.StoryKey);
 
         // Resumes at the saved page of this story.
         storyDataMng.InitStorySceneInfo(false);
@@ -116,6 +124,27 @@ public class StorySceneManager : RSceneController
         isOnCoverPage = true;
         coverMng.SetCover(storyInfo);
         coverMng.gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// The like points picked so far in this story (saved as parallel lists) are the totals that
+    /// later picks add to, so a resumed story keeps them.
+    /// </summary>
+    private void LoadSavedLikePoints(StoryData _storyData, string _storyKey)
+    {
+        CommonDefine.eScriptType scriptType = _storyData.storyResourceData.scriptType;
+        string[] points = Singleton<GameBase>.Instance.dataManager.GetData(string.Format(StoryData.GET_STORY_LIKE_POINT, scriptType, _storyKey), "0").Split(',');
+        string[] boys = Singleton<GameBase>.Instance.dataManager.GetData(string.Format(StoryData.GET_STORY_LIKE_POINT_BOY, scriptType, _storyKey), "Undefine").Split(',');
+
+        _storyData.boyLikePointDic.Clear();
+        for (int i = 0; i < points.Length && i < boys.Length; i++)
+        {
+            CommonDefine.eCharacterType boy = (CommonDefine.eCharacterType)Enum.Parse(typeof(CommonDefine.eCharacterType), boys[i]);
+            if (!boy.Equals(CommonDefine.eCharacterType.Undefine))
+            {
+                _storyData.boyLikePointDic[boy] = Convert.ToInt32(points[i]);
+            }
+        }
     }
 
     public void SetStoryStart()
@@ -439,6 +468,7 @@ public class StorySceneManager : RSceneController
             {
                 storyData.isCompleteEnding = true;
                 storyData.isShowEndingToast = true;
+                m_IsCompleteEndingList = true;
             }
         }
         else if (resourceData.scriptType.Equals(CommonDefine.eScriptType.HappyEnding)
@@ -450,12 +480,25 @@ public class StorySceneManager : RSceneController
 
     /// <summary>
     /// false only stops the story (the caller changes the scene); true goes back to
-    /// storyData.backScene.
+    /// storyData.backScene. After the last story of the ending list, the happy ending boys are
+    /// offered for choice (the choice plays its ending); with none, the normal ending is saved for
+    /// the wait room to play.
     /// </summary>
     public void EndStory(bool _isGoBackScene)
     {
         m_IsEndStory = true;
         SetNextPageColliderEnable(false);
+
+        if (_isGoBackScene && m_IsCompleteEndingList)
+        {
+            m_IsCompleteEndingList = false;
+            if (GetStoryData().GetHappyEndingBoyList() != null)
+            {
+                Singleton<GameBase>.Instance.popupManager.OpenPopupForce(endingSelectPop);
+                return;
+            }
+            GetStoryData().SaveEndingStoryType(CommonDefine.eEndingType.Normal);
+        }
 
         if (_isGoBackScene)
         {

@@ -416,7 +416,7 @@ namespace UnityEngine
                     continue;
                 }
                 object current = top.Current;
-                if (current is IEnumerator nested)
+                if (current is IEnumerator nested && !(current is CustomYieldInstruction))
                 {
                     co.Stack.Push(nested);
                     continue;

@@ -1,0 +1,427 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static CommonDefine;
+
+public class ShopTests : TestWorld, IDisposable
+{
+    private readonly List<string> m_Log = new List<string>();
+
+    public ShopTests()
+    {
+        Application.logMessageReceived += Record;
+    }
+
+    public new void Dispose()
+    {
+        Application.logMessageReceived -= Record;
+        BecomeInappManager.TestApprovePurchases = false;
+        ForgetTwitterSignIn();
+        base.Dispose();
+    }
+
+    /// <summary>
+    /// TwitterManager keeps its sign-in in a static, which would outlive this test's fresh install while the
+    /// plugin stand-in starts signed out; a post would then fail.
+    /// </summary>
+    private static void ForgetTwitterSignIn()
+    {
+        typeof(TwitterManager).GetField("IsTwitterAuntifivated", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+    }
+
+    private void Record(string text, string stack, LogType type)
+    {
+        m_Log.Add(text);
+    }
+
+    private bool Logged(string text)
+    {
+        return m_Log.Any(line => line.Contains(text));
+    }
+
+    /// <summary>A returning guest with a name and the prologue done, booted to the main menu.</summary>
+    private static void EnterMain()
+    {
+        PlayerPrefs.SetString("LoginType", "Guest");
+        PlayerPrefs.SetString("GirlFirstlName", "Kim");
+        PlayerPrefs.SetString("GirlLastlName", "Yuna");
+        PlayerPrefs.SetString("isCompletePrologue", "True");
+        BootToIntro();
+        Tap("IntroSceneManager.OnGoNextScene");
+        Assert.Equal("Scene_Main", ActiveScene);
+    }
+
+    private static void EnterWaitRoom()
+    {
+        EnterMain();
+        Tap("MainSceneManager.OnChangeScene:Scene_WaitRoom");
+        Assert.Equal("Scene_WaitRoom", ActiveScene);
+    }
+
+    /// <summary>The front popup of that type (the copy the popup manager opened).</summary>
+    private static T Popup<T>() where T : Component
+    {
+        return GameBase.Instance.popupManager.popupRoot.GetComponentsInChildren<T>().LastOrDefault();
+    }
+
+    /// <summary>Presses OK on the open common popup.</summary>
+    private static void PressOK()
+    {
+        Popup<CommonPop>().OnOK();
+        Frames(90);
+    }
+
+    private static string Gold
+    {
+        get { return Data.GetData(RGoodsManager.CAN_BUY_VALUE, "0"); }
+    }
+
+    private static string Tickets
+    {
+        get { return Data.GetData(RGoodsManager.CAN_GOTYA_VALUE, "0"); }
+    }
+
+    // J23: the charge shop opens on the tab of its button and the tabs switch.
+    [Fact]
+    public void TheChargeShopOpensOnItsTabAndSwitchesTabs()
+    {
+        EnterMain();
+        Tap("MainSceneManager.OnEventBtn");
+        ChargeGoodsPop pop = Popup<ChargeGoodsPop>();
+        Assert.Equal(new[] { false, false, false, true }, pop.tapGroupArr.Select(g => g.activeSelf));
+
+        Tap("ChargeGoodsPop.OnSelectChargeTap:gold,true");
+        Assert.Equal(new[] { true, false, false, false }, pop.tapGroupArr.Select(g => g.activeSelf));
+        ChargeGoldUnit[] units = pop.tapGroupArr[0].GetComponentsInChildren<ChargeGoldUnit>();
+        Assert.Equal(new[] { "X1000", "X3000", "X6000" }, units.Select(u => u.chargeValue.text));
+        Assert.Equal("gold_pack_2", units[1].goodsInfo.inAppKey);
+    }
+
+    // J23: gotya tickets bought with gold after the confirmation.
+    [Fact]
+    public void GotyaTicketsAreBoughtWithGold()
+    {
+        EnterMain();
+        Data.SaveCurData(RGoodsManager.CAN_BUY_VALUE, "1000");
+        Tap("MainSceneManager.OnEventBtn");
+        Tap("ChargeGoodsPop.OnSelectChargeTap:gotya,true");
+        Tap("ChargeGotyaUnit.OnCharge");
+        Assert.Equal("1000", Gold);
+        PressOK();
+
+        Assert.Equal("900", Gold);
+        Assert.Equal("1", Tickets);
+        Assert.Equal("1 gotya tickets", Popup<GetEventItemRewardPop>().itemGetInfoLabel.text);
+    }
+
+    [Fact]
+    public void GotyaTicketsAreRefusedWhenGoldIsShortAndTheShopTurnsToGold()
+    {
+        EnterMain();
+        Data.SaveCurData(RGoodsManager.CAN_BUY_VALUE, "50");
+        Tap("MainSceneManager.OnEventBtn");
+        Tap("ChargeGoodsPop.OnSelectChargeTap:gotya,true");
+        Tap("ChargeGotyaUnit.OnCharge");
+        Assert.Contains("Not enough gold", Popup<CommonPop>().mentLabel.text);
+        PressOK();
+
+        Assert.Equal("50", Gold);
+        Assert.Equal("0", Tickets);
+        ChargeGoodsPop pop = Popup<ChargeGoodsPop>();
+        Assert.Single(GameBase.Instance.popupManager.popupRoot.GetComponentsInChildren<ChargeGoodsPop>());
+        Assert.True(pop.tapGroupArr[(int)eChargeType.gold].activeSelf);
+    }
+
+    // J23: the billing stand-in answers every purchase unpaid, so nothing is given.
+    [Fact]
+    public void AnUnpaidPurchaseGivesNothing()
+    {
+        EnterMain();
+        Tap("MainSceneManager.OnEventBtn");
+        Tap("ChargeGoodsPop.OnSelectChargeTap:gold,true");
+        Tap("ChargeGoldUnit.OnCharge");
+        Tap("ChargeGoodsPop.OnSelectChargeTap:package,true");
+        Tap("PK_GotyaTicket.OnSelectPK");
+
+        Assert.True(Logged("purchase of gold_pack_1 refused"));
+        Assert.True(Logged("purchase of pk_gotya_ticket refused"));
+        Assert.Equal("0", Gold);
+        Assert.Equal("0", Tickets);
+        Assert.Equal("false", Data.GetData("buy_goldPack1", "false"));
+        Assert.Equal(string.Empty, Data.GetData(UIData.REWARD_PACK_ITEM, string.Empty));
+    }
+
+    [Fact]
+    public void APaidPurchaseGivesItsGoodsAndIsRecorded()
+    {
+        EnterMain();
+        Tap("MainSceneManager.OnEventBtn");
+        Tap("ChargeGoodsPop.OnSelectChargeTap:gold,true");
+        BecomeInappManager.TestApprovePurchases = true;
+        try
+        {
+            Tap("ChargeGoldUnit.OnCharge");
+        }
+        finally
+        {
+            BecomeInappManager.TestApprovePurchases = false;
+        }
+
+        Assert.Equal("1000", Gold);
+        Assert.Equal("true", Data.GetData("buy_goldPack1", "false"));
+        Assert.Equal("goldPack1", Data.GetData(UIData.REWARD_PACK_ITEM, string.Empty));
+        Assert.NotNull(Popup<ItemRewardPop>());
+    }
+
+    // J23: the free-charge video adds its gold and counts towards the day's five.
+    [Fact]
+    public void TheFreeChargeVideoAddsGoldAndCountsForTheDay()
+    {
+        EnterMain();
+        Tap("MainSceneManager.OnEventBtn");
+        Tap("ChargeGoodsPop.OnVideoAD");
+
+        Assert.Equal("60", Gold);
+        Assert.Equal("1", Data.GetData("MissionChargePopMovAds", "0"));
+        Assert.Equal("1/5", Popup<ChargeGoodsPop>().videoCountLabel.text);
+    }
+
+    [Fact]
+    public void TheVideoCountIsCappedForTheDayAndStartsAgainTheNextDay()
+    {
+        EnterMain();
+        Data.SaveCurData("MissionChargePopMovAds", "5");
+        Data.SaveCurData("popMovAD", DateTime.Now.ToString());
+        Tap("MainSceneManager.OnEventBtn");
+        Assert.True(Popup<ChargeGoodsPop>().moveAdCompleteObj.activeSelf);
+        // Closing the shop untouched offers the induce popup, which refuses a sixth video today.
+        Popup<ChargeGoodsPop>().OnClosePopup();
+        Frames(10);
+        Tap("ChargeInducePop.OnVideoAD");
+        Assert.Contains(Localization.Get("FREE_AD_ALERT"), Popup<CommonPop>().mentLabel.text);
+        Assert.Equal("0", Gold);
+        PressOK();
+        Popup<ChargeInducePop>().OnClosePopup();
+        Frames(10);
+
+        Data.SaveCurData("popMovAD", DateTime.Now.AddDays(-1).ToString());
+        Tap("MainSceneManager.OnEventBtn");
+        Assert.Equal("0", Data.GetData("MissionChargePopMovAds", "5"));
+        Assert.Equal("0/5", Popup<ChargeGoodsPop>().videoCountLabel.text);
+    }
+
+    // J24: the package popup of the wait room, its limited tab and the "not today" choice.
+    [Fact]
+    public void ThePackagePopupCanBeHiddenForTheDay()
+    {
+        EnterWaitRoom();
+        Tap("WaitRoomSceneManager.OnPackageBtn");
+        PackagePop pop = Popup<PackagePop>();
+        Assert.True(pop.tapGroup[(int)PackagePop.eTapGroup.LimitedTap].activeSelf);
+        Assert.NotEqual(string.Empty, Data.GetData("LimitedGoldPK", string.Empty));
+
+        Tap("PackagePop.OnDontShowTodayCheck:True");
+        Assert.Equal("True", Data.GetData("isShowPK", "false"));
+        var scenePop = (PackagePop)Find<WaitRoomSceneManager>().scenePopMng.m_CurScenePopup[(int)WaitRoomSceneManager.eWaitRoomPopType.PackagePop];
+        scenePop.isAutoOpen = true;
+        Assert.False(scenePop.CheckMenuallyConditionCheck());
+
+        Data.SaveCurData("pkHideDay", DateTime.Now.AddDays(-1).ToString());
+        Assert.True(scenePop.CheckMenuallyConditionCheck());
+        Assert.Equal("False", Data.GetData("isShowPK", "false"));
+    }
+
+    [Fact]
+    public void ALimitedPackageIsHiddenAfterItsTime()
+    {
+        EnterWaitRoom();
+        Data.SaveCurData("LimitedGoldPK", DateTime.Now.AddDays(-2).ToString());
+        Tap("WaitRoomSceneManager.OnPackageBtn");
+        PackagePop pop = Popup<PackagePop>();
+        Assert.False(pop.selectTapGroup[(int)PackagePop.eTapGroup.LimitedTap].gameObject.activeSelf);
+        Assert.True(pop.tapGroup[(int)PackagePop.eTapGroup.StoryTap].activeSelf);
+    }
+
+    [Fact]
+    public void ALimitedPackIsHiddenInTheShopAfterItsTime()
+    {
+        EnterMain();
+        Tap("MainSceneManager.OnEventBtn");
+        Assert.True(Popup<ChargePopLimitedGoldPack>().limitedObj.activeSelf);
+        Popup<ChargeGoodsPop>().OnClosePopup();
+        Frames(10);
+
+        Data.SaveCurData("LimitedGoldPK", DateTime.Now.AddDays(-2).ToString());
+        Tap("MainSceneManager.OnEventBtn");
+        Assert.False(Popup<ChargePopLimitedGoldPack>().limitedObj.activeSelf);
+    }
+
+    // J24: the every-day gold package, bought (test approval), then its gold once a day.
+    [Fact]
+    public void TheEveryDayGoldIsGivenOnceADay()
+    {
+        EnterMain();
+        Tap("MainSceneManager.OnEventBtn");
+        BecomeInappManager.TestApprovePurchases = true;
+        try
+        {
+            Tap("PK_EverydayGold.OnSelectPK");
+        }
+        finally
+        {
+            BecomeInappManager.TestApprovePurchases = false;
+        }
+        Assert.Equal("true", Data.GetData("buy_everyGold", "false"));
+        Assert.Equal("0", Gold);
+        Popup<ChargeGoodsPop>().OnClosePopup();
+        Frames(10);
+
+        Tap("MainSceneManager.OnEventBtn");
+        Assert.True(Popup<EverydayGoldEvent>().eventObj.activeSelf);
+        Tap("EverydayGoldEvent.OnGoldReward");
+        Assert.Equal("5000", Gold);
+        Assert.Equal("You got today's 5000 gold!", Popup<CommonPop>().mentLabel.text.Replace("[3e3e3e]", "").Replace("[-]", ""));
+        Tap("EverydayGoldEvent.OnGoldReward");
+        Assert.Equal("5000", Gold);
+    }
+
+    // J27: a valid coupon pays out; a used, an unknown and an empty code are refused with their messages.
+    [Fact]
+    public void ACouponPaysOutItsRewardsOnce()
+    {
+        GameServer.AddCoupon("SHOP-TICKETS", DateTime.MaxValue, (0, 100), (1, 5));
+        EnterMain();
+        Tap("MainSceneManager.OnCouponBtn");
+        Tap("CouponPop.OnOK:shop-tickets");
+        Assert.Equal("100", Gold);
+        Assert.Equal("5", Tickets);
+        Assert.Equal(Localization.Get("COUPON_REWARD_TITLE"), (string)Popup<ItemRewardPop>().couponDescTitle);
+        Popup<ItemRewardPop>().OnClosePopup();
+        Frames(10);
+        Popup<ItemRewardPop>().OnClosePopup();
+        Frames(10);
+
+        Tap("MainSceneManager.OnCouponBtn");
+        Tap("CouponPop.OnOK:SHOP-TICKETS");
+        Assert.Contains(Localization.Get("Text_CUA"), Popup<CommonPop>().mentLabel.text);
+        Assert.Equal("100", Gold);
+    }
+
+    [Theory]
+    [InlineData("NO-SUCH-CODE")]
+    [InlineData("")]
+    public void AnUnknownOrEmptyCouponIsRefused(string code)
+    {
+        EnterMain();
+        Tap("MainSceneManager.OnCouponBtn");
+        Tap("CouponPop.OnOK:" + code);
+        Assert.Contains(Localization.Get("COUPON_NUM_FAIL"), Popup<CommonPop>().mentLabel.text);
+        Assert.Equal("0", Gold);
+    }
+
+    // J28: a server time event running now pays its rewards on entering the main menu.
+    [Fact]
+    public void AServerTimeEventPaysOutOnTheMainMenu()
+    {
+        PlayerPrefs.SetString("LoginType", "Guest");
+        PlayerPrefs.SetString("GirlFirstlName", "Kim");
+        BootToIntro();
+        // The server's table keeps the event, so it runs only two seconds, which the test then waits out.
+        DateTime end = DateTime.Now.AddSeconds(2);
+        GameServer.AddEvent("shop-event", "Shop test event", DateTime.Now.AddMinutes(-1), end, (0, 500, "Event gold"), (1, 3, "Event tickets"));
+        try
+        {
+            Tap("IntroSceneManager.OnGoNextScene");
+            Assert.Equal("500", Gold);
+            Assert.Equal("3", Tickets);
+            GetEventItemRewardPop reward = Popup<GetEventItemRewardPop>();
+            Assert.Equal("500 gold", reward.itemGetInfoLabel.text);
+            Assert.Equal("Event gold", reward.itemDescLabel.text);
+        }
+        finally
+        {
+            while (DateTime.Now <= end)
+            {
+                System.Threading.Thread.Sleep(50);
+            }
+        }
+    }
+
+    // J30: the icon ad on the main menu (hidden under popups), the front ad from the second launch, the mid ad.
+    [Fact]
+    public void AdsAreRequestedWhereTheCodeAsks()
+    {
+        EnterMain();
+        Assert.True(Logged("icon ad shown"));
+        Assert.False(Logged("front ad shown"));
+        Assert.Equal("true", PlayerPrefs.GetString("isFirstReqADF", "false"));
+
+        m_Log.Clear();
+        Tap("MainSceneManager.OnGoPrevAD");
+        Assert.True(Logged("icon ad hidden"));
+        Tap("PrevADPop.GoNetwork");
+        Assert.Equal("true", Data.GetData("prevADReward", "false"));
+
+        Data.UIdata.isShowMidAD = true;
+        Tap("MainSceneManager.OnChangeScene:Scene_WaitRoom");
+        Assert.True(Logged("mid ad shown"));
+        Assert.False(Data.UIdata.isShowMidAD);
+    }
+
+    [Fact]
+    public void TheFrontAdShowsFromTheSecondLaunch()
+    {
+        PlayerPrefs.SetString("isFirstReqADF", "true");
+        EnterMain();
+        Assert.True(Logged("front ad shown and closed"));
+    }
+
+    // J30: the offerwall opens from the shop and counts as using it: no induce popup on closing.
+    [Fact]
+    public void TheOfferwallOpensAndClosingTheShopThenAsksNothing()
+    {
+        EnterMain();
+        Tap("MainSceneManager.OnEventBtn");
+        Tap("ChargeGoodsPop.OnTapJoy");
+        Assert.True(Logged("Tapjoy"));
+        Popup<ChargeGoodsPop>().OnClosePopup();
+        Frames(10);
+        Assert.Null(Popup<ChargeInducePop>());
+        Assert.Equal("0", Gold);
+    }
+
+    // J31: sharing to Twitter and visiting the Facebook page give their gold, and the units then show done.
+    [Fact]
+    public void SharingGivesItsRewardOnce()
+    {
+        ForgetTwitterSignIn();
+        EnterMain();
+        Tap("MainSceneManager.OnEventBtn");
+        Tap("TwitterShareUnit.OnShareTwitter");
+        Assert.Equal("100", Gold);
+        Assert.Equal("true", Data.GetData("twitShareComplete", "false"));
+        PressOK();
+        Tap("PageLandingUnit.OnLandingPage");
+        Assert.Equal("200", Gold);
+        Assert.True(Logged("Application.OpenURL: https://www.facebook.com/"));
+        PressOK();
+        Popup<ChargeGoodsPop>().OnClosePopup();
+        Frames(10);
+
+        Tap("MainSceneManager.OnEventBtn");
+        Assert.True(Popup<TwitterShareUnit>().shareCompleteObj.activeSelf);
+        Assert.True(Popup<PageLandingUnit>().completeObj.activeSelf);
+    }
+
+    [Fact]
+    public void TheFacebookLikePageOpensAfterLogin()
+    {
+        EnterMain();
+        Tap("DV_FacebookMgr.ShowFacebookLikePage:HTTP_ALSAVIO_US");
+        Assert.True(Find<DV_FacebookMgr>().IsLoggedIn());
+        Tap("DV_FacebookMgr.ShowFacebookLikePage:HTTP_ALSAVIO_US");
+        Assert.True(Logged("Application.OpenURL: https://www.facebook.com/samplestudious/"));
+    }
+}
