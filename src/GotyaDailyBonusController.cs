@@ -105,7 +105,7 @@ public class GotyaDailyBonusController : MonoBehaviour {
 			TimeSpan differenceTime = Singleton<GameBase>.Instance.dataManager.conditionData.GetDifferenceTme(lastGotyaDate);
 			// The whole minutes elapsed and the Seconds component are used. Example:
 			// timerMinute 30, elapsed 12:20 starts at 18 minutes, 40 seconds.
-			timerCoroutine = StartCoroutine(StartTimer(timerMinute - differenceTime.Minutes, 60 - differenceTime.Seconds));
+			timerCoroutine = StartCoroutine(StartTimer(timerMinute - (int)differenceTime.TotalMinutes, 60 - differenceTime.Seconds));
 		}else if(string.IsNullOrEmpty(lastGotyaDate))
 		{
 			bonusValueInfoLabel.text = Localization.Get("GOTYA_FREE_ALERT");

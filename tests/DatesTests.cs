@@ -204,7 +204,7 @@ public class DatesTests : TestWorld
         Open(eScene.Scene_HisRoom);
 
         Tap("SpinOffItemUnit.OnSelectItem");
-        Assert.Null(Find<BuyItemConfirmPop>());
+        Assert.Contains("gold", Popup<CommonPop>().mentLabel.text.ToLower());
         Assert.Equal("50", Data.GetData("CanBuyValue", "0"));
         Assert.Equal("False", Data.GetData("HaveSpinOffAcc_boy_1", "False"));
 
@@ -296,7 +296,6 @@ public class DatesTests : TestWorld
     {
         Boot();
         OpenCloset();
-        PlayerPrefs.SetString("CanBuyValue", "50");
         Data.SaveCurData("CanBuyValue", "50");
 
         CabinetMyLookUnit top = System.Array.Find(All<CabinetMyLookUnit>(), u => u.thisLookType == eGirlNormalLookType.Chic && u.thisLookPart == eNormalLookParts.Top);

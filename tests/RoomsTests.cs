@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Player;
 using UnityEngine;
 using Xunit;
@@ -243,6 +244,8 @@ public class RoomsTests : TestWorld, IDisposable
         {
             PlayerPrefs.SetString("ISBuyAlbumStory_Album_Nineteen_1_" + (eCharacterType)i, "true");
         }
+        // A fresh start: the sign-in that TwitterManager keeps in a static is not left over from another test.
+        typeof(TwitterManager).GetField("IsTwitterAuntifivated", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         OpenAlbumChapter();
         Tap("AlbumStoryController.OnShowFullIllust");
         FullIllustController illust = Find<FullIllustController>();

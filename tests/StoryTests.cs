@@ -199,6 +199,8 @@ public class StoryTests : TestWorld
         Tap("StoryCoverManager.OnClose");
         Assert.Equal("I love you, Yuna Kim.", Line);
         Tap("StorySceneManager.OnNextEpisodePageBtn");
+        Assert.Equal("True", Data.GetData("OpenIllust_HappyEnding_boy_2"));
+        Tap("StoryIllustObjectUnit.OnGoWaitRoomBtn");
 
         Assert.Equal(new[] { "StoryEndGotyaTicketPop" }, CloseEndObjects());
         Assert.Equal("1", Data.GetData("CanGotyaValue"));
