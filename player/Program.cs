@@ -11,7 +11,7 @@ namespace Player
     /// The Unity player's part: starts the game's server stand-in, builds the boot scene, registers the
     /// scene builders and runs frames, printing the game's log. A person's taps are given as arguments,
     /// each "Script.Handler[:arg,arg]" (the handler a button calls); without arguments, a new player's
-    /// way from the first start to the wait room is tapped.
+    /// way from the first start through the prologue to the wait room is tapped.
     /// </summary>
     public static class Program
     {
@@ -24,6 +24,9 @@ namespace Player
             "MainSceneManager.OnChangeScene:Scene_WaitRoom",
             "MakeNameManager.OnOKBtn:Kim,Yuna",
             "MakeNameManager.OnNameConfirmOK",
+            "StorySceneManager.OnNextEpisodePageBtn",
+            "StorySceneManager.OnNextEpisodePageBtn",
+            "StoryPrologueEndObj.OnEndObject",
         };
 
         public static int Main(string[] args)
