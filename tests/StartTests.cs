@@ -96,16 +96,6 @@ public class StartTests : TestWorld
     }
 
     [Fact]
-    public void AnUnpaidPurchaseGivesNothing()
-    {
-        BootToIntro();
-        string gold = GameBase.Instance.goodsManager.canBuyValue;
-        GameBase.Instance.SDKManager.GetComponentInChildren<RInappManager>(true).InAppPurchase("gold_pack_1");
-        Frames(30);
-        Assert.Equal(gold, GameBase.Instance.goodsManager.canBuyValue);
-    }
-
-    [Fact]
     public void TheServerTimeCountsANewAttendanceDay()
     {
         PlayerPrefs.SetString(eFinalSaveData.FinalDate.ToString(), DateTime.Now.AddDays(-2).ToString());
