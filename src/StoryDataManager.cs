@@ -223,9 +223,8 @@ public class StoryDataManager : MonoBehaviour
 	private string m_LastSelectionIndex = string.Empty;
 	public string GetLastSelectionIndex()
 	{
-		// This key always uses curStoryType, so it differs from the "type_key" form
-		// SaveLastSelectionIndex writes for keyed stories.
-		string lastSelectionPlayerPrefsKey = string.Format("LastEpisodeSelectionIndex_{0}", Singleton<GameBase>.Instance.dataManager.storyData.curStoryType);
+		// Read under the key that SaveLastSelectionIndex writes: "type_key" for keyed stories.
+		string lastSelectionPlayerPrefsKey = string.Format("LastEpisodeSelectionIndex_{0}", string.IsNullOrEmpty(m_CurStoryInfo.StoryKey) ? Singleton<GameBase>.Instance.dataManager.storyData.curStoryType.ToString() : string.Format("{0}_{1}", CurStoryInfo.StoryType, CurStoryInfo.StoryKey));
 		if (!string.IsNullOrEmpty(m_LastSelectionIndex))
 		{
 
