@@ -53,6 +53,7 @@ namespace Player
                     // The test tools sit in the boot prefab's test popup, shown only in test mode.
                     SceneKit.Attach(gameBase.testPop, typeof(TestPopup));
                     SceneKit.Attach(gameBase.testPop, typeof(Global_Cheat));
+                    SceneKit.Attach(gameBase.testPop, typeof(TestScene));
                     break;
                 case CharacterData characters:
                     SceneKit.Set(characters, "m_CharacterInfoFilePath", "JsonDatas/{0}/CharacterInfoData");

@@ -141,6 +141,12 @@ public class SettingsTests : TestWorld
         Assert.True(gameBase.testPop.activeSelf);
         string gold = gameBase.goodsManager.canBuyValue;
         Tap("TestPopup.OnAddGoldBtn");
-        Assert.Equal(int.Parse(gold) + 500, int.Parse(gameBase.goodsManager.canBuyValue));
+        Tap("Global_Cheat.AddCoin");
+        Assert.Equal(int.Parse(gold) + 3500, int.Parse(gameBase.goodsManager.canBuyValue));
+
+        Tap("TestScene.OnPlusDay");
+        Tap("TestScene.OnNextScene");
+        Assert.Equal("Scene_Intro", ActiveScene);
+        Assert.Equal(DateTime.Now.AddDays(1).Date, gameBase.timeCheckManager.testDateTime.Date);
     }
 }
