@@ -68,6 +68,7 @@ namespace Player
                 case SettingPopup setting:
                     setting.popupSize = new Vector2[Enum.GetValues(typeof(eLoginType)).Length];
                     SceneKit.Items(setting, "volumeSlider", 2);
+                    SceneKit.Fill((SettingNameChanger)SceneKit.Attach(setting.m_ChangeName_En, typeof(SettingNameChanger)), 1);
                     break;
                 case SettingToggleManager toggles:
                     SceneKit.Items(toggles, "toggleUnitArr", 2);

@@ -129,6 +129,24 @@ public class SettingsTests : TestWorld
     }
 
     [Fact]
+    public void SettingsChangeTheNameAfterItsConfirmation()
+    {
+        PlayerPrefs.SetString(DataManager.LOGIN_TYPE, "Guest");
+        PlayerPrefs.SetString("GirlFirstlName", "Kim");
+        PlayerPrefs.SetString("GirlLastlName", "Yuna");
+        BootToIntro();
+        Tap("IntroSceneManager.OnGoNextScene");
+        Tap("MainSceneManager.OnSettingPopBtn");
+        Assert.Equal("Kim", Find<SettingNameChanger>().famNameDefalutLabel.text);
+
+        Tap("SettingNameChanger.OnOKBtn:,Mina");
+        Assert.Equal("Yuna", Data.GetData("GirlLastlName"));
+        Tap("CommonPop.OnOK");
+        Assert.Equal("Kim", Data.GetData("GirlFirstlName"));
+        Assert.Equal("Mina", Data.GetData("GirlLastlName"));
+    }
+
+    [Fact]
     public void TestToolsWorkOnlyInTestMode()
     {
         GameBase gameBase = Boot();
