@@ -19,7 +19,7 @@ namespace Player
             switch (c)
             {
                 case DateStoryInfoController boys:
-                    boys.boyBtnUnit = Template(boys, boys.boyBtnUnit);
+                    boys.boyBtnUnit = SceneKit.Template(boys, boys.boyBtnUnit);
                     boys.defaultBoyType = eCharacterType.boy_1;
                     break;
                 case DateCharacterInfo boyBtn:
@@ -34,7 +34,7 @@ namespace Player
                     };
                     break;
                 case DateCoupleLookController coupleLooks:
-                    coupleLooks.coupleLookUnit = Template(coupleLooks, coupleLooks.coupleLookUnit);
+                    coupleLooks.coupleLookUnit = SceneKit.Template(coupleLooks, coupleLooks.coupleLookUnit);
                     break;
                 case DateCoupleLookUnit coupleLook:
                     coupleLook.frameSpriteName = new[] { "shop_box2_1", "shop_box2_2", "shop_box2_3" };
@@ -45,14 +45,14 @@ namespace Player
                     SceneKit.Items(goods, "effectObjs", Enum.GetValues(typeof(eGoodsType)).Length);
                     break;
                 case DateShowCharacterController show:
-                    show.girlUnit = Template(show, show.girlUnit);
+                    show.girlUnit = SceneKit.Template(show, show.girlUnit);
                     break;
                 case CommonParticleManager particles when particles.commonParticleArr.Length == 0:
                     // The change-look particles, one per eCommonParticle (played by every look change here).
                     SceneKit.Items(particles, "commonParticleArr", (int)CommonParticleManager.eCommonParticle.MAXCOUNT);
                     break;
                 case DatePreviewController preview:
-                    preview.dateScriptUnit = Template(preview, preview.dateScriptUnit);
+                    preview.dateScriptUnit = SceneKit.Template(preview, preview.dateScriptUnit);
                     preview.deactiveObj = preview.gameObject;
                     preview.prevLayerObj = null;
                     preview.gameObject.SetActive(false);
@@ -67,7 +67,7 @@ namespace Player
                     BuildCloset(closet.cabinetObj);
                     break;
                 case MyLookCabinet myLook:
-                    myLook.myLookUnit = Template(myLook, myLook.myLookUnit);
+                    myLook.myLookUnit = SceneKit.Template(myLook, myLook.myLookUnit);
                     break;
                 case CoupleLookCabinet coupleCabinet:
                     coupleCabinet.lookGroupUnit = LookGroup<CoupleLookShopUnit>(coupleCabinet, eBoyLookType.CoupleLook, ShopLookUnit.eItemBuyType.gold);
@@ -78,10 +78,10 @@ namespace Player
                 case SpecialLookCabinet specialCabinet:
                     specialCabinet.lookGroupUnit = LookGroup<SpecialLookShopUnit>(specialCabinet, eBoyLookType.SpecialLook, ShopLookUnit.eItemBuyType.gotya);
                     specialCabinet.lookGroupUnit.shopLookUnit.menuallyItemIndexArr = new[] { 0, 1 };
-                    specialCabinet.girlSpecialLookGroupUnit = Template(specialCabinet, specialCabinet.girlSpecialLookGroupUnit);
+                    specialCabinet.girlSpecialLookGroupUnit = SceneKit.Template(specialCabinet, specialCabinet.girlSpecialLookGroupUnit);
                     break;
                 case GirlSpecialLookGroupUnit girlGroup:
-                    girlGroup.girlSpecialLookShopUnit = Template(girlGroup, girlGroup.girlSpecialLookShopUnit);
+                    girlGroup.girlSpecialLookShopUnit = SceneKit.Template(girlGroup, girlGroup.girlSpecialLookShopUnit);
                     break;
                 case GirlSpecialLookShopUnit girlSpecial:
                     girlSpecial.frameSpriteTypeArr = Frames;
@@ -95,11 +95,11 @@ namespace Player
                     break;
                 case HisRoomSceneManager room:
                     room.curScenePopArr = new RPopupController[] { SceneKit.Prefab<ChoiceHisRoomPop>() };
-                    room.itemUnit = Template(room, room.itemUnit);
+                    room.itemUnit = SceneKit.Template(room, room.itemUnit);
                     break;
                 case ChoiceHisRoomPop choice:
                     SceneKit.Items(choice, "selectBtnArr", 2);
-                    choice.roomUnit = Template(choice, choice.roomUnit);
+                    choice.roomUnit = SceneKit.Template(choice, choice.roomUnit);
                     break;
                 case SpinOffItemUnit item:
                     SceneKit.Items(item, "haveStateGroup", 2);
@@ -121,24 +121,8 @@ namespace Player
                     break;
                 case ChangeLookPop changeLook:
                     SceneKit.Items(changeLook, "gridObj", 2);
-                    changeLook.girlUnitData = Template(changeLook, changeLook.girlUnitData);
+                    changeLook.girlUnitData = SceneKit.Template(changeLook, changeLook.girlUnitData);
                     break;
-            }
-        }
-
-        /// <summary>A prefab template in place of the blank scene object Fill gave a field the code Instantiates.</summary>
-        private static T Template<T>(Component owner, T made) where T : Component
-        {
-            Drop(owner, made);
-            return SceneKit.Prefab<T>();
-        }
-
-        /// <summary>Hides the blank object Fill made for a field (one it reused from the scene stays as it is).</summary>
-        private static void Drop(Component owner, Component made)
-        {
-            if (made && made.transform.parent == owner.transform)
-            {
-                made.gameObject.SetActive(false);
             }
         }
 
@@ -146,11 +130,10 @@ namespace Player
         private static ShopLookGroupUnit LookGroup<T>(LookCabinetController cabinet, eBoyLookType lookType, ShopLookUnit.eItemBuyType buyType)
             where T : ShopLookUnit
         {
-            ShopLookGroupUnit group = Template(cabinet, cabinet.lookGroupUnit);
+            ShopLookGroupUnit group = SceneKit.Template(cabinet, cabinet.lookGroupUnit);
             group.curBoyLookType = lookType;
             group.showCharacterNameHeader = "shop_{0}";
-            Drop(group, group.shopLookUnit);
-            T unit = SceneKit.Prefab<T>();
+            T unit = SceneKit.Template(group, group.shopLookUnit as T);
             unit.curBuyType = buyType;
             group.shopLookUnit = unit;
             return group;

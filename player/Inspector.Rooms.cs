@@ -26,8 +26,8 @@ namespace Player
                     SceneKit.Set(item, "gotyaRateInfo", new GotyaRateInfo { gotyaItemType = GotyaType(item), gotyaRate = GotyaRate(item) });
                     break;
                 case GotyaResultController result:
-                    result.m_EggResultObj = Template(result.m_EggResultObj);
-                    result.resultItemObj = Template(result.resultItemObj);
+                    result.m_EggResultObj = SceneKit.Template(result, result.m_EggResultObj);
+                    result.resultItemObj = SceneKit.Template(result, result.resultItemObj);
                     break;
                 case EggResultAniController egg:
                     SceneKit.Items(egg, "eggSprite", 3);
@@ -44,11 +44,11 @@ namespace Player
                     break;
                 case MyRoomItemDecoCabinet items:
                     items.dataFilePath = "JsonDatas/{0}/MyRoomItemDecoValueData";
-                    items.itemListUnit = Template(items.itemListUnit);
+                    items.itemListUnit = SceneKit.Template(items, items.itemListUnit);
                     break;
                 case MyRoomInteriorDecoCabinet interiors:
                     interiors.dataFilePath = "JsonDatas/{0}/MyRoomInteriorDecoValueData";
-                    interiors.interiorListUnit = Template(interiors.interiorListUnit);
+                    interiors.interiorListUnit = SceneKit.Template(interiors, interiors.interiorListUnit);
                     break;
                 case MyRoomDecoListUnit unit:
                     unit.UIColor = new[] { Color.white, Color.gray, Color.gray, Color.white };
@@ -65,7 +65,7 @@ namespace Player
                     break;
                 case DecoSlider slider:
                     SceneKit.Items(slider, "decoSlider", 2);
-                    slider.nextAlbumOpenAlertPop = Template(slider.nextAlbumOpenAlertPop);
+                    slider.nextAlbumOpenAlertPop = SceneKit.Template(slider, slider.nextAlbumOpenAlertPop);
                     break;
                 case NextAlbumOpenAlertPop nextAlbum:
                     SceneKit.Items(nextAlbum, "bottomBtnArr", 2);
@@ -78,13 +78,13 @@ namespace Player
                     Layer(storyPage, chapterPage);
                     break;
                 case AlbumChapterSelectController chapters:
-                    chapters.chapterUnit = Template(chapters.chapterUnit);
+                    chapters.chapterUnit = SceneKit.Template(chapters, chapters.chapterUnit);
                     break;
                 case AlbumChapterUnit chapter:
                     chapter.UIColor = new[] { Color.gray, Color.white };
                     break;
                 case AlbumStoryController stories:
-                    stories.storyBtnUnit = Template(stories.storyBtnUnit);
+                    stories.storyBtnUnit = SceneKit.Template(stories, stories.storyBtnUnit);
                     SceneKit.Items(stories, "puzzleCtrl", 2);
                     for (int i = 0; i < stories.puzzleCtrl.Length; i++)
                     {
@@ -113,7 +113,7 @@ namespace Player
                     Layer(record.dateMng, null);
                     break;
                 case RecordSelectBoyManager selectBoy:
-                    selectBoy.boyBtnUnit = Template(selectBoy.boyBtnUnit);
+                    selectBoy.boyBtnUnit = SceneKit.Template(selectBoy, selectBoy.boyBtnUnit);
                     selectBoy.defaultShowBoyType = eCharacterType.boy_1;
                     break;
                 case RecordDateBoyBtnUnit boyBtn:
@@ -133,7 +133,7 @@ namespace Player
                     SceneKit.Items(illust, "illustArr", 2);
                     break;
                 case RecordMinicutController minicuts:
-                    minicuts.minicutUnit = Template(minicuts.minicutUnit, 0);
+                    minicuts.minicutUnit = SceneKit.Template(minicuts, minicuts.minicutUnit, 0);
                     break;
                 case MiniStorySceneManager mini:
                     var pages = (MiniStoryPageController[])SceneKit.Items(mini, "pageGroupArr", 2, 2);
@@ -153,7 +153,7 @@ namespace Player
                     }
                     break;
                 case StoryUnitController storyList:
-                    storyList.storyUnit = Template(storyList.storyUnit);
+                    storyList.storyUnit = SceneKit.Template(storyList, storyList.storyUnit);
                     break;
                 case MiniStoryBtnUnit storyBtnUnit:
                     SceneKit.Items(storyBtnUnit, "spriteArr", 3);
@@ -166,16 +166,6 @@ namespace Player
         {
             layer.deactiveObj = layer.gameObject;
             layer.prevLayerObj = prev;
-        }
-
-        /// <summary>A prefab template in place of the scene object that Fill gave a template field.</summary>
-        private static T Template<T>(T filled, int depth = 2) where T : Component
-        {
-            if (filled)
-            {
-                filled.gameObject.SetActive(false);
-            }
-            return SceneKit.Prefab<T>(depth);
         }
 
         private static eGotyaItemType GotyaType(GotyaItemController item)

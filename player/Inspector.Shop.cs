@@ -19,17 +19,17 @@ namespace Player
             switch (c)
             {
                 case RGoodsManager goods:
-                    PopPrefab<ChargeGoodsPop>(goods, "goodsPop", BuildChargePop);
+                    BuildChargePop(SceneKit.Template<ChargeGoodsPop>(goods, "goodsPop"));
                     break;
                 case GoodsData data:
-                    PopPrefab<ItemRewardPop>(data, "rewardPop");
-                    PopPrefab<GetEventItemRewardPop>(data, "basicRewardPop");
+                    SceneKit.Template<ItemRewardPop>(data, "rewardPop");
+                    SceneKit.Template<GetEventItemRewardPop>(data, "basicRewardPop");
                     break;
                 case RInappManager inapp:
-                    PopPrefab<ItemRewardPop>(inapp, "rewardPop");
+                    SceneKit.Template<ItemRewardPop>(inapp, "rewardPop");
                     break;
                 case MainSceneManager main:
-                    PopPrefab<CouponPop>(main, "couponPop");
+                    SceneKit.Template<CouponPop>(main, "couponPop");
                     break;
                 case PrevADPop prevAd:
                     prevAd.rewardKey = "prevADReward";
@@ -41,14 +41,14 @@ namespace Player
                     SceneKit.Items(selectTap, "activeTypeObj", 2);
                     break;
                 case ChargeGoldTap goldTap:
-                    PopPrefab<ChargeGoldUnit>(goldTap, "goldUnit");
+                    SceneKit.Template<ChargeGoldUnit>(goldTap, "goldUnit");
                     break;
                 case ChargeGotyaTap gotyaTap:
-                    PopPrefab<ChargeGotyaUnit>(gotyaTap, "gotyaUnit");
+                    SceneKit.Template<ChargeGotyaUnit>(gotyaTap, "gotyaUnit");
                     break;
                 case ChargeGotyaUnit gotyaUnit:
-                    Drop(gotyaUnit, "m_ChargeGoodsPop");
-                    PopPrefab<GetEventItemRewardPop>(gotyaUnit, "rewardPop");
+                    SceneKit.Set(gotyaUnit, "m_ChargeGoodsPop", null);
+                    SceneKit.Template<GetEventItemRewardPop>(gotyaUnit, "rewardPop");
                     break;
                 case PK_RabbitSet rabbit:
                     rabbit.inAppID = "pk_rabbit_set";
@@ -104,7 +104,7 @@ namespace Player
                     }
                     break;
                 case TimeEventCheckManager timeEvents:
-                    PopPrefab<GetEventItemRewardPop>(timeEvents, "rewardPop");
+                    SceneKit.Template<GetEventItemRewardPop>(timeEvents, "rewardPop");
                     break;
             }
         }
@@ -152,7 +152,7 @@ namespace Player
             // The free-charge group beside the tabs: the share units with their one-time gold.
             SceneKit.Fill(SceneKit.Add(pop.commonGroup, typeof(TwitterShareUnit), "TwitterShareUnit"), 1, false);
             SceneKit.Fill(SceneKit.Add(pop.commonGroup, typeof(PageLandingUnit), "PageLandingUnit"), 1, false);
-            PopPrefab<ChargeInducePop>(pop, "chargeInducePop");
+            SceneKit.Template<ChargeInducePop>(pop, "chargeInducePop");
         }
 
         /// <summary>The package popup: limited, story and gotya tabs with their units; the limited tab ends itself.</summary>
@@ -179,25 +179,6 @@ namespace Player
             GameObject gotya = pop.tapGroup[(int)PackagePop.eTapGroup.GotyaTap];
             SceneKit.Fill(SceneKit.Add(gotya, typeof(PK_GotyaTicket), "PK_GotyaTicket"), 1, false);
             SceneKit.Fill(SceneKit.Add(gotya, typeof(PKBoyTicketUnit), "PKBoyTicketUnit"), 1, false);
-        }
-
-        /// <summary>A popup or unit the code Instantiates: a prefab template instead of the blank object in the scene.</summary>
-        private static void PopPrefab<T>(Component owner, string field, Action<T> build = null) where T : Component
-        {
-            Drop(owner, field);
-            T prefab = SceneKit.Prefab<T>();
-            build?.Invoke(prefab);
-            SceneKit.Set(owner, field, prefab);
-        }
-
-        /// <summary>Puts away the blank object Fill gave a field, so it is neither found nor run in the scene.</summary>
-        private static void Drop(Component owner, string field)
-        {
-            if (SceneKit.Get(owner, field) is Component blank && blank && blank.gameObject != owner.gameObject)
-            {
-                blank.gameObject.SetActive(false);
-            }
-            SceneKit.Set(owner, field, null);
         }
     }
 }

@@ -93,10 +93,8 @@ namespace Player
                     Unset(characters, "NPCObject");
                     break;
                 case StorySelectionManager selections:
-                    Unset(selections, "m_SelectionObj");
-                    Unset(selections, "m_BuySelectionPop");
-                    SceneKit.Set(selections, "m_SelectionObj", SceneKit.Prefab<StorySelectionContents>());
-                    SceneKit.Set(selections, "m_BuySelectionPop", SceneKit.Prefab<StorySelectionBuyPop>());
+                    SceneKit.Template<StorySelectionContents>(selections, "m_SelectionObj");
+                    SceneKit.Template<StorySelectionBuyPop>(selections, "m_BuySelectionPop");
                     break;
                 case StoryCompetitionObject competition:
                     SceneKit.Items(competition, "labelArr", 2);

@@ -31,7 +31,7 @@ namespace Player
             switch (c)
             {
                 case WaitRoomSceneManager room:
-                    room.endingAlertToast = WaitRoomPrefab(room, room.endingAlertToast);
+                    room.endingAlertToast = SceneKit.Template(room, room.endingAlertToast);
                     SceneKit.Set(room.waitRoomManager, "m_WaitPlaceObjs", new WaitPlaceController[] { room.myRoomContents, room.outSideContents });
                     room.myRoomContents.placeType = WaitPlaceManager.eWaitPlaceType.MyRoom;
                     room.outSideContents.placeType = WaitPlaceManager.eWaitPlaceType.OutSide;
@@ -51,14 +51,14 @@ namespace Player
                     toggles[1].waitPlaceType = WaitPlaceManager.eWaitPlaceType.OutSide;
                     break;
                 case InviteBoyManager invite:
-                    invite.girlUnit = WaitRoomPrefab(invite, invite.girlUnit);
+                    invite.girlUnit = SceneKit.Template(invite, invite.girlUnit);
                     invite.girlPosX = new[] { 0f, -150f };
                     break;
                 case MyRoomContents myRoom:
-                    myRoom.girlUnit = WaitRoomPrefab(myRoom, myRoom.girlUnit);
+                    myRoom.girlUnit = SceneKit.Template(myRoom, myRoom.girlUnit);
                     break;
                 case MyRoomCheckToastAlert toasts:
-                    toasts.goldToastPop = WaitRoomPrefab(toasts, toasts.goldToastPop);
+                    toasts.goldToastPop = SceneKit.Template(toasts, toasts.goldToastPop);
                     break;
                 case MentBubbleManager bubbles when SceneKit.Get(bubbles, "m_BoyBubbleContents") == SceneKit.Get(bubbles, "m_GirlBubbleContents"):
                     // Each speaker has a bubble of its own.
@@ -78,24 +78,24 @@ namespace Player
                     SceneKit.Items(mission, "stateBtnArr", 3);
                     break;
                 case SpecialAttendancePop attendance:
-                    attendance.attendUnit = WaitRoomPrefab(attendance, attendance.attendUnit);
+                    attendance.attendUnit = SceneKit.Template(attendance, attendance.attendUnit);
                     break;
                 case SpecialAttendanceUnit day:
                     day.UIColor = new[] { Color.gray, Color.white, Color.gray, Color.white };
                     break;
                 case SpecialRewardPop reward:
-                    reward.missionUnit = WaitRoomPrefab(reward, reward.missionUnit);
+                    reward.missionUnit = SceneKit.Template(reward, reward.missionUnit);
                     break;
                 case SpecialRewardMissionUnit mission:
                     mission.completeStateSpriteName = new[] { "mission_state_1", "mission_state_2" };
                     mission.goldStateSpriteName = new[] { "mission_gold_1", "mission_gold_2" };
                     break;
                 case InvitePop_CharacterManager invitePop:
-                    SceneKit.Set(invitePop, "m_ContentsPrefab", WaitRoomPrefab(invitePop, (InvitePopupContents)SceneKit.Get(invitePop, "m_ContentsPrefab")));
+                    SceneKit.Template<InvitePopupContents>(invitePop, "m_ContentsPrefab");
                     SceneKit.Set(invitePop, "m_InviteBoyInfo", WaitRoomBoys<InvitePop_CharacterManager.InviteBoyInfo>());
                     break;
                 case InviteTicketPop_CharacterManager ticketPop:
-                    SceneKit.Set(ticketPop, "m_ContentsPrefab", WaitRoomPrefab(ticketPop, (InviteTicketPopupContents)SceneKit.Get(ticketPop, "m_ContentsPrefab")));
+                    SceneKit.Template<InviteTicketPopupContents>(ticketPop, "m_ContentsPrefab");
                     SceneKit.Set(ticketPop, "m_InviteBoyInfo", WaitRoomBoys<InviteTicketPop_CharacterManager.InviteBoyInfo>());
                     break;
                 case InvitePopupContents inviteUnit:
@@ -105,7 +105,7 @@ namespace Player
                     SceneKit.Items(ticketUnit, "m_Btns", 3);
                     break;
                 case LikePointCheckPopup likePop:
-                    likePop.boyUnit = WaitRoomPrefab(likePop, likePop.boyUnit);
+                    likePop.boyUnit = SceneKit.Template(likePop, likePop.boyUnit);
                     break;
                 case LikePointCheckUnit likeUnit:
                     likeUnit.typeColorArr = new[] { Color.gray, Color.black, Color.gray, Color.black };
@@ -157,19 +157,6 @@ namespace Player
             {
                 SceneKit.Fill(SceneKit.Add(root, type, type.Name), 2);
             }
-        }
-
-        /// <summary>
-        /// A prefab template for a field that Fill gave a scene object of its own: that object goes (it would
-        /// run in the scene), the template takes its place.
-        /// </summary>
-        private static T WaitRoomPrefab<T>(Component owner, T made) where T : Component
-        {
-            if (made && made.transform.parent == owner.transform)
-            {
-                Object.DestroyImmediate(made.gameObject);
-            }
-            return SceneKit.Prefab<T>();
         }
 
         private static RPopupController WaitRoomPopup(Type type, WaitRoomSceneManager.eWaitRoomPopType pop)
