@@ -9,40 +9,8 @@ using static CommonDefine;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 
-public class RoomsTests : TestWorld, IDisposable
+public class RoomsTests : TestWorld
 {
-    /// <summary>Exceptions the game's scripts logged while the test ran.</summary>
-    private static readonly List<string> s_Exceptions = new List<string>();
-
-    static RoomsTests()
-    {
-        Application.logMessageReceived += (text, stack, type) =>
-        {
-            if (type == LogType.Exception)
-            {
-                s_Exceptions.Add(text);
-            }
-        };
-    }
-
-    public RoomsTests()
-    {
-        s_Exceptions.Clear();
-    }
-
-    /// <summary>Every job runs without an exception in the game's scripts.</summary>
-    void IDisposable.Dispose()
-    {
-        try
-        {
-            Assert.Empty(s_Exceptions);
-        }
-        finally
-        {
-            Dispose();
-        }
-    }
-
     private static void Open(eScene scene)
     {
         GameBase.Instance.sceneManager.OnChangeScene(scene);

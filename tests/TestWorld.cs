@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using Player;
@@ -14,19 +15,36 @@ public abstract class TestWorld : IDisposable
 {
     protected readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 
+    /// <summary>Exceptions the game's scripts threw into the player loop while the test ran.</summary>
+    protected static readonly List<string> Exceptions = new List<string>();
+
+    static TestWorld()
+    {
+        Application.logMessageReceived += (text, stack, type) =>
+        {
+            if (type == LogType.Exception)
+            {
+                Exceptions.Add(text);
+            }
+        };
+    }
+
     protected TestWorld()
     {
         Clear();
+        Exceptions.Clear();
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", SaveFolder);
     }
 
     public void Dispose()
     {
+        string thrown = string.Join("\n", Exceptions);
         Clear();
         if (Directory.Exists(SaveFolder))
         {
             Directory.Delete(SaveFolder, true);
         }
+        Assert.True(thrown.Length == 0, "the game threw: " + thrown);
     }
 
     private static void Clear()

@@ -9,25 +9,6 @@ using Object = UnityEngine.Object;
 
 public class WaitRoomTests : TestWorld
 {
-    /// <summary>Exceptions the game's scripts logged during the running test.</summary>
-    private static readonly List<string> s_Exceptions = new List<string>();
-
-    static WaitRoomTests()
-    {
-        Application.logMessageReceived += (text, stack, type) =>
-        {
-            if (type == LogType.Exception)
-            {
-                s_Exceptions.Add(text);
-            }
-        };
-    }
-
-    public WaitRoomTests()
-    {
-        s_Exceptions.Clear();
-    }
-
     /// <summary>
     /// A returning guest player with a name and the prologue done, booted and taken to the wait room. Unless
     /// asked for, today's special attendance and its prize count as taken, so no start popup opens.
@@ -101,11 +82,6 @@ public class WaitRoomTests : TestWorld
         Assert.True(lines.Any(line => text.Length > 0 && line.StartsWith(text)), "bubble says: " + text);
     }
 
-    private static void NoExceptions()
-    {
-        Assert.Empty(s_Exceptions);
-    }
-
     [Fact]
     public void TheWaitRoomShowsItsPlacesTheGirlsBubbleAndStartsTheNextEpisode()
     {
@@ -129,7 +105,6 @@ public class WaitRoomTests : TestWorld
         Tap("CommonPop.OnCancel");
         Tap("WaitPlaceManager.OnChangeTapBtn:OutSide");
         Assert.True(room.outSideContents.gameObject.activeSelf);
-        NoExceptions();
 
         Tap("WaitRoomSceneManager.OnStartEpisodeBtn");
         Assert.Equal("Scene_Story", ActiveScene);
@@ -150,7 +125,6 @@ public class WaitRoomTests : TestWorld
         Assert.Equal(eCharacterType.boy_3, boy.thisCharacterType);
         var boyBubble = (MentBubbleContents)SceneKit.Get(Find<MentBubbleManager>(), "m_BoyBubbleContents");
         AssertSays(boyBubble, "This place feels calm.", "Did you sleep well?");
-        NoExceptions();
     }
 
     [Fact]
@@ -186,7 +160,6 @@ public class WaitRoomTests : TestWorld
         Assert.Equal("0", Data.GetData("MissionOfferWall"));
         Assert.Equal("False", Data.GetData("GetReward_OfferWall"));
         Assert.True(Find<DailyMissionPop>().stateBtnArr[0].activeSelf);
-        NoExceptions();
     }
 
     [Fact]
@@ -212,7 +185,6 @@ public class WaitRoomTests : TestWorld
         Assert.Equal("X200", prize.prizeValueLabel.text);
         Tap("SpecialAttendPrizePop.OnOk");
         Assert.Null(Find<SpecialAttendPrizePop>());
-        NoExceptions();
     }
 
     [Fact]
@@ -239,7 +211,6 @@ public class WaitRoomTests : TestWorld
         Assert.NotNull(Find<SpecialAttendancePop>());
         Assert.Equal("1", Data.GetData("SpecialAttendDayCheck"));
         Assert.Equal(tickets + 1, int.Parse(Data.GetData("CanGotyaValue", "0")));
-        NoExceptions();
     }
 
     [Fact]
@@ -263,7 +234,6 @@ public class WaitRoomTests : TestWorld
         Frames(90);
         Assert.Null(Find<DailyAttendancePop>());
         Assert.Equal(1200, Gold);
-        NoExceptions();
     }
 
     [Fact]
@@ -271,7 +241,6 @@ public class WaitRoomTests : TestWorld
     {
         EnterWaitRoom(true, ("SpecialAttendDayCheck", "4"), ("DailyAttendDay", YESTERDAY));
         Assert.Null(Find<DailyAttendancePop>());
-        NoExceptions();
     }
 
     [Fact]
@@ -302,7 +271,6 @@ public class WaitRoomTests : TestWorld
         Press(units.Single(u => u.name.StartsWith("3_Gotya")), "OnGetCompleteReward");
         Assert.Equal(400, Gold);
         Assert.Equal("0", Data.GetData("GetSpecialRewardGotya", "0"));
-        NoExceptions();
     }
 
     [Fact]
@@ -323,7 +291,6 @@ public class WaitRoomTests : TestWorld
 
         Assert.Equal("boy_2", Data.GetData("CurInviteBoy"));
         Assert.Equal(eCharacterType.boy_2, All<BoyObjectUnit>().Single().thisCharacterType);
-        NoExceptions();
     }
 
     [Fact]
@@ -343,7 +310,6 @@ public class WaitRoomTests : TestWorld
         Assert.Equal("true", Data.GetData("boy_5_isInvite"));
         Assert.Equal("boy_5", Data.GetData("CurInviteBoy"));
         Assert.Null(Find<InviteTicketPop_CharacterManager>());
-        NoExceptions();
     }
 
     [Fact]
@@ -365,7 +331,6 @@ public class WaitRoomTests : TestWorld
         Assert.Equal(200, Gold);
         Assert.Equal("true", Data.GetData("BuySelectionHint_boy_1"));
         Assert.Equal("Owned", hint.haveStateLabel.text);
-        NoExceptions();
     }
 
     [Fact]
@@ -380,7 +345,6 @@ public class WaitRoomTests : TestWorld
         Assert.Equal(100, Gold);
         Assert.Equal("false", Data.GetData("BuySelectionHint_boy_2", "false"));
         Assert.Contains("Not enough gold. Go to the shop?", CommonPopText);
-        NoExceptions();
     }
 
     /// <summary>The hint shop's units, one per boy in order, as the popup shows them.</summary>
