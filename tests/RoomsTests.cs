@@ -212,8 +212,6 @@ public class RoomsTests : TestWorld
         {
             PlayerPrefs.SetString("ISBuyAlbumStory_Album_Nineteen_1_" + (eCharacterType)i, "true");
         }
-        // A fresh start: the sign-in that TwitterManager keeps in a static is not left over from another test.
-        typeof(TwitterManager).GetField("IsTwitterAuntifivated", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         OpenAlbumChapter();
         Tap("AlbumStoryController.OnShowFullIllust");
         FullIllustController illust = Find<FullIllustController>();

@@ -18,17 +18,7 @@ public class ShopTests : TestWorld, IDisposable
     {
         Application.logMessageReceived -= Record;
         BecomeInappManager.TestApprovePurchases = false;
-        ForgetTwitterSignIn();
         base.Dispose();
-    }
-
-    /// <summary>
-    /// TwitterManager keeps its sign-in in a static, which would outlive this test's fresh install while the
-    /// plugin stand-in starts signed out; a post would then fail.
-    /// </summary>
-    private static void ForgetTwitterSignIn()
-    {
-        typeof(TwitterManager).GetField("IsTwitterAuntifivated", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
     }
 
     private void Record(string text, string stack, LogType type)
@@ -396,7 +386,6 @@ public class ShopTests : TestWorld, IDisposable
     [Fact]
     public void SharingGivesItsRewardOnce()
     {
-        ForgetTwitterSignIn();
         EnterMain();
         Tap("MainSceneManager.OnEventBtn");
         Tap("TwitterShareUnit.OnShareTwitter");

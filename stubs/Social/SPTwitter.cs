@@ -22,7 +22,8 @@ public class SPTwitter : SA.Common.Pattern.Singleton<SPTwitter>
     public event Action<TWResult> OnPostingCompleteAction;
 
     private bool m_IsInited;
-    private bool m_IsAuthed;
+    // The plugin keeps its sign-in for the life of the app, as the game's TwitterManager does.
+    private static bool m_IsAuthed;
 
     public void Init(string consumerKey, string consumerSecret)
     {
