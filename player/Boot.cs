@@ -24,7 +24,8 @@ namespace Player
                 SceneKit.Attach(SceneKit.Add<Transform>(root, type.Name).gameObject, type);
             }
             SceneKit.Fill(gameBase, 3);
-            gameBase.isTestMode = false;
+            // The inspector's test mode, off unless GAME_TEST_MODE=1 asks for the test tools.
+            gameBase.isTestMode = Environment.GetEnvironmentVariable("GAME_TEST_MODE") == "1";
             gameBase.NextScene = eScene.Scene_Intro;
             foreach (Component c in root.GetComponentsInChildren<MonoBehaviour>(true))
             {

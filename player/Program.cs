@@ -17,13 +17,14 @@ namespace Player
     {
         private static readonly string[] s_NewPlayer =
         {
+            "RSDKManager.onClick_button_acess",
             "RSDKManager.OnAgreementOK",
             "LoginManager.OnCheckGuest",
             "LoginManager.OnPlayGuest",
             "IntroSceneManager.OnGoNextScene",
             "MainSceneManager.OnChangeScene:Scene_WaitRoom",
             "MakeNameManager.OnOKBtn:Kim,Yuna",
-            "MakeNameManager.OnNameConfirmOK",
+            "CommonPop.OnOK",
             "StorySceneManager.OnNextEpisodePageBtn",
             "StorySceneManager.OnNextEpisodePageBtn",
             "StoryPrologueEndObj.OnEndObject",
@@ -56,24 +57,40 @@ namespace Player
             return exceptions == 0 ? 0 : 1;
         }
 
-        /// <summary>Calls the handler of the first active script of that type, as its button would.</summary>
+        /// <summary>
+        /// Calls the handler of an active script, as its button would: "Script.Handler" taps the first of its
+        /// type, "Script[n].Handler" the n-th (from 0) in the order the scene holds them. A GameObject
+        /// parameter takes the script's own object, as the button passes itself.
+        /// </summary>
         public static bool Tap(string tap)
         {
             string[] parts = tap.Split(new[] { ':' }, 2);
             string[] names = parts[0].Split('.');
             string[] args = parts.Length > 1 ? parts[1].Split(',') : new string[0];
             Console.WriteLine("[Player] tap " + tap);
-            Type type = typeof(GameBase).Assembly.GetType(names[0]);
-            var target = type == null ? null : Object.FindObjectOfType(type) as MonoBehaviour;
+            string[] script = names[0].TrimEnd(']').Split('[');
+            int index = script.Length > 1 ? int.Parse(script[1]) : 0;
+            Type type = typeof(GameBase).Assembly.GetType(script[0]);
+            Object[] found = type == null ? new Object[0] : Object.FindObjectsOfType(type);
+            var target = index < found.Length ? found[index] as MonoBehaviour : null;
             if (target == null)
             {
                 Console.WriteLine("[Player] nothing to tap: no active " + names[0]);
                 return false;
             }
+            // A purchase is completed by the store alone: of the in-app manager, only the store request is a button.
+            if (type == typeof(RInappManager) && names[1] != "InAppPurchase")
+            {
+                Console.WriteLine("[Player] not a button: " + parts[0]);
+                return false;
+            }
             MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .First(m => m.Name == names[1] && m.GetParameters().Length == args.Length);
+                .First(m => m.Name == names[1] && m.GetParameters().Count(p => p.ParameterType != typeof(GameObject)) == args.Length);
+            int next = 0;
             object[] values = method.GetParameters()
-                .Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i]) : Convert.ChangeType(args[i], p.ParameterType))
+                .Select(p => p.ParameterType == typeof(GameObject) ? target.gameObject
+                    : p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[next++])
+                    : Convert.ChangeType(args[next++], p.ParameterType))
                 .ToArray();
             try
             {
