@@ -301,9 +301,7 @@ public class RoomsTests : TestWorld
         Assert.Equal(7, stories.Length);
         Assert.Equal(2, stories.Count(u => u.spriteArr[0].gameObject.activeSelf));
 
-        MiniStoryBtnUnit second = stories.First(u => u.storyNum == 2);
-        second.OnSelectStoryBtn(2);
-        Frames(30);
+        Tap("MiniStoryBtnUnit[1].OnSelectStoryBtn:2");
         Assert.Equal("true", Data.GetData("IsOpenMiniStory_boy_2", "false"));
         MiniStoryNarrationUnit narration = Find<MiniStoryNarrationUnit>();
         Assert.Equal("Day 2 Memories", narration.titleLabel.text);
@@ -329,8 +327,7 @@ public class RoomsTests : TestWorld
         PlayerPrefs.SetString("SpecialAttendDayCheck", "0");
         Boot();
         Open(eScene.Scene_MiniStory);
-        Object.FindObjectsOfType<MiniStoryBtnUnit>().First(u => u.storyNum == 2).OnSelectStoryBtn(2);
-        Frames(30);
+        Tap("MiniStoryBtnUnit[1].OnSelectStoryBtn:2");
         Assert.Equal("false", Data.GetData("IsOpenMiniStory_boy_2", "false"));
         Assert.False(Find<MiniStorySceneManager>().miniStoryPageCtrl.gameObject.activeSelf);
     }

@@ -13,7 +13,13 @@ public class StartTests : TestWorld
         Assert.True(gameBase.SDKManager.accessPermissionObj.activeSelf);
         Assert.Equal("OK", Localization.Get("COMMON_OK"));
 
+        Tap("RSDKManager.onClick_button_acess");
         Tap("RSDKManager.OnAgreementOK");
+        Assert.Equal("Scene_Intro", ActiveScene);
+
+        // The next start keeps the permission and goes on without asking.
+        Restart();
+        Assert.False(GameBase.Instance.SDKManager.accessPermissionObj.activeSelf);
         Assert.Equal("Scene_Intro", ActiveScene);
     }
 
@@ -43,9 +49,10 @@ public class StartTests : TestWorld
         Tap("MakeNameManager.OnOKBtn:,");
         Assert.Contains("Please enter a name.", GameBase.Instance.popupManager.commonPopupObj.mentLabel.text);
         Assert.Equal(string.Empty, Data.GetData("GirlFirstlName"));
+        Tap("CommonPop.OnOK");
 
         Tap("MakeNameManager.OnOKBtn:Kim,Yuna");
-        Tap("MakeNameManager.OnNameConfirmOK");
+        Tap("CommonPop.OnOK");
         Assert.Equal("Kim", Data.GetData("GirlFirstlName"));
         Assert.Equal("Yuna", Data.GetData("GirlLastlName"));
         Assert.Contains(ActiveScene, new[] { "Scene_Prologue", "Scene_Story" });
@@ -150,12 +157,13 @@ public class SettingsTests : TestWorld
     public void TestToolsWorkOnlyInTestMode()
     {
         GameBase gameBase = Boot();
-        gameBase.topBarManager.gameObject.SetActive(true);
         Assert.False(gameBase.testPop.activeSelf);
 
-        gameBase.isTestMode = true;
-        gameBase.gameObject.SetActive(false);
-        gameBase.gameObject.SetActive(true);
+        // The player's test-mode setting, as the inspector's check box.
+        Environment.SetEnvironmentVariable("GAME_TEST_MODE", "1");
+        gameBase = Restart();
+        Environment.SetEnvironmentVariable("GAME_TEST_MODE", null);
+        Assert.True(gameBase.isTestMode);
         Assert.True(gameBase.testPop.activeSelf);
         string gold = gameBase.goodsManager.canBuyValue;
         Tap("TestPopup.OnAddGoldBtn");

@@ -39,11 +39,10 @@ public class StoryTests : TestWorld
         get { return ((UILabel)SceneKit.Get(Find<StoryScriptManager>(), "m_ScriptLabel")).text; }
     }
 
-    /// <summary>Presses the choice button with that index.</summary>
+    /// <summary>Presses the choice button with that index, as the player taps the n-th choice.</summary>
     private static void Choose(int index)
     {
-        Object.FindObjectsOfType(typeof(StorySelectionContents)).Cast<StorySelectionContents>().First(s => s.curSelectionIndex == index).OnSelectSelection();
-        Frames(90);
+        Tap("StorySelectionContents[" + index + "].OnSelectSelection");
     }
 
     /// <summary>Taps each end object's button once it can be closed; the story's rewards are granted at the last.</summary>

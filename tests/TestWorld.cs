@@ -92,6 +92,14 @@ public abstract class TestWorld : IDisposable
         return gameBase;
     }
 
+    /// <summary>Quits the game and starts it again on the same save.</summary>
+    protected static GameBase Restart()
+    {
+        Application.Quit();
+        Clear();
+        return Boot();
+    }
+
     /// <summary>Boots and agrees to the permission popup, which opens the intro.</summary>
     protected static GameBase BootToIntro()
     {
