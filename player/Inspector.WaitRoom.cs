@@ -13,7 +13,7 @@ namespace Player
         {
             (typeof(InvitePop_CharacterManager), false),
             (typeof(LikePointCheckPopup), false),
-            (typeof(RPopupController), false),
+            (typeof(BuyHintPop), false),
             (typeof(SpecialAttendancePop), true),
             (typeof(SpecialAttendPrizePop), true),
             (typeof(ChoiceHisRoomPop), false),
@@ -110,6 +110,10 @@ namespace Player
                 case LikePointCheckUnit likeUnit:
                     likeUnit.typeColorArr = new[] { Color.gray, Color.black, Color.gray, Color.black };
                     break;
+                case BuyHintPop hintPop:
+                    // The hint shop: one unit per boy.
+                    SceneKit.Items(hintPop, "hintUnits", 6);
+                    break;
                 case BuyHintUnit hintUnit:
                     SceneKit.Items(hintUnit, "haveStateObj", 2);
                     break;
@@ -163,14 +167,6 @@ namespace Player
         {
             RPopupController popup = (RPopupController)SceneKit.Prefab(type);
             popup.gameObject.name = pop.ToString();
-            if (pop == WaitRoomSceneManager.eWaitRoomPopType.BuyHintPop)
-            {
-                // The hint shop: one unit per boy under the popup.
-                for (int i = 0; i < 6; i++)
-                {
-                    SceneKit.Fill(SceneKit.Add<BuyHintUnit>(popup.gameObject, "BuyHintUnit" + i), 1, false);
-                }
-            }
             return popup;
         }
 

@@ -324,7 +324,7 @@ public class WaitRoomTests : TestWorld
         Assert.Contains(boys, b => b.attractiveValue.text == "50" && b.characterName.text == "Alex Carter");
 
         Tap("LikePointCheckPopup.OnBuyHintPopBtn");
-        BuyHintUnit hint = ShowHintUnits()[0];
+        BuyHintUnit hint = UnitOf<BuyHintUnit>(eCharacterType.boy_1);
         Assert.Equal("300", hint.haveStateLabel.text);
         Press(hint, "OnBuyHintBtn");
         Tap("CommonPop.OnOK");
@@ -339,23 +339,11 @@ public class WaitRoomTests : TestWorld
         EnterWaitRoom(true, ("CanBuyValue", "100"));
 
         Tap("WaitRoomSceneManager.OnOpenBuyHintPop");
-        BuyHintUnit hint = ShowHintUnits()[1];
+        BuyHintUnit hint = UnitOf<BuyHintUnit>(eCharacterType.boy_2);
         Press(hint, "OnBuyHintBtn");
         Tap("CommonPop.OnOK");
         Assert.Equal(100, Gold);
         Assert.Equal("false", Data.GetData("BuySelectionHint_boy_2", "false"));
         Assert.Contains("Not enough gold. Go to the shop?", CommonPopText);
-    }
-
-    /// <summary>The hint shop's units, one per boy in order, as the popup shows them.</summary>
-    private static BuyHintUnit[] ShowHintUnits()
-    {
-        BuyHintUnit[] units = All<BuyHintUnit>();
-        Assert.Equal(6, units.Length);
-        for (int i = 0; i < units.Length; i++)
-        {
-            units[i].SetUnitObj((eCharacterType)i);
-        }
-        return units;
     }
 }
