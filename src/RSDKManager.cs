@@ -253,7 +253,8 @@ Debug.Log("=======OnChangeScene_2");
     /// </summary>
     public void DoShowVideo(Action _showCompleteEvent, Action _closeEvent)
     {
-        Singleton<Day7GlobalVideoAdManager>.Instance.Day7VideoAdFinished = _showCompleteEvent;
+        m_VideoCompleteEvent = _showCompleteEvent;
+        Singleton<Day7GlobalVideoAdManager>.Instance.Day7VideoAdFinished = BecomeVideoAdsFinished;
         Singleton<Day7GlobalVideoAdManager>.Instance.Day7VideoAdClosed = _closeEvent;
         Singleton<Day7GlobalVideoAdManager>.Instance.ShowVideoAd();
     }

@@ -165,7 +165,7 @@ public class ShopTests : TestWorld, IDisposable
         Assert.NotNull(Popup<ItemRewardPop>());
     }
 
-    // J23: the free-charge video adds its gold and counts towards the day's five.
+    // J23, J30: the free-charge video adds its gold, counts towards the day's five and once as a rewarded video.
     [Fact]
     public void TheFreeChargeVideoAddsGoldAndCountsForTheDay()
     {
@@ -175,6 +175,7 @@ public class ShopTests : TestWorld, IDisposable
 
         Assert.Equal("60", Gold);
         Assert.Equal("1", Data.GetData("MissionChargePopMovAds", "0"));
+        Assert.Equal("1", Data.GetData("MissionMovAds", "0"));
         Assert.Equal("1/5", Popup<ChargeGoodsPop>().videoCountLabel.text);
     }
 
