@@ -226,6 +226,7 @@ public class DateTipBoxController : MonoBehaviour
 		{
 			Singleton<GameBase>.Instance.dataManager.storyData.SetStoryResourceData(scriptType, resultStoryPath, CommonDefine.eStoryInfoType.SpecialEpisodeStoryInfo, GetCurDateStoryInfo());
 		}
+		Singleton<GameBase>.Instance.dataManager.storyData.backScene = CommonDefine.eScene.Scene_SelectDate;
 		
 		Singleton<GameBase>.Instance.sceneManager.OnChangeScene(CommonDefine.eScene.Scene_Story);
 	}

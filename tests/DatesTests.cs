@@ -63,6 +63,7 @@ public class DatesTests : TestWorld
         Assert.Equal(eScriptType.NormalDate_2, story.scriptType);
         Assert.Equal("boy_3", story.storyInfo.StoryKey);
         Assert.Equal(eCharacterType.boy_3, Data.characterData.selectDateBoy);
+        Assert.Equal(eScene.Scene_SelectDate, Data.storyData.backScene);
     }
 
     [Fact]
