@@ -56,6 +56,7 @@ public class StoryPrologueEndObj : StoryObjectUnit
 		
 		Singleton<GameBase>.Instance.dataManager.storyData.isCompletePrologue = true;
 		
+		StorySceneManager.Instance.InitForNexStory();
 		StorySceneManager.Instance.SetNextPageColliderEnable(true);
 	}
 	
@@ -76,6 +77,7 @@ public class StoryPrologueEndObj : StoryObjectUnit
 			
 			Singleton<GameBase>.Instance.dataManager.storyData.isCompletePrologue = true;
 			
+			StorySceneManager.Instance.InitForNexStory();
 			StorySceneManager.Instance.SetNextPageColliderEnable(true);
 		}
 		else

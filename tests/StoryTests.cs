@@ -86,6 +86,16 @@ public class StoryTests : TestWorld
 
         Assert.Equal("Scene_WaitRoom", ActiveScene);
         Assert.True(Data.storyData.isCompletePrologue);
+
+        // The record's replay starts on the first page again and leaves to the record.
+        GameBase.Instance.sceneManager.OnChangeScene(eScene.Scene_Record, true);
+        Frames(90);
+        Tap("RecordSceneManager.ShowPrologue");
+        Assert.Equal("The first day at a new school.", Line);
+        Tap("StorySceneManager.OnNextEpisodePageBtn");
+        Tap("StorySceneManager.OnNextEpisodePageBtn");
+        Tap("StoryPrologueEndObj.OnEndObject");
+        Assert.Equal("Scene_Record", ActiveScene);
     }
 
     [Fact]
