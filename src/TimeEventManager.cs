@@ -5,10 +5,13 @@ using UnityEngine;
 using MelviRia;
 
 /// <summary>
-/// Asks the event server for the time events and raises OnHasEvent for each one running now.
+/// Asks the event server for the time events and raises OnHasEvent for each one running now that
+/// this player has not had yet; the ids raised are kept in the save.
 /// </summary>
 public class TimeEventManager : Singleton<TimeEventManager>
 {
+    private const string RAISED_EVENTS_KEY = "RaisedTimeEvents";
+
     public event Action<DataServerEvent> OnHasEvent;
 
     public void CheckEvent()
@@ -32,6 +35,7 @@ public class TimeEventManager : Singleton<TimeEventManager>
 
         JSONObject eventList = new JSONObject(www.text);
         DateTime now = DateTime.Now;
+        DataManager dataManager = Singleton<GameBase>.Instance.dataManager;
 
         for (int i = 0; i < eventList.list.Count; i++)
         {
@@ -41,8 +45,11 @@ public class TimeEventManager : Singleton<TimeEventManager>
             DateTime startTime = DateTime.Parse(serverEvent.evtStartTime, CultureInfo.InvariantCulture);
             DateTime endTime = DateTime.Parse(serverEvent.evtEndTime, CultureInfo.InvariantCulture);
 
-            if (startTime <= now && now <= endTime && OnHasEvent != null)
+            string raised = dataManager.GetData(RAISED_EVENTS_KEY, string.Empty);
+            if (startTime <= now && now <= endTime && OnHasEvent != null
+                && Array.IndexOf(raised.Split(','), serverEvent.evtId) < 0)
             {
+                dataManager.SaveCurData(RAISED_EVENTS_KEY, raised + serverEvent.evtId + ",");
                 OnHasEvent(serverEvent);
             }
         }

@@ -31,9 +31,10 @@ public class ShopTests : TestWorld, IDisposable
         return m_Log.Any(line => line.Contains(text));
     }
 
-    /// <summary>A returning guest with a name and the prologue done, booted to the main menu.</summary>
+    /// <summary>A returning guest with a name, the prologue done and the server's running event had, booted to the main menu.</summary>
     private static void EnterMain()
     {
+        PlayerPrefs.SetString("RaisedTimeEvents", "welcome-event,");
         PlayerPrefs.SetString("LoginType", "Guest");
         PlayerPrefs.SetString("GirlFirstlName", "Kim");
         PlayerPrefs.SetString("GirlLastlName", "Yuna");
@@ -312,32 +313,27 @@ public class ShopTests : TestWorld, IDisposable
         Assert.Equal("0", Gold);
     }
 
-    // J28: a server time event running now pays its rewards on entering the main menu.
+    // J28: the server's running time event pays its rewards on entering the main menu, once per player.
     [Fact]
-    public void AServerTimeEventPaysOutOnTheMainMenu()
+    public void AServerTimeEventPaysOutOnceOnTheMainMenu()
     {
         PlayerPrefs.SetString("LoginType", "Guest");
         PlayerPrefs.SetString("GirlFirstlName", "Kim");
         BootToIntro();
-        // The server's table keeps the event, so it runs only two seconds, which the test then waits out.
-        DateTime end = DateTime.Now.AddSeconds(2);
-        GameServer.AddEvent("shop-event", "Shop test event", DateTime.Now.AddMinutes(-1), end, (0, 500, "Event gold"), (1, 3, "Event tickets"));
-        try
-        {
-            Tap("IntroSceneManager.OnGoNextScene");
-            Assert.Equal("500", Gold);
-            Assert.Equal("3", Tickets);
-            GetEventItemRewardPop reward = Popup<GetEventItemRewardPop>();
-            Assert.Equal("500 gold", reward.itemGetInfoLabel.text);
-            Assert.Equal("Event gold", reward.itemDescLabel.text);
-        }
-        finally
-        {
-            while (DateTime.Now <= end)
-            {
-                System.Threading.Thread.Sleep(50);
-            }
-        }
+        Tap("IntroSceneManager.OnGoNextScene");
+        Assert.Equal("300", Gold);
+        Assert.Equal("2", Tickets);
+        Assert.Equal("1", Data.GetData("CanOpenKeyValue", "0"));
+        GetEventItemRewardPop reward = Popup<GetEventItemRewardPop>();
+        Assert.Equal("300 gold", reward.itemGetInfoLabel.text);
+        Assert.Equal("Welcome gold", reward.itemDescLabel.text);
+
+        Tap("MainSceneManager.OnGoRecordSceneBtn");
+        GameBase.Instance.sceneManager.OnChangeScene(eScene.Scene_Main, true);
+        Frames(90);
+        Assert.Equal("Scene_Main", ActiveScene);
+        Assert.Equal("300", Gold);
+        Assert.Equal("2", Tickets);
     }
 
     // J30: the icon ad on the main menu (hidden under popups), the front ad from the second launch, the mid ad.

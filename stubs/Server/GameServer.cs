@@ -53,6 +53,9 @@ public static class GameServer
         // compIdx is the row of Datas/{L}/CouponData that the game pays out.
         AddCoupon("WELCOME-GIFT", DateTime.MaxValue, (0, 100));
         AddCoupon("SPRING-2017", new DateTime(2017, 6, 30, 23, 59, 59), (0, 100));
+        // One event always running, with each reward kind of TimeEventCheckManager: 0 gold, 1 gotya ticket, 2 album key.
+        AddEvent("welcome-event", "Welcome event", new DateTime(2017, 1, 1), DateTime.MaxValue,
+            (0, 300, "Welcome gold"), (1, 2, "Welcome gotya tickets"), (2, 1, "Welcome album key"));
     }
 
     /// <summary>
