@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
@@ -18,6 +19,9 @@ public static class GameServer
     public const string DEFAULT_URL = "http://127.0.0.1:8642/";
     public const string EVENT_TIME_FORMAT = "yyyy-MM-dd HH:mm:ss";
     public const string APP_ID = "com.example.game";
+
+    /// <summary>The coupon uses, one "CODE user" a line, kept beside the PlayerPrefs so they last between runs.</summary>
+    private const string COUPON_USES_FILE_NAME = "CouponUses.txt";
 
     // Coupon answers: success, or one of the failure codes that the game shows.
     public const string COUPON_OK = "OK";
@@ -39,7 +43,6 @@ public static class GameServer
     {
         public DateTime Expires;
         public (int compIdx, int compCnt)[] Rewards;
-        public HashSet<string> UsedBy = new HashSet<string>();
     }
 
     private static readonly object s_Lock = new object();
@@ -122,7 +125,7 @@ public static class GameServer
     }
 
     /// <summary>
-    /// Adds a valid coupon code; each user may use it once until it expires.
+    /// Adds a valid coupon code; each user may use it once until it expires (the uses are kept in a file).
     /// </summary>
     public static void AddCoupon(string code, DateTime expires, params (int compIdx, int compCnt)[] rewards)
     {
@@ -260,7 +263,7 @@ public static class GameServer
             {
                 return CouponFail(COUPON_EXPIRED, "Coupon expired");
             }
-            if (!coupon.UsedBy.Add(user))
+            if (!UseCoupon(NormalizeCode(code), user))
             {
                 return CouponFail(COUPON_USED, "Coupon already used");
             }
@@ -274,6 +277,19 @@ public static class GameServer
                     }).ToList() },
             });
         }
+    }
+
+    /// <summary>Records that user used code, unless the uses file has it already.</summary>
+    private static bool UseCoupon(string code, string user)
+    {
+        string path = Path.Combine(UnityEngine.Application.persistentDataPath, COUPON_USES_FILE_NAME);
+        string use = code + " " + user;
+        if (File.Exists(path) && File.ReadAllLines(path).Contains(use))
+        {
+            return false;
+        }
+        File.AppendAllLines(path, new[] { use });
+        return true;
     }
 
     private static string CouponFail(string code, string message)
