@@ -63,7 +63,14 @@ public class DatesTests : TestWorld
         Assert.Equal(eScriptType.NormalDate_2, story.scriptType);
         Assert.Equal("boy_3", story.storyInfo.StoryKey);
         Assert.Equal(eCharacterType.boy_3, Data.characterData.selectDateBoy);
-        Assert.Equal(eScene.Scene_SelectDate, Data.storyData.backScene);
+
+        // Its last page is an end illustration, kept for the record; the date then returns to the date selection.
+        Tap("StoryCoverManager.OnClose");
+        Tap("StorySceneManager.OnNextEpisodePageBtn");
+        Tap("StorySceneManager.OnNextEpisodePageBtn");
+        Assert.Equal("True", Data.GetData("OpenIllust_NormalDate_2_boy_3"));
+        Tap("StorySceneManager.OnNextEpisodePageBtn");
+        Assert.Equal("Scene_SelectDate", ActiveScene);
     }
 
     [Fact]

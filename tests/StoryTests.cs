@@ -114,9 +114,15 @@ public class StoryTests : TestWorld
         Choose(0);
         Assert.Equal("70", Data.GetData("CanBuyValue"));
         Assert.Equal("See you tomorrow, Yuna Kim.", Line);
+        Assert.Equal("2", Data.GetData("RecordMinicutArr"));
         Tap("StorySceneManager.OnNextEpisodePageBtn");
 
-        Assert.Equal(new[] { "LikePointUpObject", "StoryEndGotyaTicketPop" }, CloseEndObjects());
+        // The episode asks for the mid ad, which the wait room shows.
+        var log = new List<string>();
+        Application.LogCallback record = (text, stack, type) => log.Add(text);
+        Application.logMessageReceived += record;
+        Assert.Equal(new[] { "LikePointUpObject", "StoryEndGotyaTicketPop", "StorySpinOffObject" }, CloseEndObjects());
+        Assert.Equal("0", Data.GetData("SpinOffStory_boy_2"));
         Assert.Equal("5", Data.GetData("Boy_Attractive_Value_boy_1"));
         Assert.Equal("10", Data.GetData("Boy_Attractive_Value_boy_2"));
         Assert.Equal("1", Data.GetData("CanGotyaValue"));
@@ -124,6 +130,8 @@ public class StoryTests : TestWorld
         Assert.Equal("0", Data.GetData("StoryIndex_Episode_1_1"));
         Frames(90);
         Assert.Equal("Scene_WaitRoom", ActiveScene);
+        Application.logMessageReceived -= record;
+        Assert.Contains(log, line => line.StartsWith("BC21ADLib: mid ad shown"));
     }
 
     [Fact]
