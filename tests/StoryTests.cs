@@ -85,6 +85,16 @@ public class StoryTests : TestWorld
 
         Assert.Equal("Scene_WaitRoom", ActiveScene);
         Assert.True(Data.storyData.isCompletePrologue);
+
+        // The record's replay starts on the first page again and leaves to the record.
+        GameBase.Instance.sceneManager.OnChangeScene(eScene.Scene_Record, true);
+        Frames(90);
+        Tap("RecordSceneManager.ShowPrologue");
+        Assert.Equal("The first day at a new school.", Line);
+        Tap("StorySceneManager.OnNextEpisodePageBtn");
+        Tap("StorySceneManager.OnNextEpisodePageBtn");
+        Tap("StoryPrologueEndObj.OnEndObject");
+        Assert.Equal("Scene_Record", ActiveScene);
     }
 
     [Fact]
@@ -103,9 +113,15 @@ public class StoryTests : TestWorld
         Choose(0);
         Assert.Equal("70", Data.GetData("CanBuyValue"));
         Assert.Equal("See you tomorrow, Yuna Kim.", Line);
+        Assert.Equal("2", Data.GetData("RecordMinicutArr"));
         Tap("StorySceneManager.OnNextEpisodePageBtn");
 
-        Assert.Equal(new[] { "LikePointUpObject", "StoryEndGotyaTicketPop" }, CloseEndObjects());
+        // The episode asks for the mid ad, which the wait room shows.
+        var log = new List<string>();
+        Application.LogCallback record = (text, stack, type) => log.Add(text);
+        Application.logMessageReceived += record;
+        Assert.Equal(new[] { "LikePointUpObject", "StoryEndGotyaTicketPop", "StorySpinOffObject" }, CloseEndObjects());
+        Assert.Equal("0", Data.GetData("SpinOffStory_boy_2"));
         Assert.Equal("5", Data.GetData("Boy_Attractive_Value_boy_1"));
         Assert.Equal("10", Data.GetData("Boy_Attractive_Value_boy_2"));
         Assert.Equal("1", Data.GetData("CanGotyaValue"));
@@ -113,6 +129,8 @@ public class StoryTests : TestWorld
         Assert.Equal("0", Data.GetData("StoryIndex_Episode_1_1"));
         Frames(90);
         Assert.Equal("Scene_WaitRoom", ActiveScene);
+        Application.logMessageReceived -= record;
+        Assert.Contains(log, line => line.StartsWith("BC21ADLib: mid ad shown"));
     }
 
     [Fact]
