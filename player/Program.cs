@@ -85,7 +85,12 @@ namespace Player
                 return false;
             }
             MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .First(m => m.Name == names[1] && m.GetParameters().Count(p => p.ParameterType != typeof(GameObject)) == args.Length);
+                .FirstOrDefault(m => m.Name == names[1] && m.GetParameters().Count(p => p.ParameterType != typeof(GameObject)) == args.Length);
+            if (method == null)
+            {
+                Console.WriteLine("[Player] no " + names[1] + " with " + args.Length + " argument(s) on " + script[0]);
+                return false;
+            }
             int next = 0;
             object[] values = method.GetParameters()
                 .Select(p => p.ParameterType == typeof(GameObject) ? target.gameObject
