@@ -26,7 +26,7 @@ namespace Player
             SceneKit.Fill(gameBase, 3);
             // The inspector's test mode, off unless GAME_TEST_MODE=1 asks for the test tools.
             gameBase.isTestMode = Environment.GetEnvironmentVariable("GAME_TEST_MODE") == "1";
-            gameBase.NextScene = eScene.Scene_Intro;
+            gameBase.NextScene = eScene.Scene_BrandCover;
             foreach (Component c in root.GetComponentsInChildren<MonoBehaviour>(true))
             {
                 SceneKit.Fill(c, 1);

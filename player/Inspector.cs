@@ -58,6 +58,11 @@ namespace Player
                 case CharacterData characters:
                     SceneKit.Set(characters, "m_CharacterInfoFilePath", "JsonDatas/{0}/CharacterInfoData");
                     break;
+                case BrandCoverSceneManager brand:
+                    // The brand cover is no step to go back to.
+                    SceneKit.Set(brand, "m_NextScene", eScene.Scene_Intro);
+                    SceneKit.Set(brand, "m_IsSaveBackScene", false);
+                    break;
                 case IntroSceneManager intro:
                     SceneKit.Set(intro, "m_NextScene", eScene.Scene_Main);
                     SceneKit.Items(intro, "originSpriteArr", 3);

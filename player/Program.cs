@@ -19,6 +19,7 @@ namespace Player
         {
             "RSDKManager.onClick_button_acess",
             "RSDKManager.OnAgreementOK",
+            "BrandAniController.OnEndAni",
             "LoginManager.OnCheckGuest",
             "LoginManager.OnPlayGuest",
             "IntroSceneManager.OnGoNextScene",

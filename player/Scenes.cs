@@ -23,6 +23,7 @@ namespace Player
             { eScene.Scene_Album, typeof(AlbumSceneManager) },
             { eScene.Scene_Record, typeof(RecordSceneManager) },
             { eScene.Scene_MiniStory, typeof(MiniStorySceneManager) },
+            { eScene.Scene_BrandCover, typeof(BrandCoverSceneManager) },
         };
 
         /// <summary>Scripts a scene holds that its controller does not reference.</summary>
@@ -31,6 +32,7 @@ namespace Player
             { eScene.Scene_Intro, new[] { typeof(Intro_Global) } },
             { eScene.Scene_Main, new[] { typeof(MainScene_Global) } },
             { eScene.Scene_ResourceDown, new[] { typeof(BundleManager), typeof(ResourceDown_Global) } },
+            { eScene.Scene_BrandCover, new[] { typeof(BrandAniController) } },
         };
 
         public static void RegisterAll()

@@ -27,6 +27,7 @@ public static class CommonDefine
         Scene_Album,
         Scene_Record,
         Scene_MiniStory,
+        Scene_BrandCover,
         Undefine
     }
 

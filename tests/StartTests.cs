@@ -7,13 +7,15 @@ using static CommonDefine;
 public class StartTests : TestWorld
 {
     [Fact]
-    public void BootShowsThePermissionThenTheIntroInEnglish()
+    public void BootShowsThePermissionThenTheBrandCoverThenTheIntroInEnglish()
     {
         GameBase gameBase = Boot();
         Assert.True(gameBase.SDKManager.accessPermissionObj.activeSelf);
         Assert.Equal("OK", Localization.Get("COMMON_OK"));
 
         Tap("RSDKManager.OnAgreementOK");
+        Assert.Equal("Scene_BrandCover", ActiveScene);
+        Tap("BrandAniController.OnEndAni");
         Assert.Equal("Scene_Intro", ActiveScene);
     }
 

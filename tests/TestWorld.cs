@@ -92,11 +92,12 @@ public abstract class TestWorld : IDisposable
         return gameBase;
     }
 
-    /// <summary>Boots and agrees to the permission popup, which opens the intro.</summary>
+    /// <summary>Boots, agrees to the permission popup and lets the brand cover's animation end, which opens the intro.</summary>
     protected static GameBase BootToIntro()
     {
         GameBase gameBase = Boot();
         Tap("RSDKManager.OnAgreementOK");
+        Tap("BrandAniController.OnEndAni");
         return gameBase;
     }
 
