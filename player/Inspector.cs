@@ -68,7 +68,12 @@ namespace Player
                     SceneKit.Items(intro, "originSpriteArr", 3);
                     break;
                 case LoginManager login:
-                    SceneKit.Items(login, "loginPopArr", 4);
+                    // Its popups in eLoginPopType order, each with its script.
+                    login.loginPopArr = Array.ConvertAll(new[] { typeof(OpenSaveDataPop), typeof(GuestOpenDataPop), typeof(LoginPop), typeof(GuestLoginPop) },
+                        t => SceneKit.Fill(SceneKit.Add(login.gameObject, t, t.Name), 1).gameObject);
+                    break;
+                case LoginPop loginPop:
+                    SceneKit.Items(loginPop, "cloudBtns", 2);
                     break;
                 case SettingPopup setting:
                     setting.popupSize = new Vector2[Enum.GetValues(typeof(eLoginType)).Length];

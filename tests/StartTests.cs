@@ -23,10 +23,12 @@ public class StartTests : TestWorld
     public void AGuestGoesOnToTheMainMenuOnlyAfterLoggingIn()
     {
         BootToIntro();
+        Assert.NotNull(Find<LoginPop>());
         Tap("IntroSceneManager.OnGoNextScene");
         Assert.Equal("Scene_Intro", ActiveScene);
 
         Tap("LoginManager.OnCheckGuest");
+        Assert.NotNull(Find<GuestLoginPop>());
         Tap("LoginManager.OnPlayGuest");
         Tap("IntroSceneManager.OnGoNextScene");
         Assert.Equal("Scene_Main", ActiveScene);
@@ -92,6 +94,9 @@ public class StartTests : TestWorld
 
         PlayerPrefs.DeleteAll();
         Tap("LoginManager.OnCloud");
+        LoginManager login = Find<LoginManager>();
+        Assert.NotEqual(string.Empty, login.lastSaveDataDate);
+        Assert.Equal("A saved game from " + login.lastSaveDataDate + " was found. Load it?", Find<OpenSaveDataPop>().saveDataInfoLabel.text);
         Tap("LoginManager.OnSaveCloudDataToLocal");
         Assert.Equal("1234", Data.GetData("CanBuyValue"));
         Assert.Equal("CloudLogin", Data.GetLocalData(DataManager.LOGIN_TYPE, string.Empty));
