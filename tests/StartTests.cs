@@ -103,12 +103,17 @@ public class StartTests : TestWorld
     }
 
     [Fact]
-    public void TheServerTimeCountsANewAttendanceDay()
+    public void TheServerTimeCountsANewAttendanceDayOnce()
     {
         PlayerPrefs.SetString(eFinalSaveData.FinalDate.ToString(), DateTime.Now.AddDays(-2).ToString());
         PlayerPrefs.SetString(eCondition.AttendanceCount.ToString(), "3");
         Boot();
         Assert.True(GameBase.Instance.conditionManager.isSuccess);
+        Assert.Equal(4, GameBase.Instance.conditionManager.attendCount);
+
+        // Quitting saves the final date, so a start later the same day counts no new day.
+        Application.Quit();
+        Boot();
         Assert.Equal(4, GameBase.Instance.conditionManager.attendCount);
     }
 }

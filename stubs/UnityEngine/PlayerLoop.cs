@@ -61,12 +61,21 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Sends OnApplicationQuit to every live script, as the player does on exit.</summary>
+        /// <summary>Sends OnApplicationQuit to every live script, then disables and destroys every object, as the player does on exit.</summary>
         internal static void Quit()
         {
             foreach (MonoBehaviour mb in s_Behaviours.ToArray())
             {
                 Send(mb, "OnApplicationQuit");
+            }
+            GameObject[] roots = GameObject.s_All.Where(go => go.transform.m_Parent == null).ToArray();
+            foreach (GameObject go in roots)
+            {
+                Walk(go, false);
+            }
+            foreach (GameObject go in roots)
+            {
+                DestroyGameObject(go);
             }
         }
 
