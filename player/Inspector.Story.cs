@@ -48,6 +48,9 @@ namespace Player
                     SceneKit.Set(story, "m_IsSaveBackScene", false);
                     story.endingSelectPop = SceneKit.Prefab<StoryEndingSelectPop>();
                     break;
+                case StoryEndingSelectPop endingPop:
+                    endingPop.endingSelectUnit = SceneKit.Template(endingPop, endingPop.endingSelectUnit, 0);
+                    break;
                 case StoryDataManager data:
                     // An answer page is not a place to resume: the choice before it is asked again.
                     SceneKit.Set(data, "m_DontSaveType", new[] { eStoryObjectType.Answer });

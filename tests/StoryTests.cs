@@ -194,7 +194,8 @@ public class StoryTests : TestWorld
 
         var units = Object.FindObjectsOfType(typeof(StoryEndingSelectUnit)).Cast<StoryEndingSelectUnit>().ToList();
         Assert.Equal(new[] { eCharacterType.boy_2 }, units.Where(u => u.m_IsHappyEnding).Select(u => u.m_BoyType));
-        units.First(u => u.m_IsHappyEnding).OnSelectUnit();
+        Assert.Equal(6, units.Count);
+        Tap("StoryEndingSelectUnit[1].OnSelectUnit");
         Tap("CommonPop.OnOK");
         Tap("StoryCoverManager.OnClose");
         Assert.Equal("I love you, Yuna Kim.", Line);
