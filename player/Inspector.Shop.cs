@@ -30,6 +30,7 @@ namespace Player
                     break;
                 case MainSceneManager main:
                     SceneKit.Template<CouponPop>(main, "couponPop");
+                    SceneKit.Set(main, "bannerEventURL", "https://www.example.com/event");
                     break;
                 case PrevADPop prevAd:
                     prevAd.rewardKey = "prevADReward";

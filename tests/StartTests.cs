@@ -79,6 +79,12 @@ public class StartTests : TestWorld
         Assert.NotNull(Find<SettingPopup>());
         Tap("MainSceneManager.OnCouponBtn");
         Assert.NotNull(Find<CouponPop>());
+        string opened = null;
+        Application.LogCallback record = (text, stack, type) => opened = text.StartsWith("Application.OpenURL") ? text : opened;
+        Application.logMessageReceived += record;
+        Tap("MainSceneManager.OnBannerEvent");
+        Application.logMessageReceived -= record;
+        Assert.Equal("Application.OpenURL: https://www.example.com/event", opened);
         Tap("MainSceneManager.OnGoRecordSceneBtn");
         Assert.Equal("Scene_Record", ActiveScene);
     }
