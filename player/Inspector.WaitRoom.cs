@@ -20,7 +20,7 @@ namespace Player
             (typeof(SpecialRewardPop), false),
             (typeof(StoryEndingDissuadePop), false),
             (typeof(DailyAttendancePop), true),
-            (typeof(PackagePop), false),
+            (typeof(PackagePop), true),
             (typeof(OneWeekEventPop), false),
             (typeof(EveryDayGoldPKPop), true),
             (typeof(InviteTicketPop_CharacterManager), true),

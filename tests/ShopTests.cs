@@ -202,24 +202,28 @@ public class ShopTests : TestWorld, IDisposable
         Assert.Equal("0/5", Popup<ChargeGoodsPop>().videoCountLabel.text);
     }
 
-    // J24: the package popup of the wait room, its limited tab and the "not today" choice.
+    // J24: the package popup opens on entering the wait room, on its limited tab, until hidden for the day.
     [Fact]
-    public void ThePackagePopupCanBeHiddenForTheDay()
+    public void ThePackagePopupOpensOnEntryUntilHiddenForTheDay()
     {
-        EnterWaitRoom();
-        Tap("WaitRoomSceneManager.OnPackageBtn");
+        EnterMain();
+        Data.SaveCurData("specailAttendDay", GameBase.Instance.conditionManager.Now.ToString());
+        Data.SaveCurData("specailPrizeDay", GameBase.Instance.conditionManager.Now.ToString());
+        Tap("MainSceneManager.OnChangeScene:Scene_WaitRoom");
         PackagePop pop = Popup<PackagePop>();
         Assert.True(pop.tapGroup[(int)PackagePop.eTapGroup.LimitedTap].activeSelf);
         Assert.NotEqual(string.Empty, Data.GetData("LimitedGoldPK", string.Empty));
 
         Tap("PackagePop.OnDontShowTodayCheck:True");
-        Assert.Equal("True", Data.GetData("isShowPK", "false"));
-        var scenePop = (PackagePop)Find<WaitRoomSceneManager>().scenePopMng.m_CurScenePopup[(int)WaitRoomSceneManager.eWaitRoomPopType.PackagePop];
-        scenePop.isAutoOpen = true;
-        Assert.False(scenePop.CheckMenuallyConditionCheck());
+        Tap("PackagePop.OnClosePopup");
+        GameBase.Instance.sceneManager.OnChangeScene(eScene.Scene_WaitRoom);
+        Frames(90);
+        Assert.Null(Popup<PackagePop>());
 
         Data.SaveCurData("pkHideDay", DateTime.Now.AddDays(-1).ToString());
-        Assert.True(scenePop.CheckMenuallyConditionCheck());
+        GameBase.Instance.sceneManager.OnChangeScene(eScene.Scene_WaitRoom);
+        Frames(90);
+        Assert.NotNull(Popup<PackagePop>());
         Assert.Equal("False", Data.GetData("isShowPK", "false"));
     }
 

@@ -10,8 +10,9 @@ using Object = UnityEngine.Object;
 public class WaitRoomTests : TestWorld
 {
     /// <summary>
-    /// A returning guest player with a name and the prologue done, booted and taken to the wait room. Unless
-    /// asked for, today's special attendance and its prize count as taken, so no start popup opens.
+    /// A returning guest player with a name and the prologue done, booted and taken to the wait room. The package
+    /// popup is hidden for the day and, unless asked for, today's special attendance and its prize count as taken,
+    /// so no start popup opens.
     /// </summary>
     private static void EnterWaitRoom(bool attendedToday = true, params (string key, string value)[] saved)
     {
@@ -25,6 +26,8 @@ public class WaitRoomTests : TestWorld
             Data.SaveCurData("specailAttendDay", Today);
             Data.SaveCurData("specailPrizeDay", Today);
         }
+        Data.SaveCurData("isShowPK", "True");
+        Data.SaveCurData("pkHideDay", Today);
         foreach (var (key, value) in saved)
         {
             Data.SaveCurData(key, value == YESTERDAY ? Yesterday : value);
