@@ -7,7 +7,7 @@ namespace Player
     /// <summary>
     /// The shop's inspector values: the charge popup and its tabs (gold, gotya, packages, event page with
     /// the free-charge and share units), the package popup's tabs and units, the reward popups, the coupon
-    /// listener and the previous-ad popup of the main scene, and the time-event listener beside GameBase.
+    /// listener and the ad popups of the main scene, and the time-event listener beside GameBase.
     /// </summary>
     public static partial class Inspector
     {
@@ -34,6 +34,12 @@ namespace Player
                     break;
                 case PrevADPop prevAd:
                     prevAd.rewardKey = "prevADReward";
+                    break;
+                case CharacterGoodsPop goods:
+                    goods.goodsSpriteArr = new Texture[] { new Texture2D(4, 4), new Texture2D(4, 4) };
+                    goods.adURLArr = new[] { "https://www.example.com/goods1", "https://www.example.com/goods2" };
+                    goods.adTitleKeyArr = new[] { "GOODS_AD_TITLE_1", "GOODS_AD_TITLE_2" };
+                    SceneKit.Items(goods, "indexSpriteArr", 2);
                     break;
                 case ChargeTapUnit tap:
                     SceneKit.Items(tap, "activeTypeObj", 2);
@@ -115,8 +121,10 @@ namespace Player
             if (scene == eScene.Scene_Main)
             {
                 SceneKit.Fill(SceneKit.Add(root, typeof(CheckCouponManager), "CheckCouponManager"), 2);
-                // The main scene's popup list (eMainPop order) holds only the previous-ad popup.
-                root.GetComponent<MainSceneManager>().popupMng.m_CurScenePopup = new RPopupController[] { SceneKit.Prefab<PrevADPop>() };
+                // The main scene's popup list: the previous-ad popup first (eMainPop order), then the start popups of the ads.
+                RPopupController[] popups = { SceneKit.Prefab<PrevADPop>(), SceneKit.Prefab<BookAdPop>(), SceneKit.Prefab<CharacterGoodsPop>() };
+                popups[1].isStartPopup = popups[2].isStartPopup = true;
+                root.GetComponent<MainSceneManager>().popupMng.m_CurScenePopup = popups;
             }
         }
 

@@ -23,6 +23,8 @@ namespace Player
             "LoginManager.OnCheckGuest",
             "LoginManager.OnPlayGuest",
             "IntroSceneManager.OnGoNextScene",
+            "BookAdPop.OnClosePopup",
+            "CharacterGoodsPop.OnClosePopup",
             "MainSceneManager.OnChangeScene:Scene_WaitRoom",
             "MakeNameManager.OnOKBtn:Kim,Yuna",
             "CommonPop.OnOK",

@@ -31,8 +31,8 @@ public class ShopTests : TestWorld, IDisposable
         return m_Log.Any(line => line.Contains(text));
     }
 
-    /// <summary>A returning guest with a name and the prologue done, booted to the main menu.</summary>
-    private static void EnterMain()
+    /// <summary>A returning guest with a name and the prologue done, booted to the main menu; the ad popups that open there are closed.</summary>
+    private static void EnterMain(bool closeAds = true)
     {
         PlayerPrefs.SetString("LoginType", "Guest");
         PlayerPrefs.SetString("GirlFirstlName", "Kim");
@@ -41,6 +41,16 @@ public class ShopTests : TestWorld, IDisposable
         BootToIntro();
         Tap("IntroSceneManager.OnGoNextScene");
         Assert.Equal("Scene_Main", ActiveScene);
+        if (closeAds)
+        {
+            CloseAds();
+        }
+    }
+
+    private static void CloseAds()
+    {
+        Tap("BookAdPop.OnClosePopup");
+        Tap("CharacterGoodsPop.OnClosePopup");
     }
 
     private static void EnterWaitRoom()
@@ -321,6 +331,10 @@ public class ShopTests : TestWorld, IDisposable
     {
         PlayerPrefs.SetString("LoginType", "Guest");
         PlayerPrefs.SetString("GirlFirstlName", "Kim");
+        // The main menu's ad popups are hidden for the day, so the event's reward popup opens first.
+        PlayerPrefs.SetString("isShowBook", "True");
+        PlayerPrefs.SetString("isShowGoods", "True");
+        PlayerPrefs.SetString("bookHideDay", DateTime.Now.ToString());
         BootToIntro();
         // The server's table keeps the event, so it runs only two seconds, which the test then waits out.
         DateTime end = DateTime.Now.AddSeconds(2);
@@ -343,14 +357,25 @@ public class ShopTests : TestWorld, IDisposable
         }
     }
 
-    // J30: the icon ad on the main menu (hidden under popups), the front ad from the second launch, the mid ad.
+    // J30: the icon ad on the main menu (hidden under popups), its ad popups until hidden for the day, the front ad from the second launch, the mid ad.
     [Fact]
     public void AdsAreRequestedWhereTheCodeAsks()
     {
-        EnterMain();
+        EnterMain(false);
         Assert.True(Logged("icon ad shown"));
         Assert.False(Logged("front ad shown"));
         Assert.Equal("true", PlayerPrefs.GetString("isFirstReqADF", "false"));
+
+        Tap("BookAdPop.OnDontShowTodayCheck:True");
+        Tap("BookAdPop.OnClosePopup");
+        Tap("CharacterGoodsPop.OnNextAD");
+        Assert.Equal("More character goods", Popup<CharacterGoodsPop>().adTitleLabel.text);
+        Tap("CharacterGoodsPop.OnDontShowTodayCheck:True");
+        Tap("CharacterGoodsPop.OnClosePopup");
+        GameBase.Instance.sceneManager.OnChangeScene(eScene.Scene_Main);
+        Frames(90);
+        Assert.Null(Popup<BookAdPop>());
+        Assert.Null(Popup<CharacterGoodsPop>());
 
         m_Log.Clear();
         Tap("MainSceneManager.OnGoPrevAD");
