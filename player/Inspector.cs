@@ -58,12 +58,22 @@ namespace Player
                 case CharacterData characters:
                     SceneKit.Set(characters, "m_CharacterInfoFilePath", "JsonDatas/{0}/CharacterInfoData");
                     break;
+                case BrandCoverSceneManager brand:
+                    // The brand cover is no step to go back to.
+                    SceneKit.Set(brand, "m_NextScene", eScene.Scene_Intro);
+                    SceneKit.Set(brand, "m_IsSaveBackScene", false);
+                    break;
                 case IntroSceneManager intro:
                     SceneKit.Set(intro, "m_NextScene", eScene.Scene_Main);
                     SceneKit.Items(intro, "originSpriteArr", 3);
                     break;
                 case LoginManager login:
-                    SceneKit.Items(login, "loginPopArr", 4);
+                    // Its popups in eLoginPopType order, each with its script.
+                    login.loginPopArr = Array.ConvertAll(new[] { typeof(OpenSaveDataPop), typeof(GuestOpenDataPop), typeof(LoginPop), typeof(GuestLoginPop) },
+                        t => SceneKit.Fill(SceneKit.Add(login.gameObject, t, t.Name), 1).gameObject);
+                    break;
+                case LoginPop loginPop:
+                    SceneKit.Items(loginPop, "cloudBtns", 2);
                     break;
                 case SettingPopup setting:
                     setting.popupSize = new Vector2[Enum.GetValues(typeof(eLoginType)).Length];

@@ -19,9 +19,12 @@ namespace Player
         {
             "RSDKManager.onClick_button_acess",
             "RSDKManager.OnAgreementOK",
+            "BrandAniController.OnEndAni",
             "LoginManager.OnCheckGuest",
             "LoginManager.OnPlayGuest",
             "IntroSceneManager.OnGoNextScene",
+            "BookAdPop.OnClosePopup",
+            "CharacterGoodsPop.OnClosePopup",
             "MainSceneManager.OnChangeScene:Scene_WaitRoom",
             "MakeNameManager.OnOKBtn:Kim,Yuna",
             "CommonPop.OnOK",

@@ -31,8 +31,8 @@ public class ShopTests : TestWorld, IDisposable
         return m_Log.Any(line => line.Contains(text));
     }
 
-    /// <summary>A returning guest with a name, the prologue done and the server's running event had, booted to the main menu.</summary>
-    private static void EnterMain()
+    /// <summary>A returning guest with a name, the prologue done and the server's running event had, booted to the main menu; the ad popups that open there are closed.</summary>
+    private static void EnterMain(bool closeAds = true)
     {
         PlayerPrefs.SetString("RaisedTimeEvents", "welcome-event,");
         PlayerPrefs.SetString("LoginType", "Guest");
@@ -42,6 +42,16 @@ public class ShopTests : TestWorld, IDisposable
         BootToIntro();
         Tap("IntroSceneManager.OnGoNextScene");
         Assert.Equal("Scene_Main", ActiveScene);
+        if (closeAds)
+        {
+            CloseAds();
+        }
+    }
+
+    private static void CloseAds()
+    {
+        Tap("BookAdPop.OnClosePopup");
+        Tap("CharacterGoodsPop.OnClosePopup");
     }
 
     private static void EnterWaitRoom()
@@ -204,24 +214,28 @@ public class ShopTests : TestWorld, IDisposable
         Assert.Equal("0/5", Popup<ChargeGoodsPop>().videoCountLabel.text);
     }
 
-    // J24: the package popup of the wait room, its limited tab and the "not today" choice.
+    // J24: the package popup opens on entering the wait room, on its limited tab, until hidden for the day.
     [Fact]
-    public void ThePackagePopupCanBeHiddenForTheDay()
+    public void ThePackagePopupOpensOnEntryUntilHiddenForTheDay()
     {
-        EnterWaitRoom();
-        Tap("WaitRoomSceneManager.OnPackageBtn");
+        EnterMain();
+        Data.SaveCurData("specailAttendDay", GameBase.Instance.conditionManager.Now.ToString());
+        Data.SaveCurData("specailPrizeDay", GameBase.Instance.conditionManager.Now.ToString());
+        Tap("MainSceneManager.OnChangeScene:Scene_WaitRoom");
         PackagePop pop = Popup<PackagePop>();
         Assert.True(pop.tapGroup[(int)PackagePop.eTapGroup.LimitedTap].activeSelf);
         Assert.NotEqual(string.Empty, Data.GetData("LimitedGoldPK", string.Empty));
 
         Tap("PackagePop.OnDontShowTodayCheck:True");
-        Assert.Equal("True", Data.GetData("isShowPK", "false"));
-        var scenePop = (PackagePop)Find<WaitRoomSceneManager>().scenePopMng.m_CurScenePopup[(int)WaitRoomSceneManager.eWaitRoomPopType.PackagePop];
-        scenePop.isAutoOpen = true;
-        Assert.False(scenePop.CheckMenuallyConditionCheck());
+        Tap("PackagePop.OnClosePopup");
+        GameBase.Instance.sceneManager.OnChangeScene(eScene.Scene_WaitRoom);
+        Frames(90);
+        Assert.Null(Popup<PackagePop>());
 
         Data.SaveCurData("pkHideDay", DateTime.Now.AddDays(-1).ToString());
-        Assert.True(scenePop.CheckMenuallyConditionCheck());
+        GameBase.Instance.sceneManager.OnChangeScene(eScene.Scene_WaitRoom);
+        Frames(90);
+        Assert.NotNull(Popup<PackagePop>());
         Assert.Equal("False", Data.GetData("isShowPK", "false"));
     }
 
@@ -319,6 +333,10 @@ public class ShopTests : TestWorld, IDisposable
     {
         PlayerPrefs.SetString("LoginType", "Guest");
         PlayerPrefs.SetString("GirlFirstlName", "Kim");
+        // The main menu's ad popups are hidden for the day, so the event's reward popup opens first.
+        PlayerPrefs.SetString("isShowBook", "True");
+        PlayerPrefs.SetString("isShowGoods", "True");
+        PlayerPrefs.SetString("bookHideDay", DateTime.Now.ToString());
         BootToIntro();
         Tap("IntroSceneManager.OnGoNextScene");
         Assert.Equal("300", Gold);
@@ -336,14 +354,25 @@ public class ShopTests : TestWorld, IDisposable
         Assert.Equal("2", Tickets);
     }
 
-    // J30: the icon ad on the main menu (hidden under popups), the front ad from the second launch, the mid ad.
+    // J30: the icon ad on the main menu (hidden under popups), its ad popups until hidden for the day, the front ad from the second launch, the mid ad.
     [Fact]
     public void AdsAreRequestedWhereTheCodeAsks()
     {
-        EnterMain();
+        EnterMain(false);
         Assert.True(Logged("icon ad shown"));
         Assert.False(Logged("front ad shown"));
         Assert.Equal("true", PlayerPrefs.GetString("isFirstReqADF", "false"));
+
+        Tap("BookAdPop.OnDontShowTodayCheck:True");
+        Tap("BookAdPop.OnClosePopup");
+        Tap("CharacterGoodsPop.OnNextAD");
+        Assert.Equal("More character goods", Popup<CharacterGoodsPop>().adTitleLabel.text);
+        Tap("CharacterGoodsPop.OnDontShowTodayCheck:True");
+        Tap("CharacterGoodsPop.OnClosePopup");
+        GameBase.Instance.sceneManager.OnChangeScene(eScene.Scene_Main);
+        Frames(90);
+        Assert.Null(Popup<BookAdPop>());
+        Assert.Null(Popup<CharacterGoodsPop>());
 
         m_Log.Clear();
         Tap("MainSceneManager.OnGoPrevAD");

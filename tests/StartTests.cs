@@ -7,7 +7,7 @@ using static CommonDefine;
 public class StartTests : TestWorld
 {
     [Fact]
-    public void BootShowsThePermissionThenTheIntroInEnglish()
+    public void BootShowsThePermissionThenTheBrandCoverThenTheIntroInEnglish()
     {
         GameBase gameBase = Boot();
         Assert.True(gameBase.SDKManager.accessPermissionObj.activeSelf);
@@ -15,22 +15,26 @@ public class StartTests : TestWorld
 
         Tap("RSDKManager.onClick_button_acess");
         Tap("RSDKManager.OnAgreementOK");
+        Assert.Equal("Scene_BrandCover", ActiveScene);
+        Tap("BrandAniController.OnEndAni");
         Assert.Equal("Scene_Intro", ActiveScene);
 
         // The next start keeps the permission and goes on without asking.
         Restart();
         Assert.False(GameBase.Instance.SDKManager.accessPermissionObj.activeSelf);
-        Assert.Equal("Scene_Intro", ActiveScene);
+        Assert.Equal("Scene_BrandCover", ActiveScene);
     }
 
     [Fact]
     public void AGuestGoesOnToTheMainMenuOnlyAfterLoggingIn()
     {
         BootToIntro();
+        Assert.NotNull(Find<LoginPop>());
         Tap("IntroSceneManager.OnGoNextScene");
         Assert.Equal("Scene_Intro", ActiveScene);
 
         Tap("LoginManager.OnCheckGuest");
+        Assert.NotNull(Find<GuestLoginPop>());
         Tap("LoginManager.OnPlayGuest");
         Tap("IntroSceneManager.OnGoNextScene");
         Assert.Equal("Scene_Main", ActiveScene);
@@ -82,6 +86,12 @@ public class StartTests : TestWorld
         Assert.NotNull(Find<SettingPopup>());
         Tap("MainSceneManager.OnCouponBtn");
         Assert.NotNull(Find<CouponPop>());
+        string opened = null;
+        Application.LogCallback record = (text, stack, type) => opened = text.StartsWith("Application.OpenURL") ? text : opened;
+        Application.logMessageReceived += record;
+        Tap("MainSceneManager.OnBannerEvent");
+        Application.logMessageReceived -= record;
+        Assert.Equal("Application.OpenURL: https://www.example.com/event", opened);
         Tap("MainSceneManager.OnGoRecordSceneBtn");
         Assert.Equal("Scene_Record", ActiveScene);
     }
@@ -97,18 +107,25 @@ public class StartTests : TestWorld
 
         PlayerPrefs.DeleteAll();
         Tap("LoginManager.OnCloud");
+        LoginManager login = Find<LoginManager>();
+        Assert.NotEqual(string.Empty, login.lastSaveDataDate);
+        Assert.Equal("A saved game from " + login.lastSaveDataDate + " was found. Load it?", Find<OpenSaveDataPop>().saveDataInfoLabel.text);
         Tap("LoginManager.OnSaveCloudDataToLocal");
         Assert.Equal("1234", Data.GetData("CanBuyValue"));
         Assert.Equal("CloudLogin", Data.GetLocalData(DataManager.LOGIN_TYPE, string.Empty));
     }
 
     [Fact]
-    public void TheServerTimeCountsANewAttendanceDay()
+    public void TheServerTimeCountsANewAttendanceDayOnce()
     {
         PlayerPrefs.SetString(eFinalSaveData.FinalDate.ToString(), DateTime.Now.AddDays(-2).ToString());
         PlayerPrefs.SetString(eCondition.AttendanceCount.ToString(), "3");
         Boot();
         Assert.True(GameBase.Instance.conditionManager.isSuccess);
+        Assert.Equal(4, GameBase.Instance.conditionManager.attendCount);
+
+        // Quitting saves the final date, so a start later the same day counts no new day.
+        Restart();
         Assert.Equal(4, GameBase.Instance.conditionManager.attendCount);
     }
 }
