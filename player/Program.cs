@@ -25,12 +25,18 @@ namespace Player
             "IntroSceneManager.OnGoNextScene",
             "BookAdPop.OnClosePopup",
             "CharacterGoodsPop.OnClosePopup",
+            "GetEventItemRewardPop.OnClosePopup",
+            "GetEventItemRewardPop.OnClosePopup",
+            "GetEventItemRewardPop.OnClosePopup",
             "MainSceneManager.OnChangeScene:Scene_WaitRoom",
             "MakeNameManager.OnOKBtn:Kim,Yuna",
             "CommonPop.OnOK",
             "StorySceneManager.OnNextEpisodePageBtn",
             "StorySceneManager.OnNextEpisodePageBtn",
             "StoryPrologueEndObj.OnEndObject",
+            "SpecialAttendancePop.OnOkBtn",
+            "SpecialAttendPrizePop.OnOk",
+            "PackagePop.OnClosePopup",
         };
 
         public static int Main(string[] args)
