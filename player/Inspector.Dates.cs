@@ -133,7 +133,8 @@ namespace Player
             ShopLookGroupUnit group = SceneKit.Template(cabinet, cabinet.lookGroupUnit);
             group.curBoyLookType = lookType;
             group.showCharacterNameHeader = "shop_{0}";
-            T unit = SceneKit.Template(group, group.shopLookUnit as T);
+            group.shopLookUnit.gameObject.SetActive(false);
+            T unit = SceneKit.Prefab<T>();
             unit.curBuyType = buyType;
             group.shopLookUnit = unit;
             return group;

@@ -247,9 +247,8 @@ public class DatesTests : TestWorld
         Tap("ClothRoomTapController.OnTapBtn:coupleLook");
         string gold = (Gold() - 300).ToString();
 
-        CoupleLookShopUnit look = All<CoupleLookShopUnit>()[0];
-        look.OnSelectLookItem();
-        Frames(90);
+        // The first active shop unit, as a tap finds it: the row's own template unit is put away.
+        Tap("ShopLookUnit.OnSelectLookItem");
         Ok();
         Assert.Equal(gold, Data.GetData("CanBuyValue", "0"));
         Assert.Equal("true", Data.GetData("HaveBoyLook_boy_1_CoupleLook_0", "false"));
@@ -257,8 +256,7 @@ public class DatesTests : TestWorld
         Assert.Equal("CoupleLook", Data.GetData("LookType_boy_1", ""));
         Assert.Equal("CoupleLook", Data.GetData("GirlLookType", ""));
 
-        look.OnSelectLookItem();
-        Frames(90);
+        Tap("ShopLookUnit.OnSelectLookItem");
         Assert.Equal("DefaultLook", Data.GetData("LookType_boy_1", ""));
         Assert.Equal("NormalLook", Data.GetData("GirlLookType", ""));
         Assert.Equal(gold, Data.GetData("CanBuyValue", "0"));
