@@ -99,6 +99,11 @@ namespace Player
                 case StoryCompetitionObject competition:
                     SceneKit.Items(competition, "labelArr", 2);
                     break;
+                case StorySpinOffObject spinOff:
+                    // Name and desc, and the English pair shown in their place.
+                    SceneKit.Items(spinOff, "labelArr", 2);
+                    SceneKit.Items(spinOff, "labelArr_En", 2);
+                    break;
                 case StoryCompetitionDissuadePop dissuade:
                     SceneKit.Items(dissuade, "boyGridTrans", 2);
                     break;

@@ -46,12 +46,12 @@ public class StoryTests : TestWorld
         Frames(90);
     }
 
-    /// <summary>Taps each end object's button once it can be closed; the story's rewards are granted at the last.</summary>
+    /// <summary>Taps each end object's button once it can be closed; the story's rewards are granted at the last. A spin-off is left by its own button.</summary>
     private static List<string> CloseEndObjects()
     {
         var shown = new List<string>();
         StoryEndObjectController end = Find<StoryEndObjectController>();
-        while (end != null && shown.Count < 8)
+        while (end != null && !(end is StorySpinOffObject) && shown.Count < 8)
         {
             shown.Add(end.GetType().Name);
             Frames(60);
@@ -107,13 +107,16 @@ public class StoryTests : TestWorld
         Tap("StorySceneManager.OnNextEpisodePageBtn");
 
         Assert.Equal(new[] { "LikePointUpObject", "StoryEndGotyaTicketPop" }, CloseEndObjects());
+        // The episode opens his first spin-off story; its panel names him and leads to his room.
+        Assert.Equal("Alex Carter", Find<StorySpinOffObject>().labelArr_En[0].text);
+        Tap("StorySpinOffObject.OnGoSpinOffPage");
+        Assert.Equal("0", Data.GetData("SpinOffStory_boy_1"));
         Assert.Equal("5", Data.GetData("Boy_Attractive_Value_boy_1"));
         Assert.Equal("10", Data.GetData("Boy_Attractive_Value_boy_2"));
         Assert.Equal("1", Data.GetData("CanGotyaValue"));
         Assert.Equal("1", Data.GetData("EpisodeCurStoryNum"));
         Assert.Equal("0", Data.GetData("StoryIndex_Episode_1_1"));
-        Frames(90);
-        Assert.Equal("Scene_WaitRoom", ActiveScene);
+        Assert.Equal("Scene_HisRoom", ActiveScene);
     }
 
     [Fact]
@@ -246,6 +249,7 @@ public class StoryTests : TestWorld
         Assert.Equal("See you tomorrow, Yuna Kim.", Line);
         Tap("StorySceneManager.OnNextEpisodePageBtn");
         CloseEndObjects();
+        Tap("StorySpinOffObject.OnGoSpinOffPage");
         Assert.Equal("5", Data.GetData("Boy_Attractive_Value_boy_1"));
     }
 
