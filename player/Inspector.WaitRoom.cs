@@ -157,6 +157,8 @@ namespace Player
             {
                 SceneKit.Fill(SceneKit.Add(root, type, type.Name), 2);
             }
+            // The mini story button's new mark, in the my room: it checks each time the room opens.
+            SceneKit.Fill(SceneKit.Add<MyRoomNewMiniStoryChecker>(root.GetComponent<WaitRoomSceneManager>().myRoomContents.gameObject), 2);
         }
 
         private static RPopupController WaitRoomPopup(Type type, WaitRoomSceneManager.eWaitRoomPopType pop)

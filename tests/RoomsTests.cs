@@ -294,9 +294,12 @@ public class RoomsTests : TestWorld
     [Fact]
     public void AMiniStoryOpenedByAttendanceIsReadPageByPage()
     {
-        PlayerPrefs.SetString("SpecialAttendDayCheck", "1");
-        Boot();
-        Open(eScene.Scene_MiniStory);
+        // Story 1 is read and story 2 is open: the my room's mini story button shows the new mark.
+        EnterMyRoom(("SpecialAttendDayCheck", "1"), ("IsOpenMiniStory_boy_1", "true"));
+        Tap("WaitPlaceManager.OnChangeTapBtn:MyRoom");
+        Assert.True(Find<MyRoomNewMiniStoryChecker>().newMark.activeSelf);
+        Tap("CommonPop.OnCancel");
+        Tap("MyRoomContents.OnMiniStory");
         MiniStoryBtnUnit[] stories = Object.FindObjectsOfType<MiniStoryBtnUnit>();
         Assert.Equal(7, stories.Length);
         Assert.Equal(2, stories.Count(u => u.spriteArr[0].gameObject.activeSelf));
@@ -321,6 +324,12 @@ public class RoomsTests : TestWorld
         MiniStorySceneManager scene = Find<MiniStorySceneManager>();
         Assert.False(scene.pageGroupArr[1].gameObject.activeSelf);
         Assert.True(scene.pageGroupArr[0].gameObject.activeSelf);
+
+        // Back in the my room, every open story is read: the mark is gone.
+        GameBase.Instance.sceneManager.OnChangeScene(eScene.Scene_WaitRoom);
+        Frames(90);
+        Tap("WaitPlaceManager.OnChangeTapBtn:MyRoom");
+        Assert.False(Find<MyRoomNewMiniStoryChecker>().newMark.activeSelf);
     }
 
     [Fact]
