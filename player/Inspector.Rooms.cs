@@ -208,6 +208,10 @@ namespace Player
                 case eScene.Scene_WaitRoom:
                     MyRoomDecoManager deco = root.GetComponentInChildren<MyRoomDecoManager>(true)
                         ?? (MyRoomDecoManager)SceneKit.Add(root, typeof(MyRoomDecoManager), "MyRoomDecoManager");
+                    // The scene holds it beside the places, ahead of them: its cabinet is shut when the scene starts,
+                    // before the my room's start may open it (the album's "go decorate").
+                    deco.transform.SetParent(root.transform);
+                    deco.transform.SetAsFirstSibling();
                     if (!deco.decoCabinetObj)
                     {
                         deco.decoCabinetObj = (MyRoomDecoCabinetManager)SceneKit.Fill(SceneKit.Add(deco.gameObject, typeof(MyRoomDecoCabinetManager), "MyRoomDecoCabinetManager"), 1);

@@ -442,6 +442,16 @@ public class RoomsTests : TestWorld
         Tap("MemoryAlbumSelectPop.OnTwentyBtn");
         Assert.Equal("Scene_Album", ActiveScene);
         Assert.Equal(eAlbumType.Album_Twenty, Data.UIdata.curAlbumType);
+
+        // Its chapters want more decoration: "go decorate" passes the gotya, and the my room opens with the deco cabinet.
+        Tap("CommonPop.OnCancel");
+        Tap("AlbumChapterUnit.OnGoStoryPage");
+        Tap("CommonPop.OnOK");
+        Assert.Equal("Scene_Gotya", ActiveScene);
+        GameBase.Instance.sceneManager.OnChangeScene(eScene.Scene_WaitRoom);
+        Frames(90);
+        Assert.Equal("Scene_WaitRoom", ActiveScene);
+        Assert.True(Find<MyRoomDecoCabinetManager>().cabinetObj.activeSelf);
     }
 
     [Fact]
