@@ -45,12 +45,12 @@ public class StoryTests : TestWorld
         Tap("StorySelectionContents[" + index + "].OnSelectSelection");
     }
 
-    /// <summary>Taps each end object's button once it can be closed; the story's rewards are granted at the last.</summary>
+    /// <summary>Taps each end object's button once it can be closed; the story's rewards are granted at the last. A spin-off is left by its own button.</summary>
     private static List<string> CloseEndObjects()
     {
         var shown = new List<string>();
         StoryEndObjectController end = Find<StoryEndObjectController>();
-        while (end != null && shown.Count < 8)
+        while (end != null && !(end is StorySpinOffObject) && shown.Count < 8)
         {
             shown.Add(end.GetType().Name);
             Frames(60);
@@ -120,7 +120,10 @@ public class StoryTests : TestWorld
         var log = new List<string>();
         Application.LogCallback record = (text, stack, type) => log.Add(text);
         Application.logMessageReceived += record;
-        Assert.Equal(new[] { "LikePointUpObject", "StoryEndGotyaTicketPop", "StorySpinOffObject" }, CloseEndObjects());
+        Assert.Equal(new[] { "LikePointUpObject", "StoryEndGotyaTicketPop" }, CloseEndObjects());
+        // The episode opens his first spin-off story; its panel names him.
+        Assert.Equal("Ben Hayes", Find<StorySpinOffObject>().labelArr_En[0].text);
+        Tap("StorySpinOffObject.OnOkBtn");
         Assert.Equal("0", Data.GetData("SpinOffStory_boy_2"));
         Assert.Equal("5", Data.GetData("Boy_Attractive_Value_boy_1"));
         Assert.Equal("10", Data.GetData("Boy_Attractive_Value_boy_2"));
@@ -264,6 +267,9 @@ public class StoryTests : TestWorld
         Assert.Equal("See you tomorrow, Yuna Kim.", Line);
         Tap("StorySceneManager.OnNextEpisodePageBtn");
         CloseEndObjects();
+        // The spin-off panel leads to his room.
+        Tap("StorySpinOffObject.OnGoSpinOffPage");
+        Assert.Equal("Scene_HisRoom", ActiveScene);
         Assert.Equal("5", Data.GetData("Boy_Attractive_Value_boy_1"));
     }
 
