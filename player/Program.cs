@@ -87,6 +87,14 @@ namespace Player
                 Console.WriteLine("[Player] nothing to tap: no active " + names[0]);
                 return false;
             }
+            // An open popup covers the screen: only its own buttons and the back key can be pressed.
+            RPopupController top = GameBase.Instance.popupManager.popupRoot.GetComponentsInChildren<RPopupController>()
+                .OrderBy(p => p.popupPanel.depth).LastOrDefault();
+            if (top != null && !target.transform.IsChildOf(top.transform) && type != typeof(RBackManager))
+            {
+                Console.WriteLine("[Player] covered by the popup " + top.name + ": " + parts[0]);
+                return false;
+            }
             // A purchase is completed by the store alone: of the in-app manager, only the store request is a button.
             if (type == typeof(RInappManager) && names[1] != "InAppPurchase")
             {
