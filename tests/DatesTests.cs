@@ -6,6 +6,15 @@ public class DatesTests : TestWorld
 {
     private static void Open(eScene scene)
     {
+        if (scene == eScene.Scene_WaitRoom)
+        {
+            // A returning player has had today's start popups: the attendance, its prize and the package popup hidden for the day.
+            string today = GameBase.Instance.conditionManager.Now.ToString();
+            Data.SaveCurData("specailAttendDay", today);
+            Data.SaveCurData("specailPrizeDay", today);
+            Data.SaveCurData("isShowPK", "True");
+            Data.SaveCurData("pkHideDay", today);
+        }
         GameBase.Instance.sceneManager.OnChangeScene(scene, false);
         Frames(90);
         Assert.Equal(scene.ToString(), ActiveScene);
@@ -84,9 +93,11 @@ public class DatesTests : TestWorld
         Tap("DateTipBoxController.OnGoDateBtn");
         Assert.Equal("Scene_SelectDate", ActiveScene);
         Assert.Contains("Buy the couple look Couple outfit 1 first.", Popup<CommonPop>().mentLabel.text);
+        Tap("CommonPop.OnOK");
 
         Tap("DateCoupleLookUnit.OnSelectUnit");
         Ok();
+        Tap("ChangeLookPop.OnClosePopup");
         Assert.Equal("200", Data.GetData("CanBuyValue", "0"));
         Assert.Equal("true", Data.GetData("HaveBoyLook_boy_2_CoupleLook_0", "false"));
         Assert.Equal("CoupleLook", Data.GetData("GirlLookType", ""));
@@ -146,6 +157,7 @@ public class DatesTests : TestWorld
         Tap("DateTipBoxController.OnGoDateBtn");
         Assert.Equal("Scene_SelectDate", ActiveScene);
         Assert.Contains("Put on the couple look Couple outfit 2 first.", Popup<CommonPop>().mentLabel.text);
+        Tap("CommonPop.OnOK");
 
         Tap("DateCoupleLookUnit.OnSelectUnit");
         Ok();
@@ -182,6 +194,7 @@ public class DatesTests : TestWorld
 
         Tap("SpinOffItemUnit.OnSelectItem");
         Ok();
+        Tap("ChangeLookPop.OnClosePopup");
         Assert.Equal("400", Data.GetData("CanBuyValue", "0"));
         Assert.Equal("True", Data.GetData("HaveSpinOffAcc_boy_1", "False"));
         Assert.Equal("True", Data.GetData("WearSpinOffAcc_boy_1", "False"));
@@ -189,6 +202,7 @@ public class DatesTests : TestWorld
         All<SpinOffItemUnit>()[1].OnSelectItem();
         Frames(90);
         Ok();
+        Tap("ChangeLookPop.OnClosePopup");
         Assert.Equal("100", Data.GetData("CanBuyValue", "0"));
         Assert.Equal("true", Data.GetData("HaveBoyLook_boy_1_SpinOffLook_1", "false"));
         Assert.Equal("SpinOffLook", Data.GetData("LookType_boy_1", ""));
@@ -215,6 +229,7 @@ public class DatesTests : TestWorld
         Assert.Contains("gold", Popup<CommonPop>().mentLabel.text.ToLower());
         Assert.Equal("50", Data.GetData("CanBuyValue", "0"));
         Assert.Equal("False", Data.GetData("HaveSpinOffAcc_boy_1", "False"));
+        Tap("CommonPop.OnCancel");
 
         Tap("SpinOffStoryUnit.OnStoryBtn");
         Assert.Equal("Scene_HisRoom", ActiveScene);
@@ -235,6 +250,7 @@ public class DatesTests : TestWorld
         hair.OnSelectItem();
         Frames(90);
         Ok();
+        Tap("ChangeLookPop.OnClosePopup");
         Assert.Equal(gold, Data.GetData("CanBuyValue", "0"));
         Assert.Contains("Casual_Hair", Data.GetData("GirlLookHaveData", ""));
         Assert.True(girl.IsGirlWearLook(eGirlNormalLookType.Casual, eNormalLookParts.Hair));
@@ -258,6 +274,8 @@ public class DatesTests : TestWorld
         // The first active shop unit, as a tap finds it: the row's own template unit is put away.
         Tap("ShopLookUnit.OnSelectLookItem");
         Ok();
+        Tap("ChangeLookPop.OnClosePopup");
+        Tap("DateOpenAlertPop.OnClosePopup");
         Assert.Equal(gold, Data.GetData("CanBuyValue", "0"));
         Assert.Equal("true", Data.GetData("HaveBoyLook_boy_1_CoupleLook_0", "false"));
         Assert.Equal("boy_1", Data.GetData("CoupleLookBoyType", ""));
@@ -283,6 +301,7 @@ public class DatesTests : TestWorld
         Frames(90);
         Assert.Equal("SpecialLook", Data.GetData("LookType_boy_2", ""));
         Assert.Equal("1", Data.GetData("LookDataIndex_boy_2", ""));
+        Tap("ChangeLookPop.OnClosePopup");
 
         looks[3].OnSelectLookItem();
         Frames(90);
@@ -292,6 +311,7 @@ public class DatesTests : TestWorld
         Frames(90);
         Assert.Contains("gotya", Popup<CommonPop>().mentLabel.text.ToLower());
         Assert.Equal("DefaultLook", Data.GetData("LookType_boy_2", ""));
+        Tap("CommonPop.OnCancel");
 
         Tap("ClothCabinetManager.OnExitBtn");
         Assert.False(Find<ClothCabinetManager>().cabinetObj.activeSelf);

@@ -223,6 +223,7 @@ public class RoomsTests : TestWorld
         Assert.Equal((gold + 100).ToString(), Data.GetData("CanBuyValue", "0"));
         Assert.Equal("True", Data.GetData("AlbumTW_0_1", "false"), true);
         Assert.False(illust.twitterBtn.activeSelf);
+        Tap("CommonPop.OnOK");
         Tap("FullIllustController.OnBack");
         Assert.False(illust.gameObject.activeSelf);
     }
@@ -259,6 +260,7 @@ public class RoomsTests : TestWorld
         Tap("RecordSceneManager.OnShowNormalEnding");
         Assert.Contains(Localization.Get("NORMAL_ENDING_ALERT"), PopText);
         Assert.Equal("Scene_Record", ActiveScene);
+        Tap("CommonPop.OnOK");
 
         Data.storyData.isCompleteEnding = true;
         Tap("RecordSceneManager.OnShowNormalEnding");
@@ -341,7 +343,7 @@ public class RoomsTests : TestWorld
         Assert.False(Find<MiniStorySceneManager>().miniStoryPageCtrl.gameObject.activeSelf);
     }
 
-    /// <summary>A returning player with today's attendance taken, in the wait room's my room.</summary>
+    /// <summary>A returning player with today's attendance taken and the package popup hidden for the day, in the wait room.</summary>
     private static void EnterMyRoom(params (string key, string value)[] saved)
     {
         PlayerPrefs.SetString("LoginType", "Guest");
@@ -355,6 +357,8 @@ public class RoomsTests : TestWorld
         Boot();
         Data.SaveCurData("specailAttendDay", GameBase.Instance.conditionManager.Now.ToString());
         Data.SaveCurData("specailPrizeDay", GameBase.Instance.conditionManager.Now.ToString());
+        Data.SaveCurData("isShowPK", "True");
+        Data.SaveCurData("pkHideDay", GameBase.Instance.conditionManager.Now.ToString());
         GameBase.Instance.sceneManager.OnChangeScene(eScene.Scene_WaitRoom);
         Frames(90);
         Assert.Equal("Scene_WaitRoom", ActiveScene);
@@ -365,6 +369,7 @@ public class RoomsTests : TestWorld
     {
         EnterMyRoom(("DecoItemHaveList", "3"), ("InteriorHaveItemList", "0_0,0_1,0_2,0_3,0_4,2_1"));
         Tap("WaitPlaceManager.OnChangeTapBtn:MyRoom");
+        Tap("CommonPop.OnCancel");
         Tap("MyRoomContents.OnDecoItem");
         Unit<MyRoomDecoItemListUnit>(u => u.itemNameLabel.text == Localization.Get("ITEM_Mirror")).OnSelectItem();
         Frames(30);
@@ -376,6 +381,7 @@ public class RoomsTests : TestWorld
         Frames(30);
         Assert.Contains(Localization.Get("GOTYA_DECO_ALERT"), PopText);
         Assert.Equal("3", Data.GetData("MyRoomSelectItem", string.Empty));
+        Tap("CommonPop.OnCancel");
 
         Find<MyRoomDecoTapController>().OnTapBtn(MyRoomDecoTapController.eTapType.interior);
         Frames(30);
