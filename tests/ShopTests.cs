@@ -54,9 +54,18 @@ public class ShopTests : TestWorld, IDisposable
         Tap("CharacterGoodsPop.OnClosePopup");
     }
 
+    /// <summary>
+    /// EnterMain, then on to the wait room. The player has been there today: today's special attendance and its prize
+    /// count as taken and the package popup is hidden for the day, so no start popup opens.
+    /// </summary>
     private static void EnterWaitRoom()
     {
         EnterMain();
+        string today = GameBase.Instance.conditionManager.Now.ToString();
+        Data.SaveCurData("specailAttendDay", today);
+        Data.SaveCurData("specailPrizeDay", today);
+        Data.SaveCurData("isShowPK", "True");
+        Data.SaveCurData("pkHideDay", today);
         Tap("MainSceneManager.OnChangeScene:Scene_WaitRoom");
         Assert.Equal("Scene_WaitRoom", ActiveScene);
     }
@@ -258,6 +267,8 @@ public class ShopTests : TestWorld, IDisposable
         Assert.True(Popup<ChargePopLimitedGoldPack>().limitedObj.activeSelf);
         Popup<ChargeGoodsPop>().OnClosePopup();
         Frames(10);
+        // Closing the shop untouched offers the induce popup, which is closed too.
+        Tap("ChargeInducePop.OnClosePopup");
 
         Data.SaveCurData("LimitedGoldPK", DateTime.Now.AddDays(-2).ToString());
         Tap("MainSceneManager.OnEventBtn");
@@ -289,6 +300,7 @@ public class ShopTests : TestWorld, IDisposable
         Tap("EverydayGoldEvent.OnGoldReward");
         Assert.Equal("5000", Gold);
         Assert.Equal("You got today's 5000 gold!", Popup<CommonPop>().mentLabel.text.Replace("[3e3e3e]", "").Replace("[-]", ""));
+        Tap("CommonPop.OnOK");
         Tap("EverydayGoldEvent.OnGoldReward");
         Assert.Equal("5000", Gold);
     }
@@ -345,6 +357,10 @@ public class ShopTests : TestWorld, IDisposable
         GetEventItemRewardPop reward = Popup<GetEventItemRewardPop>();
         Assert.Equal("300 gold", reward.itemGetInfoLabel.text);
         Assert.Equal("Welcome gold", reward.itemDescLabel.text);
+        // The event's three reward popups (gold, tickets, key) are closed before the menu's buttons.
+        Tap("GetEventItemRewardPop.OnClosePopup");
+        Tap("GetEventItemRewardPop.OnClosePopup");
+        Tap("GetEventItemRewardPop.OnClosePopup");
 
         Tap("MainSceneManager.OnGoRecordSceneBtn");
         GameBase.Instance.sceneManager.OnChangeScene(eScene.Scene_Main, true);
@@ -379,6 +395,7 @@ public class ShopTests : TestWorld, IDisposable
         Assert.True(Logged("icon ad hidden"));
         Tap("PrevADPop.GoNetwork");
         Assert.Equal("true", Data.GetData("prevADReward", "false"));
+        Tap("PrevADPop.OnClosePopup");
 
         Data.UIdata.isShowMidAD = true;
         Tap("MainSceneManager.OnChangeScene:Scene_WaitRoom");

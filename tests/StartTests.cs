@@ -6,6 +6,19 @@ using static CommonDefine;
 /// <summary>The way from the first start to the wait room: boot, intro and login, main menu, naming, asset download.</summary>
 public class StartTests : TestWorld
 {
+    /// <summary>
+    /// Closes what the main menu opens on entry, as a person does before pressing its buttons: the book and
+    /// character-goods ad popups, then the three reward popups of the server's welcome event.
+    /// </summary>
+    internal static void CloseTheMainMenuPopups()
+    {
+        Tap("BookAdPop.OnClosePopup");
+        Tap("CharacterGoodsPop.OnClosePopup");
+        Tap("GetEventItemRewardPop.OnClosePopup");
+        Tap("GetEventItemRewardPop.OnClosePopup");
+        Tap("GetEventItemRewardPop.OnClosePopup");
+    }
+
     [Fact]
     public void BootShowsThePermissionThenTheBrandCoverThenTheIntroInEnglish()
     {
@@ -47,6 +60,7 @@ public class StartTests : TestWorld
         BootToIntro();
         Tap("LoginManager.OnPlayGuest");
         Tap("IntroSceneManager.OnGoNextScene");
+        CloseTheMainMenuPopups();
         Tap("MainSceneManager.OnChangeScene:Scene_WaitRoom");
         Assert.Equal("Scene_Main", ActiveScene);
 
@@ -71,6 +85,7 @@ public class StartTests : TestWorld
         PlayerPrefs.SetString(DataManager.LOGIN_TYPE, "Guest");
         BootToIntro();
         Tap("IntroSceneManager.OnGoNextScene");
+        CloseTheMainMenuPopups();
         Tap("MainSceneManager.OnChangeScene:Scene_WaitRoom");
         Frames(90);
         Assert.Equal("Scene_WaitRoom", ActiveScene);
@@ -82,10 +97,13 @@ public class StartTests : TestWorld
         PlayerPrefs.SetString(DataManager.LOGIN_TYPE, "Guest");
         BootToIntro();
         Tap("IntroSceneManager.OnGoNextScene");
+        CloseTheMainMenuPopups();
         Tap("MainSceneManager.OnSettingPopBtn");
         Assert.NotNull(Find<SettingPopup>());
+        Tap("SettingPopup.OnClosePopup");
         Tap("MainSceneManager.OnCouponBtn");
         Assert.NotNull(Find<CouponPop>());
+        Tap("CouponPop.OnCancel");
         string opened = null;
         Application.LogCallback record = (text, stack, type) => opened = text.StartsWith("Application.OpenURL") ? text : opened;
         Application.logMessageReceived += record;
@@ -139,6 +157,7 @@ public class SettingsTests : TestWorld
         PlayerPrefs.SetString(DataManager.LOGIN_TYPE, "Guest");
         BootToIntro();
         Tap("IntroSceneManager.OnGoNextScene");
+        StartTests.CloseTheMainMenuPopups();
         Tap("MainSceneManager.OnSettingPopBtn");
         bool vibrate = Data.UIdata.vibrateState;
 
@@ -160,6 +179,7 @@ public class SettingsTests : TestWorld
         PlayerPrefs.SetString("GirlLastlName", "Yuna");
         BootToIntro();
         Tap("IntroSceneManager.OnGoNextScene");
+        StartTests.CloseTheMainMenuPopups();
         Tap("MainSceneManager.OnSettingPopBtn");
         Assert.Equal("Kim", Find<SettingNameChanger>().famNameDefalutLabel.text);
 

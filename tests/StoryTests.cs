@@ -85,6 +85,10 @@ public class StoryTests : TestWorld
 
         Assert.Equal("Scene_WaitRoom", ActiveScene);
         Assert.True(Data.storyData.isCompletePrologue);
+        // The wait room's start popups of a first visit are closed before leaving.
+        Tap("SpecialAttendancePop.OnOkBtn");
+        Tap("SpecialAttendPrizePop.OnOk");
+        Tap("PackagePop.OnClosePopup");
 
         // The record's replay starts on the first page again and leaves to the record.
         GameBase.Instance.sceneManager.OnChangeScene(eScene.Scene_Record, true);
@@ -183,9 +187,18 @@ public class StoryTests : TestWorld
         Assert.Equal("Scene_WaitRoom", ActiveScene);
     }
 
-    /// <summary>All episodes done: the wait room's start button offers the endings; the list is played as the start button is pressed.</summary>
+    /// <summary>
+    /// All episodes done: the wait room's start button offers the endings; the list is played as the start button is pressed.
+    /// The player has been in the wait room today, so today's special attendance and its prize count as taken and the
+    /// package popup is hidden for the day: no start popup opens.
+    /// </summary>
     private static void PlayEndingList(params string[] lines)
     {
+        string today = GameBase.Instance.conditionManager.Now.ToString();
+        Data.SaveCurData("specailAttendDay", today);
+        Data.SaveCurData("specailPrizeDay", today);
+        Data.SaveCurData("isShowPK", "True");
+        Data.SaveCurData("pkHideDay", today);
         Data.storyData.SetCurEpisodeNum(3);
         GameBase.Instance.sceneManager.OnChangeScene(eScene.Scene_WaitRoom, true);
         Frames(90);
@@ -262,6 +275,8 @@ public class StoryTests : TestWorld
         Assert.Equal("0", Data.GetData("CanBuyValue", "0"));
         Assert.Equal("0", Data.GetData("CurScriptGotyaTicket_Episode_1", "0"));
         Assert.Equal(2, Object.FindObjectsOfType(typeof(StorySelectionContents)).Length);
+        // The alert offers the gold shop; the player says no.
+        Tap("CommonPop.OnCancel");
 
         Choose(1);
         Assert.Equal("See you tomorrow, Yuna Kim.", Line);

@@ -148,10 +148,12 @@ public class WaitRoomTests : TestWorld
         Assert.Equal("1", Data.GetData("MissionOfferWall"));
         Assert.Equal("1/1", pop.missionCountLabel.text);
         Assert.True(pop.stateBtnArr[1].activeSelf);
+        Tap("CommonPop.OnOK");
 
         Tap("DailyMissionPop.OnRewardGold");
         Assert.Equal(gold + 50 + 300, Gold);
         Assert.Equal("True", Data.GetData("GetReward_OfferWall"));
+        Tap("CommonPop.OnOK");
         Tap("DailyMissionPop.OnClosePopup");
 
         // Opened again the same day it shows the reward as taken; on the next day it starts over.
@@ -306,6 +308,7 @@ public class WaitRoomTests : TestWorld
         Tap("InviteTicketPop_CharacterManager.OnUseInviteTiketOK");
         Assert.Contains("He is coming to your room!", CommonPopText);
         Assert.Equal("1", Data.GetData("boyTicketCount"));
+        Tap("CommonPop.OnOK");
 
         Press(UnitOf<InviteTicketPopupContents>(eCharacterType.boy_5), "OnSelect");
         Tap("InviteTicketPop_CharacterManager.OnUseInviteTiketOK");
