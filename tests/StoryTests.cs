@@ -85,7 +85,8 @@ public class StoryTests : TestWorld
 
         Assert.Equal("Scene_WaitRoom", ActiveScene);
         Assert.True(Data.storyData.isCompletePrologue);
-        // The wait room's start popups of a first visit are closed before leaving.
+        // The wait room's start popups of a first visit cover the room until they are closed.
+        Assert.False(Program.Tap("WaitPlaceManager.OnChangeTapBtn:MyRoom"));
         Tap("SpecialAttendancePop.OnOkBtn");
         Tap("SpecialAttendPrizePop.OnOk");
         Tap("PackagePop.OnClosePopup");
