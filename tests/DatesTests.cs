@@ -8,12 +8,7 @@ public class DatesTests : TestWorld
     {
         if (scene == eScene.Scene_WaitRoom)
         {
-            // A returning player has had today's start popups: the attendance, its prize and the package popup hidden for the day.
-            string today = GameBase.Instance.conditionManager.Now.ToString();
-            Data.SaveCurData("specailAttendDay", today);
-            Data.SaveCurData("specailPrizeDay", today);
-            Data.SaveCurData("isShowPK", "True");
-            Data.SaveCurData("pkHideDay", today);
+            HadTodaysWaitRoomPopups();
         }
         GameBase.Instance.sceneManager.OnChangeScene(scene, false);
         Frames(90);

@@ -355,10 +355,7 @@ public class RoomsTests : TestWorld
             PlayerPrefs.SetString(key, value);
         }
         Boot();
-        Data.SaveCurData("specailAttendDay", GameBase.Instance.conditionManager.Now.ToString());
-        Data.SaveCurData("specailPrizeDay", GameBase.Instance.conditionManager.Now.ToString());
-        Data.SaveCurData("isShowPK", "True");
-        Data.SaveCurData("pkHideDay", GameBase.Instance.conditionManager.Now.ToString());
+        HadTodaysWaitRoomPopups();
         GameBase.Instance.sceneManager.OnChangeScene(eScene.Scene_WaitRoom);
         Frames(90);
         Assert.Equal("Scene_WaitRoom", ActiveScene);

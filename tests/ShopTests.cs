@@ -61,11 +61,7 @@ public class ShopTests : TestWorld, IDisposable
     private static void EnterWaitRoom()
     {
         EnterMain();
-        string today = GameBase.Instance.conditionManager.Now.ToString();
-        Data.SaveCurData("specailAttendDay", today);
-        Data.SaveCurData("specailPrizeDay", today);
-        Data.SaveCurData("isShowPK", "True");
-        Data.SaveCurData("pkHideDay", today);
+        HadTodaysWaitRoomPopups();
         Tap("MainSceneManager.OnChangeScene:Scene_WaitRoom");
         Assert.Equal("Scene_WaitRoom", ActiveScene);
     }

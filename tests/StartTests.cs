@@ -6,19 +6,6 @@ using static CommonDefine;
 /// <summary>The way from the first start to the wait room: boot, intro and login, main menu, naming, asset download.</summary>
 public class StartTests : TestWorld
 {
-    /// <summary>
-    /// Closes what the main menu opens on entry, as a person does before pressing its buttons: the book and
-    /// character-goods ad popups, then the three reward popups of the server's welcome event.
-    /// </summary>
-    internal static void CloseTheMainMenuPopups()
-    {
-        Tap("BookAdPop.OnClosePopup");
-        Tap("CharacterGoodsPop.OnClosePopup");
-        Tap("GetEventItemRewardPop.OnClosePopup");
-        Tap("GetEventItemRewardPop.OnClosePopup");
-        Tap("GetEventItemRewardPop.OnClosePopup");
-    }
-
     [Fact]
     public void BootShowsThePermissionThenTheBrandCoverThenTheIntroInEnglish()
     {
@@ -157,7 +144,7 @@ public class SettingsTests : TestWorld
         PlayerPrefs.SetString(DataManager.LOGIN_TYPE, "Guest");
         BootToIntro();
         Tap("IntroSceneManager.OnGoNextScene");
-        StartTests.CloseTheMainMenuPopups();
+        CloseTheMainMenuPopups();
         Tap("MainSceneManager.OnSettingPopBtn");
         bool vibrate = Data.UIdata.vibrateState;
 
@@ -179,7 +166,7 @@ public class SettingsTests : TestWorld
         PlayerPrefs.SetString("GirlLastlName", "Yuna");
         BootToIntro();
         Tap("IntroSceneManager.OnGoNextScene");
-        StartTests.CloseTheMainMenuPopups();
+        CloseTheMainMenuPopups();
         Tap("MainSceneManager.OnSettingPopBtn");
         Assert.Equal("Kim", Find<SettingNameChanger>().famNameDefalutLabel.text);
 

@@ -195,11 +195,7 @@ public class StoryTests : TestWorld
     /// </summary>
     private static void PlayEndingList(params string[] lines)
     {
-        string today = GameBase.Instance.conditionManager.Now.ToString();
-        Data.SaveCurData("specailAttendDay", today);
-        Data.SaveCurData("specailPrizeDay", today);
-        Data.SaveCurData("isShowPK", "True");
-        Data.SaveCurData("pkHideDay", today);
+        HadTodaysWaitRoomPopups();
         Data.storyData.SetCurEpisodeNum(3);
         GameBase.Instance.sceneManager.OnChangeScene(eScene.Scene_WaitRoom, true);
         Frames(90);

@@ -109,6 +109,29 @@ public abstract class TestWorld : IDisposable
         return gameBase;
     }
 
+    /// <summary>A returning player has had today's wait-room start popups: the attendance, its prize, and the package popup hidden for the day.</summary>
+    protected static void HadTodaysWaitRoomPopups()
+    {
+        string today = GameBase.Instance.conditionManager.Now.ToString();
+        Data.SaveCurData("specailAttendDay", today);
+        Data.SaveCurData("specailPrizeDay", today);
+        Data.SaveCurData("isShowPK", "True");
+        Data.SaveCurData("pkHideDay", today);
+    }
+
+    /// <summary>
+    /// Closes what the main menu opens on entry, as a person does before pressing its buttons: the book and
+    /// character-goods ad popups, then the three reward popups of the server's welcome event.
+    /// </summary>
+    protected static void CloseTheMainMenuPopups()
+    {
+        Tap("BookAdPop.OnClosePopup");
+        Tap("CharacterGoodsPop.OnClosePopup");
+        Tap("GetEventItemRewardPop.OnClosePopup");
+        Tap("GetEventItemRewardPop.OnClosePopup");
+        Tap("GetEventItemRewardPop.OnClosePopup");
+    }
+
     /// <summary>Presses what a button calls, then lets the game run three seconds.</summary>
     protected static void Tap(string tap)
     {
