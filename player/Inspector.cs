@@ -54,6 +54,8 @@ namespace Player
                     SceneKit.Attach(gameBase.testPop, typeof(TestPopup));
                     SceneKit.Attach(gameBase.testPop, typeof(Global_Cheat));
                     SceneKit.Attach(gameBase.testPop, typeof(TestScene));
+                    // One popup root: the popup manager opens each popup where GameBase counts them.
+                    gameBase.popupManager.popupRoot = gameBase.popupRoot;
                     break;
                 case CharacterData characters:
                     SceneKit.Set(characters, "m_CharacterInfoFilePath", "JsonDatas/{0}/CharacterInfoData");

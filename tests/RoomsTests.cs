@@ -61,6 +61,21 @@ public class RoomsTests : TestWorld
         Assert.Equal("1", Data.GetData("MissionGotya", "0"));
     }
 
+    // Without a ticket the alert leads to the ticket shop; each popup opened from a popup opens on top of it.
+    [Fact]
+    public void WithoutATicketTheAlertLeadsToTheTicketShop()
+    {
+        PlayerPrefs.SetString("CanBuyValue", "1000");
+        Boot();
+        Open(eScene.Scene_Gotya);
+        Tap("GotyaSceneManager.OnGotyaOnceBtn");
+        Tap("CommonPop.OnOK");
+        Tap("ChargeGotyaUnit.OnCharge");
+        Tap("CommonPop.OnOK");
+        Assert.Equal("1", Data.GetData("CanGotyaValue", "0"));
+        Assert.Equal("900", Data.GetData("CanBuyValue", "0"));
+    }
+
     [Fact]
     public void FiveTicketsDrawSixDecoItems()
     {
@@ -328,6 +343,7 @@ public class RoomsTests : TestWorld
         // Back in the my room, every open story is read: the mark is gone.
         GameBase.Instance.sceneManager.OnChangeScene(eScene.Scene_WaitRoom);
         Frames(90);
+        Tap("NextAlbumOpenAlertPop.OnClosePopup");
         Tap("WaitPlaceManager.OnChangeTapBtn:MyRoom");
         Assert.False(Find<MyRoomNewMiniStoryChecker>().newMark.activeSelf);
     }
@@ -365,6 +381,7 @@ public class RoomsTests : TestWorld
     public void OwnedItemsAndInteriorsArePlacedInMyRoom()
     {
         EnterMyRoom(("DecoItemHaveList", "3"), ("InteriorHaveItemList", "0_0,0_1,0_2,0_3,0_4,2_1"));
+        Tap("NextAlbumOpenAlertPop.OnClosePopup");
         Tap("WaitPlaceManager.OnChangeTapBtn:MyRoom");
         Tap("CommonPop.OnCancel");
         Tap("MyRoomContents.OnDecoItem");
@@ -445,6 +462,7 @@ public class RoomsTests : TestWorld
 
         // Its chapters want more decoration: "go decorate" passes the gotya, and the my room opens with the deco cabinet.
         Tap("CommonPop.OnCancel");
+        Tap("NextAlbumOpenAlertPop.OnClosePopup");
         Tap("AlbumChapterUnit.OnGoStoryPage");
         Tap("CommonPop.OnOK");
         Assert.Equal("Scene_Gotya", ActiveScene);

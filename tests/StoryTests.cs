@@ -205,6 +205,7 @@ public class StoryTests : TestWorld
         {
             if (i > 0)
             {
+                Tap("NextAlbumOpenAlertPop.OnClosePopup");
                 Tap("WaitRoomSceneManager.OnStartEpisodeBtn");
             }
             Assert.Equal("Scene_Story", ActiveScene);
@@ -248,6 +249,7 @@ public class StoryTests : TestWorld
         Assert.Equal("Scene_WaitRoom", ActiveScene);
         Assert.Equal("Normal", Data.GetData("EndingStoryType"));
 
+        Tap("NextAlbumOpenAlertPop.OnClosePopup");
         Tap("WaitRoomSceneManager.OnStartEpisodeBtn");
         Tap("StoryCoverManager.OnClose");
         Assert.Equal("A new spring begins for Yuna.", Line);
