@@ -87,10 +87,11 @@ namespace Player
                 Console.WriteLine("[Player] nothing to tap: no active " + names[0]);
                 return false;
             }
-            // An open popup covers the screen: only its own buttons and the back key can be pressed.
+            // An open popup covers the screen: only its own buttons and the back key can be pressed. The offerwall
+            // SDK's credit callback (MiriRex) is no touch, so no popup covers it.
             RPopupController top = GameBase.Instance.popupManager.popupRoot.GetComponentsInChildren<RPopupController>()
                 .OrderBy(p => p.popupPanel.depth).LastOrDefault();
-            if (top != null && !target.transform.IsChildOf(top.transform) && type != typeof(RBackManager))
+            if (top != null && !target.transform.IsChildOf(top.transform) && type != typeof(RBackManager) && type != typeof(MiriRex))
             {
                 Console.WriteLine("[Player] covered by the popup " + top.name + ": " + parts[0]);
                 return false;

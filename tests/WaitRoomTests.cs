@@ -143,8 +143,7 @@ public class WaitRoomTests : TestWorld
 
         // The offerwall opens; its network credits 50 points for an offer done.
         Tap("DailyMissionPop.OnDoMission");
-        MiriRex.Instance.GivePointForUser(50);
-        Frames(30);
+        Tap("MiriRex.GivePointForUser:50");
         Assert.Equal("1", Data.GetData("MissionOfferWall"));
         Assert.Equal("1/1", pop.missionCountLabel.text);
         Assert.True(pop.stateBtnArr[1].activeSelf);
