@@ -31,6 +31,8 @@ namespace Player
                 case MainSceneManager main:
                     SceneKit.Template<CouponPop>(main, "couponPop");
                     SceneKit.Set(main, "bannerEventURL", "https://www.example.com/event");
+                    // The naming panel lies under its root, which hides it for a named player.
+                    main.makeNameObj.transform.SetParent(main.makeNameRoot.transform);
                     break;
                 case PrevADPop prevAd:
                     prevAd.rewardKey = "prevADReward";

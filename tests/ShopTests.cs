@@ -399,6 +399,18 @@ public class ShopTests : TestWorld, IDisposable
         Assert.False(Data.UIdata.isShowMidAD);
     }
 
+    // J30: the icon ad is the main menu's alone; a named player's way on to the wait room, the bundles loaded, leaves it hidden.
+    [Fact]
+    public void TheIconAdIsHiddenOutsideTheMainMenu()
+    {
+        EnterWaitRoom();
+        GameBase.Instance.sceneManager.OnChangeScene(eScene.Scene_Main);
+        Frames(90);
+        CloseAds();
+        Tap("MainSceneManager.OnChangeScene:Scene_WaitRoom");
+        Assert.Equal("BC21ADLib: icon ad hidden", m_Log.Last(line => line.Contains("icon ad")));
+    }
+
     [Fact]
     public void TheFrontAdShowsFromTheSecondLaunch()
     {
