@@ -79,6 +79,8 @@ namespace Player
                     break;
                 case SettingPopup setting:
                     setting.popupSize = new Vector2[Enum.GetValues(typeof(eLoginType)).Length];
+                    // The provision page that the permission screen's link opens, in English.
+                    setting.personalInfoURL = "http://admin.becomead.com/provision/provision.php?lang=en";
                     SceneKit.Items(setting, "volumeSlider", 2);
                     SceneKit.Fill((SettingNameChanger)SceneKit.Attach(setting.m_ChangeName_En, typeof(SettingNameChanger)), 1);
                     break;

@@ -87,13 +87,15 @@ public class StartTests : TestWorld
         CloseTheMainMenuPopups();
         Tap("MainSceneManager.OnSettingPopBtn");
         Assert.NotNull(Find<SettingPopup>());
+        string opened = null;
+        Application.LogCallback record = (text, stack, type) => opened = text.StartsWith("Application.OpenURL") ? text : opened;
+        Application.logMessageReceived += record;
+        Tap("SettingPopup.OnPersonalInfoLinkBtn");
+        Assert.Equal("Application.OpenURL: http://admin.becomead.com/provision/provision.php?lang=en", opened);
         Tap("SettingPopup.OnClosePopup");
         Tap("MainSceneManager.OnCouponBtn");
         Assert.NotNull(Find<CouponPop>());
         Tap("CouponPop.OnCancel");
-        string opened = null;
-        Application.LogCallback record = (text, stack, type) => opened = text.StartsWith("Application.OpenURL") ? text : opened;
-        Application.logMessageReceived += record;
         Tap("MainSceneManager.OnBannerEvent");
         Application.logMessageReceived -= record;
         Assert.Equal("Application.OpenURL: https://www.example.com/event", opened);
