@@ -141,7 +141,8 @@ namespace Player
                     pages[1].pageType = MiniStorySceneManager.ePageType.MiniStory;
                     pages[1].narrationUnit = SceneKit.Fill(SceneKit.Add<MiniStoryNarrationUnit>(pages[1].gameObject, "narrationUnit"), 1);
                     mini.miniStoryPageCtrl.gameObject.SetActive(false);
-                    Layer(pages[0], null);
+                    // The list is no layer of its own: the story page's back shows it again, the back key from it leaves the scene.
+                    pages[0].isDontUseAutoAddLayer = true;
                     Layer(pages[1], pages[0]);
                     mini.miniStoryPageCtrl = pages[1];
                     break;

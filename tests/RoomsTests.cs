@@ -348,6 +348,21 @@ public class RoomsTests : TestWorld
         Assert.False(Find<MyRoomNewMiniStoryChecker>().newMark.activeSelf);
     }
 
+    // The back key from a story shows the list again; from the list it leaves for the wait room.
+    [Fact]
+    public void TheBackKeyGoesFromAMiniStoryToTheListAndOut()
+    {
+        EnterMyRoom(("SpecialAttendDayCheck", "1"));
+        Tap("WaitPlaceManager.OnChangeTapBtn:MyRoom");
+        Tap("CommonPop.OnCancel");
+        Tap("MyRoomContents.OnMiniStory");
+        Tap("MiniStoryBtnUnit[0].OnSelectStoryBtn:1");
+        Tap("RBackManager.GoBackPage");
+        Assert.True(Find<MiniStorySceneManager>().pageGroupArr[0].gameObject.activeSelf);
+        Tap("RBackManager.GoBackPage");
+        Assert.Equal("Scene_WaitRoom", ActiveScene);
+    }
+
     [Fact]
     public void ALockedMiniStoryDoesNotOpen()
     {
