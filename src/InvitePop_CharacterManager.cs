@@ -72,7 +72,7 @@ public class InvitePop_CharacterManager : RPopupController
 
     public void OnGoToGotyaPage()
     {
-        Singleton<GameBase>.Instance.sceneManager.OnChangeScene(CommonDefine.eScene.Scene_Gotya, true);
         OnClosePopup();
+        Singleton<GameBase>.Instance.sceneManager.OnChangeScene(CommonDefine.eScene.Scene_Gotya, true);
     }
 }

@@ -297,6 +297,18 @@ public class WaitRoomTests : TestWorld
         Assert.Equal(eCharacterType.boy_2, All<BoyObjectUnit>().Single().thisCharacterType);
     }
 
+    // The gotya button closes the popup, which commits the choice, before it leaves for the gotya.
+    [Fact]
+    public void TheInvitePopupsGotyaButtonCommitsTheChoiceAndOpensTheGotya()
+    {
+        EnterWaitRoom(true, ("boy_2_isInvite", "true"));
+        Tap("WaitRoomSceneManager.OnInviteBtn");
+        Press(UnitOf<InvitePopupContents>(eCharacterType.boy_2), "OnInviteBtn");
+        Tap("InvitePop_CharacterManager.OnGoToGotyaPage");
+        Assert.Equal("boy_2", Data.GetData("CurInviteBoy"));
+        Assert.Equal("Scene_Gotya", ActiveScene);
+    }
+
     [Fact]
     public void AnInviteTicketOpensItsPopupOnEntryAndIsSpentOnTheChosenBoy()
     {
