@@ -66,6 +66,10 @@ public class BundleManager : MonoBehaviour {
 
         public int bIdx;
 
+        bool loadFailed;
+
+        private class CoroutineHost : MonoBehaviour { }
+
         List<bundleInfo> bundleList;
         static Dictionary<BundleManager.BundleName, BundleLogic.bundleInfo> bundleData;
 
@@ -117,8 +121,9 @@ public class BundleManager : MonoBehaviour {
         public IEnumerator LoadBundles()
         {
             AssetBundleManager.OnDLFailed = LoadFail;
+            loadFailed = false;
             GameObject BDLoadObj = new GameObject();
-            BDLoadObj.AddComponent<MonoBehaviour>();
+            BDLoadObj.AddComponent<CoroutineHost>();
 
             Debug.Log("BundleListCount : " + bundleList.Count);
 
@@ -141,7 +146,7 @@ public class BundleManager : MonoBehaviour {
                 Destroy(BDLoadObj);
 
             // Cleared after firing so a later load does not call the same handlers again.
-            if(OnCompleteLoad != null)
+            if(!loadFailed && OnCompleteLoad != null)
             {
                 OnCompleteLoad();
                 OnCompleteLoad = null;
@@ -153,6 +158,7 @@ public class BundleManager : MonoBehaviour {
         public void LoadFail(string error)
         {
             Debug.LogError(error);
+            loadFailed = true;
         }
 
         public static AssetBundle getAssetBundle(BundleManager.BundleName name)
