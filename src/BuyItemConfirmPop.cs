@@ -33,7 +33,7 @@ public class BuyItemConfirmPop : RPopupController
 		sendMsgObject.SendMessage( sendMsgMethodName );
 
 		if(!string.IsNullOrEmpty(adjustKey)) {
-			MiriRex.Instance.SendRetention(itemNameLabel.text);
+			MiriRex.Instance.SendRetention(adjustKey);
 		}
 
 		OnClosePopup();
