@@ -1193,6 +1193,7 @@ public class CharacterData : MonoBehaviour
 				if (GetSavedGirlLookType() != CommonDefine.eGirlLookType.NormalLook)
 				{
 					SetGirlPrevLook();
+					lookWearDataArr = GetGirlNormalLookWearDataArr();
 				}
 
 				lookWearDataArr[(int)_partsType] = ((int)_lookType).ToString();
@@ -1259,19 +1260,18 @@ public class CharacterData : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The stored value is parsed as an int, so a saved fractional value would fail here even
-	/// though SaveCharacterAttractive accepts a float.
+	/// The stored value is parsed as a float, matching what SaveCharacterAttractive writes.
 	/// </summary>
 	public float GetCharacterAttractive(CommonDefine.eCharacterType _type)
 	{
-		int totalValue = 0;
+		float totalValue = 0;
 
 		StringBuilder stringBuilder = new StringBuilder();
 		stringBuilder.Append(BOY_ATTRACTIVE_VALUE);
 		stringBuilder.Append(_type.ToString());
 		string characterValueKey = stringBuilder.ToString();
 
-		totalValue = Convert.ToInt32(Singleton<GameBase>.Instance.dataManager.GetData(characterValueKey, "0"));
+		totalValue = Convert.ToSingle(Singleton<GameBase>.Instance.dataManager.GetData(characterValueKey, "0"));
 
 		return totalValue;
 	}

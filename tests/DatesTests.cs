@@ -258,6 +258,27 @@ public class DatesTests : TestWorld
     }
 
     [Fact]
+    public void ALookPartPickedOverACoupleLookGoesOnTheOutfitWornBeforeIt()
+    {
+        PlayerPrefs.SetString("CanBuyValue", "500");
+        PlayerPrefs.SetString("GirlLookType", "CoupleLook");
+        PlayerPrefs.SetString("GirlPrevWearLookIndexList", "0,3,3,3,3");
+        PlayerPrefs.SetString("GirlWearLookIndexList", "0,0,0,0,0");
+        PlayerPrefs.SetString("CoupleLookBoyType", "boy_1");
+        PlayerPrefs.SetString("LookType_boy_1", "CoupleLook");
+        PlayerPrefs.SetString("HaveBoyLook_boy_1_CoupleLook_0", "true");
+        Boot();
+        OpenCloset();
+
+        CabinetMyLookUnit hair = System.Array.Find(All<CabinetMyLookUnit>(), u => u.thisLookType == eGirlNormalLookType.Casual && u.thisLookPart == eNormalLookParts.Hair);
+        hair.OnSelectItem();
+        Frames(90);
+        Ok();
+        Tap("ChangeLookPop.OnClosePopup");
+        Assert.Equal("0,2,3,3,3", Data.GetData("GirlWearLookIndexList", ""));
+    }
+
+    [Fact]
     public void TheClosetSellsACoupleLookThatDressesThemBoth()
     {
         PlayerPrefs.SetString("CanBuyValue", "500");
