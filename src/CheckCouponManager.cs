@@ -12,6 +12,12 @@ public class CouponRewardInfo
 public class CheckCouponManager : MonoBehaviour {
 
     List<CouponRewardInfo> rewardInfoList = new List<CouponRewardInfo>();
+    bool isQuitting = false;
+
+    void OnApplicationQuit()
+    {
+        isQuitting = true;
+    }
 
     void OnEnable()
     {
@@ -22,8 +28,8 @@ public class CheckCouponManager : MonoBehaviour {
 
     void OnDisable()
     {
-        // Skips unsubscribing when there is no current camera, taken as the scene shutting down.
-        if (Camera.current == null)
+        // Skips unsubscribing when the application is shutting down.
+        if (isQuitting)
             return;
 
         Singleton<CouponManager>.Instance.OnReward -= OnCouponReward;
