@@ -393,6 +393,17 @@ public class DV_FacebookMgr : Singleton<DV_FacebookMgr>
 					dictionary2.Add(dV_FB_LikeInfo.Id, dV_FB_LikeInfo);
 				}
 			}
+			// While more pages follow, fetch the next one; the check runs after the last page is merged.
+			Dictionary<string, object> paging = dictionary.ContainsKey("paging") ? dictionary["paging"] as Dictionary<string, object> : null;
+			if (paging != null && paging.ContainsKey("next"))
+			{
+				Dictionary<string, object> cursors = paging.ContainsKey("cursors") ? paging["cursors"] as Dictionary<string, object> : null;
+				if (cursors != null && cursors.ContainsKey("after"))
+				{
+					FB.API("/me/likes?after=" + Uri.EscapeDataString(Convert.ToString(cursors["after"])), HttpMethod.GET, new FacebookDelegate<IGraphResult>(this.GraphCallback), null);
+					return;
+				}
+			}
 			// The check comes before the event so listeners see the updated like state.
 			this.CheckUserLikesPage(this.m_LastPageID);
 			this.m_OnLikesListLoadedAction(_result);
