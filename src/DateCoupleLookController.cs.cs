@@ -18,7 +18,9 @@ public class DateCoupleLookController : MonoBehaviour {
 	CommonDefine.eCharacterType m_CurSelectBoy = CommonDefine.eCharacterType.Undefine;
 
 	void OnEnable() {
+		ClearRoot();
 		coupleLookUnitList.Clear();
+		m_CurSelectBoy = CommonDefine.eCharacterType.Undefine;
 		SetCoupleLookUnit();
 	}
 
