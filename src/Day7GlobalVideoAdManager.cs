@@ -31,6 +31,7 @@ public class Day7GlobalVideoAdManager : Singleton<Day7GlobalVideoAdManager> {
     private bool mVideoAdRewardFlag = false;
     private bool mVideoAdCloseFlag = false;
     private bool misVideoClose = false;
+    private bool mVideoAdSkipFlag = false;
 
 
     /// <summary>
@@ -40,6 +41,13 @@ public class Day7GlobalVideoAdManager : Singleton<Day7GlobalVideoAdManager> {
         if (mVideoAdCloseFlag) {
             mVideoAdCloseFlag = false;
             StartCoroutine(DelayVideoAdReward());
+        }
+
+        if (mVideoAdSkipFlag) {
+            mVideoAdSkipFlag = false;
+            if (Day7VideoAdClosed != null) {
+                Day7VideoAdClosed();
+            }
         }
 
         if (misVideoClose)
@@ -155,8 +163,8 @@ public class Day7GlobalVideoAdManager : Singleton<Day7GlobalVideoAdManager> {
         if (mVideoAdRewardFlag) {
             mVideoAdCloseFlag = true;
             mVideoAdRewardFlag = false;
-        } else if (Day7VideoAdClosed != null) {
-            Day7VideoAdClosed();
+        } else {
+            mVideoAdSkipFlag = true;
         }
         // Loads the next ad straight away for the next show.
         LoadRewardBasedVideo();
