@@ -18,6 +18,12 @@ public class EpisodeSaveInfoManager : MonoBehaviour
 
     private List<string> m_DontSaveTypeList = new List<string>();
 
+    private void Awake()
+    {
+        for (int i = 0; i < m_DontSaveType.Length; i++)
+            m_DontSaveTypeList.Add(m_DontSaveType[i].ToString());
+    }
+
     public void CheckAndSaveCurIndexData(ScriptData _curData)
     {
     	// CurStoryObjType may list several types separated by commas. If any one of them is
