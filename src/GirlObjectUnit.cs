@@ -503,7 +503,10 @@ public class GirlObjectUnit : CharacterObjectController
 
         // check
         if (string.IsNullOrEmpty(_saveDataIndex))
+        {
+            InitDecoRoot(eGirlParts.Acc);
             return;
+        }
 
         // 변경
         GirlNormalLookInfo girlLookData = GameBase.Instance.dataManager.characterData.GetGirlNormalLookData(Convert.ToInt32(_saveDataIndex));
