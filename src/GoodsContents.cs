@@ -21,11 +21,12 @@ public class GoodsContents : MonoBehaviour {
 #region Implement
     private void OnDisable()
     {
-
+        RemoveEvent();
     }
 
     private void OnEnable() {
         InitContent();
+        AddEvent();
     }
 
     private void Start() {
