@@ -9,6 +9,7 @@ public class GotyaItemController : MonoBehaviour {
 	//------ Private
 	[SerializeField]
 	private GotyaRateInfo gotyaRateInfo;
+	private string zeroedGotyaRate;
 	
 	//------ Public
 	public GotyaSceneTestRate gotyaRate;
@@ -56,7 +57,18 @@ public class GotyaItemController : MonoBehaviour {
 	public GotyaRateInfo GetGotyaRateInfo()
 	{
 		if(CheckHaveAllItem())
+		{
+			if(zeroedGotyaRate == null)
+				zeroedGotyaRate = gotyaRateInfo.gotyaRate;
 			gotyaRateInfo.gotyaRate = 0.ToString();
+		}
+		else if(zeroedGotyaRate != null)
+		{
+			// A rollback made the category drawable again, so the rate it had before it was
+			// zeroed comes back.
+			gotyaRateInfo.gotyaRate = zeroedGotyaRate;
+			zeroedGotyaRate = null;
+		}
 			
 		// Test mode overrides the rate even when the category is complete, so a full category can
 		// still show a non-zero rate.
