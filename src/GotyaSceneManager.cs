@@ -230,8 +230,11 @@ public class GotyaSceneManager : RSceneController
 		if(!IsConnectNetwork())
 		{
 			Singleton<GameBase>.Instance.popupManager.CreateCommonPopup(gameObject, string.Empty , string.Empty , Localization.Get("COMMON_ALERT"), Localization.Get("NETWORK_CHECK_ALERT"), Localization.Get("COMMON_OK") , string.Empty , false);
-			// Yields once after the network alert, then continues with the draw.
+			// Yields once after the network alert, then restores buttons and ESC and stops the draw.
 			yield return null;
+			Singleton<GameBase>.Instance.backManager.isDontUseESC = false;
+			UseBtnEnable(true);
+			yield break;
 		}
 			
 		AudioController.Play("effect_gachamachine");
