@@ -70,7 +70,8 @@ public class MainSceneManager : RSceneController {
 
         makeNameRoot.SetActive(false);
         bundleMa = new BundleManager.BundleLogic();
-        // Static event: this handler is added on every enable and never removed here.
+        // Static event: the handler is removed before it is added so it is held only once.
+        BundleManager.BundleLogic.OnCompleteLoad -= GoNextScene;
         BundleManager.BundleLogic.OnCompleteLoad += GoNextScene;
 
         Singleton<GameBase>.Instance.SDKManager.libaryCheck();
