@@ -63,6 +63,7 @@ public class MentBubbleManager : MonoBehaviour
 
     void EventInviteBoy(bool _isChange)
     {
+        StopAllCoroutines();
         InitBubble();
         SetBubbleMentType();
     }
