@@ -38,6 +38,7 @@ public class MyRoomShowController : MonoBehaviour
 		m_isShowAll =!m_isShowAll;
 
 		ShowBtnToggleControl();
+		DoShowEffect();
 	}
 
 	void ShowBtnToggleControl()
