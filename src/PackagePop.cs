@@ -69,6 +69,7 @@ public class PackagePop : RPopupController {
 	/// </summary>
 	public void OnEndLimitedEvent()
 	{
+		this.selectTapGroup [0].isStartPop = false;
 		this.selectTapGroup [1].isStartPop = true;
 		selectTapGroup [0].gameObject.SetActive (false);
 		OnSelectTapBtn (PackagePop.eTapGroup.StoryTap);
