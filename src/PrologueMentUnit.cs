@@ -44,15 +44,21 @@ public class PrologueMentUnit : MonoBehaviour {
     private List<PrologueStoryData> m_StoryDataList = new List<PrologueStoryData>();
     public float startDelayTime = 2.0f;
     private UITweener m_CurTweener = null;
+    private float[] m_MentBaseDuration;
 
     /// <summary>
-    /// Each enable reloads the data and restarts the sequence, but m_CurStoryIndex is never reset
-    /// here.
+    /// Each enable reloads the data and restarts the sequence from the first row.
     /// </summary>
     void OnEnable()
     {
         //loadxmlData
+        m_CurStoryIndex = 0;
         LoadXMLData();
+        if (m_MentBaseDuration == null)
+        {
+            m_MentBaseDuration = new float[mentTweener.Length];
+            for (int i = 0; i < mentTweener.Length; i++) m_MentBaseDuration[i] = mentTweener[i].duration;
+        }
         InitObj();
         StartCoroutine(SetDelayStory(startDelayTime));
     }
@@ -157,6 +163,7 @@ public class PrologueMentUnit : MonoBehaviour {
         {
             SetMentVisible(false);
             OnFinishCurData();
+            return;
         }
 
         if (string.IsNullOrEmpty(m_StoryDataList[m_CurStoryIndex].Ment))
@@ -171,8 +178,8 @@ public class PrologueMentUnit : MonoBehaviour {
         mentLabel[_posIndex].text = m_StoryDataList[m_CurStoryIndex].Ment;
 
         mentTweener[_posIndex].gameObject.SetActive(true);
-        // The row's delayTime is added to the tween duration on every line.
-        mentTweener[_posIndex].duration += m_StoryDataList[m_CurStoryIndex].delayTime;
+        // The duration is the slot's original duration plus this row's delay.
+        mentTweener[_posIndex].duration = m_MentBaseDuration[_posIndex] + m_StoryDataList[m_CurStoryIndex].delayTime;
         mentTweener[_posIndex].ResetToBeginning();
         mentTweener[_posIndex].PlayForward();
         m_CurTweener = mentTweener[_posIndex];
