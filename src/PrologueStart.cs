@@ -39,6 +39,7 @@ public class PrologueStart : PrologueUnit
 	private List<PrologueStoryData> m_StoryDataList = new List<PrologueStoryData>();
 
 	private UITweener m_CurTweener;
+	private float[] m_MentBaseDuration;
 	
 	public PrologueGroupController groupController;
 	public UITweener groupAlphaTweener;
@@ -49,6 +50,12 @@ public class PrologueStart : PrologueUnit
 	private void OnEnable () 
 	{
 		LoadXMLData();
+		m_CurStoryIndex = 0;
+		if (m_MentBaseDuration == null)
+		{
+			m_MentBaseDuration = new float[mentTweener.Length];
+			for (int i = 0; i < mentTweener.Length; i++) m_MentBaseDuration[i] = mentTweener[i].duration;
+		}
 		
 		InitObj();
 		
@@ -180,9 +187,8 @@ public class PrologueStart : PrologueUnit
 		mentLabel[_curIndex].text = m_StoryDataList[m_CurStoryIndex].Ment;
 		mentTweener[_curIndex].gameObject.SetActive(true);
 		
-		// The duration grows with every row that uses this slot, since it is added to and never
-		// reset here.
-		mentTweener[_curIndex].duration += m_StoryDataList[m_CurStoryIndex].delayTime;
+		// The duration is the slot's original duration plus this row's delay.
+		mentTweener[_curIndex].duration = m_MentBaseDuration[_curIndex] + m_StoryDataList[m_CurStoryIndex].delayTime;
 		mentTweener[_curIndex].ResetToBeginning();
 		mentTweener[_curIndex].PlayForward();
 		m_CurTweener = mentTweener[_curIndex];
