@@ -19,7 +19,7 @@ public class RBundleResourceLoadManager : MonoBehaviour
         bundleMng = BundleManager.BundleLogic.getAssetBundle(_bundleType);
 
         string resName = string.Format("{0}{1}", _bundleName, ".png");
-        UI2DSprite resTarget = new UI2DSprite();
+        UI2DSprite resTarget = null;
 
         // A missing bundle or asset returns null; callers must handle that.
         if (bundleMng == null) {
@@ -33,6 +33,7 @@ public class RBundleResourceLoadManager : MonoBehaviour
             return null;
         }
 
+        resTarget = new GameObject(_bundleName).AddComponent<UI2DSprite>();
         resTarget.sprite2D = bundleMng.LoadAsset<Sprite>(resName);
         return resTarget;
     }
