@@ -38,8 +38,8 @@ public class RLayerController : MonoBehaviour
     
     public virtual void DoDisable()
     {
-        // When no camera is rendering, the layer stays in the list.
-        if (Camera.current == null)
+        // Outside play mode, the layer stays in the list.
+        if (!Application.isPlaying)
         {
             return;
         }

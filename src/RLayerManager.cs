@@ -39,9 +39,11 @@ public class RLayerManager : MonoBehaviour
     {
         if (IsNullList() == false)
         {
-            // GoBackPrevLayer runs before removal, while the layer is still the top entry.
-            layerList[layerList.Count - 1].GoBackPrevLayer();
+            // The top layer is removed before GoBackPrevLayer, so the previous layer it enables is
+            // registered again as the new top entry.
+            RLayerController topLayer = layerList[layerList.Count - 1];
             layerList.RemoveAt(layerList.Count - 1);
+            topLayer.GoBackPrevLayer();
         }
     }
 
