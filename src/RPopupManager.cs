@@ -13,6 +13,7 @@ public class RPopupManager : MonoBehaviour {
 	public TweenAlpha 		TweenAlpha;
 	
 	private int popupDepth = 0;
+	private bool? m_OpenParticleCam = null;
 	
 	//팝업연결 대기 리스트
 	private List<RPopupController> m_WaitPopupList 	   = new List<RPopupController>();
@@ -118,7 +119,9 @@ public class RPopupManager : MonoBehaviour {
 		// first gets 1000 + 1 + 10.
 		popupDepth ++;
 
+		m_OpenParticleCam = _isUseParticleCam;
 		RPopupController newPop = CreatePopup(_popup);
+		m_OpenParticleCam = null;
 		// Forced popups go to the front, so the next close event removes this one first.
 		m_ShowPopupList.Insert(0,newPop);
 		newPop.SetPanelDepth(m_ShowPopupList.Count + popupDepth*10+1000);
@@ -142,6 +145,8 @@ public class RPopupManager : MonoBehaviour {
 		mPopup.transform.parent 	= popupRoot.transform;
 		mPopup.transform.localScale = Vector3.one;
 		mPopup.transform.localPosition = Vector3.zero;
+		if(m_OpenParticleCam.HasValue)
+			mPopup.isUseParticleCam = m_OpenParticleCam.Value;
 		
 		mPopup.OnOpenPopup();
 		
