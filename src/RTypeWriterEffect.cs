@@ -52,7 +52,7 @@ public class RTypeWriterEffect : MonoBehaviour {
 
 			// With _isUseChar, one character is shown per step. Characters in the skip list wait
 			// skipEffectSpeed and all others wait writeEffectSpeed.
-			if(_isUseChar)
+			if(_isUseChar && mentCount < mentArr.Length)
 			{
 				if( !m_SkipList.Contains(mentArr[mentCount]))
 				{
@@ -68,8 +68,8 @@ public class RTypeWriterEffect : MonoBehaviour {
 			}
 			else
 			{
-				// Without _isUseChar, the whole line is shown at once and the loop ends after one
-				// wait.
+				// Without _isUseChar, or once no characters remain, the whole line is shown at once
+				// and the loop ends after one wait.
 				m_CurLabel.text = _ment;
 			}
 	
