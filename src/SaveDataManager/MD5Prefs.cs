@@ -104,6 +104,9 @@ namespace SaveDataManager {
 			string enc_key = MD5Prefs.MD5HashFunc(key);
 			//MD5로 암호화된 키로 저장된 값을 가져온다.
 			string encValue = PlayerPrefs.GetString(enc_key);
+			if(string.IsNullOrEmpty(encValue)){
+				return 0;
+			}
 			//암호화된 값을 AES로 복호화 한다.
 			int value = int.Parse(AES256Cipher.AES_decrypt(encValue));
 			return value;
@@ -125,6 +128,9 @@ namespace SaveDataManager {
 			string enc_key = MD5Prefs.MD5HashFunc(key);
 			//MD5로 암호화된 키로 저장된 값을 가져온다.
 			string encValue = PlayerPrefs.GetString(enc_key);
+			if(string.IsNullOrEmpty(encValue)){
+				return 0f;
+			}
 			//암호화된 값을 AES로 복호화 한다.
 			float value = float.Parse(AES256Cipher.AES_decrypt(encValue));
 			return value;
