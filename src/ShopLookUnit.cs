@@ -69,12 +69,19 @@ public class ShopLookUnit : MonoBehaviour
     string m_AdjustKey = string.Empty;
 
     bool m_IsInitUnit;
+    bool m_IsStarted;
 
     #region Unity LifeCycle
 
     void OnEnable()
     {
         EventManager.EVENT_SELECT_BOY_LOOK += EventSelectBoyLook;
+
+        // The first attach happens in Start; later enables re-attach the subclass hooks here.
+        if ( m_IsStarted )
+        {
+            OnUnitEnable();
+        }
 
         // Tiles are pooled in the scroll view; only a tile that has already been initialised
         // re-reads its state when it is enabled again.
@@ -86,9 +93,10 @@ public class ShopLookUnit : MonoBehaviour
 
     protected void Start()
     {
-        // Subclass event hooks are attached in Start but detached in OnDisable, so a tile that is
-        // disabled and re-enabled stays unsubscribed from them.
+        // Subclass event hooks are attached first in Start, detached in OnDisable and re-attached
+        // in OnEnable when the tile is enabled again.
         OnUnitEnable();
+        m_IsStarted = true;
     }
 
     void OnDisable()
