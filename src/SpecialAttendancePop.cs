@@ -113,6 +113,8 @@ public class SpecialAttendancePop : RPopupController
 	{
 		// Handlers are added per click and removed in both completion and cancel, so each ad
 		// attempt fires once.
+		ActionShowADComplete -= EventShowADComplete;
+		videoCancelEvent -= VideoCancelEvent;
 		ActionShowADComplete += EventShowADComplete;
 		videoCancelEvent += VideoCancelEvent;
 		Singleton<GameBase>.Instance.SDKManager.DoShowVideo( ActionShowADComplete, videoCancelEvent);
