@@ -19,7 +19,7 @@ public class SpecialLookCabinet : LookCabinetController {
 	#endregion
 	
 	#region Field
-	private List<ShopLookGroupUnit> m_GirlSpecialUnitList = new List<ShopLookGroupUnit>();
+	private List<GirlSpecialLookGroupUnit> m_GirlSpecialUnitList = new List<GirlSpecialLookGroupUnit>();
 	#endregion
 
 	#region Function
@@ -35,7 +35,8 @@ public class SpecialLookCabinet : LookCabinetController {
 			specialUnit.transform.parent = this.unitListRoot.transform;
 			specialUnit.transform.localPosition = Vector3.zero;
 			specialUnit.transform.localScale = Vector3.one;
-			specialUnit.InitLookUnit(this.scrollView);}
+			specialUnit.InitLookUnit(this.scrollView);
+			this.m_GirlSpecialUnitList.Add(specialUnit);}
 		// Asks NGUI to lay out the new children on its next update.
 		this.listGrid.repositionNow = true;
 	}
