@@ -112,6 +112,8 @@ public class SpecialRewardMissionUnit : MonoBehaviour {
 			
 			this.m_IsCompleteMission = missionCount >= lastMissionValue;
 			eCompleteState completeState = (this.m_IsCompleteMission ? eCompleteState.complete : eCompleteState.notComplete);
+			// Every step is claimed, so nothing further can be claimed from this row.
+			this.m_IsCompleteMission = false;
 			this.missionRateProgress.value = missionUnitRate;
 			// completeState is 0 or 1, so both sprite name arrays need at least two entries.
 			this.missionStateSprite.spriteName = this.completeStateSpriteName[(int)completeState];

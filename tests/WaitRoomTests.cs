@@ -250,7 +250,8 @@ public class WaitRoomTests : TestWorld
     [Fact]
     public void ASpecialRewardStepIsPaidOnceWhenItsMissionCountIsReached()
     {
-        EnterWaitRoom(true, ("MissionMovAds", "2"), ("HaveBoyLook_boy_1_CoupleLook_0", "true"), ("CanBuyValue", "0"));
+        EnterWaitRoom(true, ("MissionMovAds", "2"), ("HaveBoyLook_boy_1_CoupleLook_0", "true"), ("CanBuyValue", "0"),
+            ("MissionOfferWall", "3"), ("GetSpecialRewardOfferWall", "1"));
 
         Tap("WaitRoomSceneManager.OnRewardBtn");
         SpecialRewardMissionUnit[] units = All<SpecialRewardMissionUnit>();
@@ -275,6 +276,13 @@ public class WaitRoomTests : TestWorld
         Press(units.Single(u => u.name.StartsWith("3_Gotya")), "OnGetCompleteReward");
         Assert.Equal(400, Gold);
         Assert.Equal("0", Data.GetData("GetSpecialRewardGotya", "0"));
+
+        // The offerwall's last step is paid once; the finished row pays nothing more.
+        SpecialRewardMissionUnit offerwall = units.Single(u => u.name.StartsWith("2_OfferWall"));
+        Press(offerwall, "OnGetCompleteReward");
+        Assert.Equal(600, Gold);
+        Press(offerwall, "OnGetCompleteReward");
+        Assert.Equal(600, Gold);
     }
 
     [Fact]
