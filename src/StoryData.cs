@@ -523,12 +523,11 @@ public class StoryData : MonoBehaviour
     }
 
     /// <summary>
-    /// Writes through goodsManager rather than the GET_STORY_GOLD key, so GetStoryGold does not
-    /// read this value back.
+    /// Writes under the GET_STORY_GOLD key, so GetStoryGold reads this value back.
     /// </summary>
     public void SaveStoryGold(string _gold)
     {        
-        Singleton<GameBase>.Instance.goodsManager.SetGoodsValue(CommonDefine.eGoodsType.GOODS_MAXCOUNT, _gold);
+        Singleton<GameBase>.Instance.dataManager.SaveCurData(GET_STORY_GOLD, _gold);
     }
 
     public void ResetStoryGold()
