@@ -74,6 +74,7 @@ public class StoryEndObjectManager : MonoBehaviour
 		// still finishes the chapter.
 		if( m_EndObjCallFuncList.Count <= 0 )
 		{
+			StorySceneManager.Instance.DoUpdateStoryPoint();
 			StorySceneManager.Instance.InitForNexStory ();
 			StorySceneManager.Instance.EndStory(true);
 			return;
