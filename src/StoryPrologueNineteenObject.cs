@@ -26,6 +26,7 @@ public class StoryPrologueNineteenObject : StoryObjectUnit
     private List<PrologueStoryData> m_StoryDataList = new List<PrologueStoryData>();
     private int m_CurStoryIndex = 0;
     private UITweener m_CurTweener;
+    private float[] m_BaseDurations;
 
     public void StartStory()
     {
@@ -36,6 +37,14 @@ public class StoryPrologueNineteenObject : StoryObjectUnit
 
     private void InitObj()
     {
+        if(this.m_BaseDurations == null)
+        {
+            this.m_BaseDurations = new float[this.mentTweener.Length];
+            for(int i = 0; i < this.mentTweener.Length; i++)
+            {
+                this.m_BaseDurations[i] = this.mentTweener[i].duration;
+            }
+        }
         SetMentVisible(false);
     }
 
@@ -106,9 +115,8 @@ public class StoryPrologueNineteenObject : StoryObjectUnit
         this.mentLabel[curMentIndex]. text = this.m_StoryDataList[this.m_CurStoryIndex].Ment;
         this.mentLabel[curMentIndex].fontSize = this.m_StoryDataList[this.m_CurStoryIndex].FontSize;
         this.mentTweener[curMentIndex].gameObject.SetActive(true);
-        // The delay is added to the tweener's existing duration, so each reuse of the same label
-        // position makes the tween longer.
-        this.mentTweener[curMentIndex].duration += this.m_StoryDataList[this.m_CurStoryIndex].delayTime;
+        // The delay is added to the tweener's original duration, so each line uses its own delay.
+        this.mentTweener[curMentIndex].duration = this.m_BaseDurations[curMentIndex] + this.m_StoryDataList[this.m_CurStoryIndex].delayTime;
         this.mentTweener[curMentIndex].ResetToBeginning();
         this.mentTweener[curMentIndex].PlayForward();
 
