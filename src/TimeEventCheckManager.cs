@@ -94,13 +94,14 @@ public class TimeEventCheckManager : MonoBehaviour
 
 	private void OpenRewardPop(string _spriteName, string _desc, string _itemKeyHeader, int _count, string _audio = "")
 	{
-		rewardPop.iconSpriteName = _spriteName;
-		rewardPop.itemDesc = _desc;
+		GetEventItemRewardPop pop = Instantiate(rewardPop, rewardPop.transform.parent);
+		pop.iconSpriteName = _spriteName;
+		pop.itemDesc = _desc;
 		// The localized text gets the count in slot {0}, for example 100 gold goes into
 		// GOLD_GET_COUNT.
-		rewardPop.getItemInfo = string.Format(Localization.Get(_itemKeyHeader), _count);
-		rewardPop.audioSound = _audio;
-		Singleton<GameBase>.Instance.popupManager.AddPopup (this.rewardPop, false);
+		pop.getItemInfo = string.Format(Localization.Get(_itemKeyHeader), _count);
+		pop.audioSound = _audio;
+		Singleton<GameBase>.Instance.popupManager.AddPopup (pop, false);
 	}
 
 }

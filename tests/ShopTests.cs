@@ -355,6 +355,7 @@ public class ShopTests : TestWorld, IDisposable
         Assert.Equal("Welcome gold", reward.itemDescLabel.text);
         // The event's three reward popups (gold, tickets, key) are closed before the menu's buttons.
         Tap("GetEventItemRewardPop.OnClosePopup");
+        Assert.Equal("2 gotya tickets", Popup<GetEventItemRewardPop>().itemGetInfoLabel.text);
         Tap("GetEventItemRewardPop.OnClosePopup");
         Tap("GetEventItemRewardPop.OnClosePopup");
 
