@@ -142,8 +142,10 @@ public class ChargeGoodsPop : RPopupController {
 	
 	public void OnVideoAD ()
 	{
-		// Handlers are added on each call and removed in either callback, so a repeated tap before
-		// a callback stacks another handler.
+		// Handlers are removed before they are added and removed in either callback, so a repeated
+		// tap before a callback does not stack another handler.
+		videoCompleteEvent -= VideoCompleteEvent;
+		videoCancelEvent -= VideoCancelEvent;
 		videoCompleteEvent += VideoCompleteEvent;
 		videoCancelEvent += VideoCancelEvent;
 		Singleton<GameBase>.Instance.SDKManager.DoShowVideo(videoCompleteEvent,VideoCancelEvent);

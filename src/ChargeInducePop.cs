@@ -45,6 +45,8 @@ public class ChargeInducePop : RPopupController {
 			Singleton<GameBase>.Instance.popupManager.CreateCommonPopup(this.gameObject , string.Empty , string.Empty, Localization.Get("COMMON_ALERT"), Localization.Get("FREE_AD_ALERT"), Localization.Get("COMMON_OK"),string.Empty,false,false);
 			return;
 		}
+		videoCompleteEvent -= VideoCompleteEvent;
+		videoCancelEvent -= VideoCancelEvent;
 		videoCompleteEvent += VideoCompleteEvent;
 		videoCancelEvent += VideoCancelEvent;
 		Singleton<GameBase>.Instance.SDKManager.DoShowVideo(videoCompleteEvent,videoCancelEvent);

@@ -125,6 +125,8 @@ public class DailyAttendancePop : RPopupController
     public void OnShowAD()
     {
         // Each handler removes both handlers when called, so one ad gives one result.
+        this.EventVideoComplete -= this.OnVideoComplete;
+        this.EventVideoCancel -= this.OnVideoCancel;
         this.EventVideoComplete += this.OnVideoComplete;
         this.EventVideoCancel += this.OnVideoCancel;
         Singleton<GameBase>.Instance.SDKManager.DoShowVideo(this.EventVideoComplete, this.EventVideoCancel);

@@ -299,6 +299,8 @@ public class DateTipBoxController : MonoBehaviour
 	/// </summary>
 	public void OnShowPreviewBtn()
 	{
+		ActionMovAdComplete -= EventMovAdComplete;
+		ActionMovAdCancel	-= EventMovAdCancel;
 		ActionMovAdComplete += EventMovAdComplete;
 		ActionMovAdCancel	+= EventMovAdCancel;
 

@@ -147,6 +147,8 @@ public class GotyaSceneManager : RSceneController
 	{
 		// Handlers are added here and removed on either outcome, so each video playback fires them
 		// at most once.
+		eventMovComplete -= EventMovComplete;
+		eventMovCancel -= EventMovCancel;
 		eventMovComplete += EventMovComplete;
 		eventMovCancel += EventMovCancel;
 		

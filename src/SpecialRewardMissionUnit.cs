@@ -164,6 +164,8 @@ public class SpecialRewardMissionUnit : MonoBehaviour {
 	public void OnShowVideoAds() {
 		// Both handlers are removed on either outcome, so each video adds and clears exactly one
 		// pair.
+		this.eventShowVideoComplete -= EventShowVideoComplete;
+		this.eventShowVideoCancel -= EventShowVideoCancel;
 		this.eventShowVideoComplete += EventShowVideoComplete;
 		this.eventShowVideoCancel += EventShowVideoCancel;
 		

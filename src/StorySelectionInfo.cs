@@ -88,6 +88,8 @@ public class StorySelectionBuyPop : RPopupController
 		{
 			// Both handlers remove themselves when called, so each OnShowAD call waits for a
 			// single result.
+			ActionShowAD -= EventShowADComplete;
+			ActionShowADCancel -= EventShowADCancel;
 			ActionShowAD += EventShowADComplete;
 			ActionShowADCancel += EventShowADCancel;
 			Singleton<GameBase>.Instance.SDKManager.DoShowVideo(ActionShowAD, ActionShowADCancel);
