@@ -40,13 +40,19 @@ public class RSceneController : MonoBehaviour
 		SetSceneBGM ();
     }
 
+    bool isQuitting = false;
+
+    void OnApplicationQuit()
+    {
+        isQuitting = true;
+    }
+
     /// <summary>
-    /// Camera.current is null outside camera rendering callbacks, so SceneDisable runs only when
-    /// this check finds a camera.
+    /// SceneDisable is skipped only when the application is shutting down.
     /// </summary>
     void OnDisable()
     {
-        if (Camera.current == null)
+        if (isQuitting)
         {
             return;
         }
