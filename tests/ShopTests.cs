@@ -89,7 +89,7 @@ public class ShopTests : TestWorld, IDisposable
         get { return Data.GetData(RGoodsManager.CAN_GOTYA_VALUE, "0"); }
     }
 
-    // J23: the charge shop opens on the tab of its button and the tabs switch.
+    // The charge shop opens on the tab of its button and the tabs switch.
     [Fact]
     public void TheChargeShopOpensOnItsTabAndSwitchesTabs()
     {
@@ -105,7 +105,7 @@ public class ShopTests : TestWorld, IDisposable
         Assert.Equal("gold_pack_2", units[1].goodsInfo.inAppKey);
     }
 
-    // J23: gotya tickets bought with gold after the confirmation.
+    // Gotya tickets bought with gold after the confirmation.
     [Fact]
     public void GotyaTicketsAreBoughtWithGold()
     {
@@ -140,7 +140,7 @@ public class ShopTests : TestWorld, IDisposable
         Assert.True(pop.tapGroupArr[(int)eChargeType.gold].activeSelf);
     }
 
-    // J23: the billing stand-in answers every purchase unpaid, so nothing is given.
+    // The billing stand-in answers every purchase unpaid, so nothing is given.
     [Fact]
     public void AnUnpaidPurchaseGivesNothing()
     {
@@ -181,7 +181,7 @@ public class ShopTests : TestWorld, IDisposable
         Assert.NotNull(Popup<ItemRewardPop>());
     }
 
-    // J23, J30: the free-charge video adds its gold, counts towards the day's five and once as a rewarded video.
+    // The free-charge video adds its gold, counts towards the day's five and once as a rewarded video.
     [Fact]
     public void TheFreeChargeVideoAddsGoldAndCountsForTheDay()
     {
@@ -219,7 +219,7 @@ public class ShopTests : TestWorld, IDisposable
         Assert.Equal("0/5", Popup<ChargeGoodsPop>().videoCountLabel.text);
     }
 
-    // J24: the package popup opens on entering the wait room, on its limited tab, until hidden for the day.
+    // The package popup opens on entering the wait room, on its limited tab, until hidden for the day.
     [Fact]
     public void ThePackagePopupOpensOnEntryUntilHiddenForTheDay()
     {
@@ -271,7 +271,7 @@ public class ShopTests : TestWorld, IDisposable
         Assert.False(Popup<ChargePopLimitedGoldPack>().limitedObj.activeSelf);
     }
 
-    // J24: the every-day gold package, bought (test approval), then its gold once a day.
+    // The every-day gold package, bought (test approval), then its gold once a day.
     [Fact]
     public void TheEveryDayGoldIsGivenOnceADay()
     {
@@ -301,7 +301,7 @@ public class ShopTests : TestWorld, IDisposable
         Assert.Equal("5000", Gold);
     }
 
-    // J27: a valid coupon pays out; a used, an unknown and an empty code are refused with their messages.
+    // A valid coupon pays out; a used, an unknown and an empty code are refused with their messages.
     [Fact]
     public void ACouponPaysOutItsRewardsOnce()
     {
@@ -335,7 +335,7 @@ public class ShopTests : TestWorld, IDisposable
         Assert.Equal("0", Gold);
     }
 
-    // J28: the server's running time event pays its rewards on entering the main menu, once per player.
+    // The server's running time event pays its rewards on entering the main menu, once per player.
     [Fact]
     public void AServerTimeEventPaysOutOnceOnTheMainMenu()
     {
@@ -367,7 +367,7 @@ public class ShopTests : TestWorld, IDisposable
         Assert.Equal("2", Tickets);
     }
 
-    // J30: the icon ad on the main menu (hidden under popups), its ad popups until hidden for the day, the front ad from the second launch, the mid ad.
+    // The icon ad on the main menu (hidden under popups), its ad popups until hidden for the day, the front ad from the second launch, the mid ad.
     [Fact]
     public void AdsAreRequestedWhereTheCodeAsks()
     {
@@ -400,7 +400,7 @@ public class ShopTests : TestWorld, IDisposable
         Assert.False(Data.UIdata.isShowMidAD);
     }
 
-    // J30: the icon ad is the main menu's alone; a named player's way on to the wait room, the bundles loaded, leaves it hidden.
+    // The icon ad is the main menu's alone; a named player's way on to the wait room, the bundles loaded, leaves it hidden.
     [Fact]
     public void TheIconAdIsHiddenOutsideTheMainMenu()
     {
@@ -420,7 +420,7 @@ public class ShopTests : TestWorld, IDisposable
         Assert.True(Logged("front ad shown and closed"));
     }
 
-    // J30: the offerwall opens from the shop and counts as using it: no induce popup on closing.
+    // The offerwall opens from the shop and counts as using it: no induce popup on closing.
     [Fact]
     public void TheOfferwallOpensAndClosingTheShopThenAsksNothing()
     {
@@ -434,7 +434,7 @@ public class ShopTests : TestWorld, IDisposable
         Assert.Equal("0", Gold);
     }
 
-    // J31: sharing to Twitter and visiting the Facebook page give their gold, and the units then show done.
+    // Sharing to Twitter and visiting the Facebook page give their gold, and the units then show done.
     [Fact]
     public void SharingGivesItsRewardOnce()
     {
