@@ -79,11 +79,11 @@ public class BecomeAdSample : MonoBehaviour
 
 		if (GUILayout.Button ("SaveGame", GUILayout.Height(100))) {
 			// Saves a dummy JSON array and overwrites the real cloud slot.
-			MelviRia.JSONObject temp = new MelviRia.JSONObject();
-			temp.Add ("data1");
-			temp.Add ("data2");
-			temp.Add ("data3");
-			CloudSaveManager.Instance.Save(temp.ToString());
+			MelviRia.JSONObject saveData = new MelviRia.JSONObject();
+			saveData.Add ("data1");
+			saveData.Add ("data2");
+			saveData.Add ("data3");
+			CloudSaveManager.Instance.Save(saveData.ToString());
 		}
 
 		if (GUILayout.Button ("LoadGame", GUILayout.Height(100))) {

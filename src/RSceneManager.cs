@@ -97,7 +97,7 @@ public class RSceneManager : MonoBehaviour
 		if (isChange) {
             return;
         }
-        StartCoroutine(temp(_sceneType, _isDestroyPrevScene));
+        StartCoroutine(DoChangeScene(_sceneType, _isDestroyPrevScene));
         Resources.UnloadUnusedAssets();
 	}
 
@@ -105,7 +105,7 @@ public class RSceneManager : MonoBehaviour
 	/// isChange is cleared right after the load coroutine starts, not when it ends, so the guard
 	/// only spans the clearing of layers and the optional unload.
 	/// </summary>
-	private IEnumerator temp(CommonDefine.eScene _sceneType, bool _isDestroyPrevScene = false)
+	private IEnumerator DoChangeScene(CommonDefine.eScene _sceneType, bool _isDestroyPrevScene = false)
 	{
         isChange = true;
         GameBase.Instance.layerManager.ClearLayer();

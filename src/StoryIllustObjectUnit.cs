@@ -57,8 +57,8 @@ public class StoryIllustObjectUnit : StoryObjectUnit {
 		// Missing key defaults to "false", so the button shows until a share is recorded.
 		// Boolean.Parse throws on any other saved text.
 		string isAlreayShare = Singleton<GameBase>.Instance.dataManager.GetData(string.Format(SHARE_SAVE_HEAD, StorySceneManager.Instance.GetCurScriptType(), StorySceneManager.Instance.GetCurStoryInfo().StoryKey), "false");
-		bool temp = Boolean.Parse(isAlreayShare);
-		twitterBtn.SetActive(!temp);
+		bool isShared = Boolean.Parse(isAlreayShare);
+		twitterBtn.SetActive(!isShared);
 		// Set again after the button toggles so the grid re-lays out the remaining buttons; this
 		// line assumes btnGrid is assigned even though the earlier check allows null.
 		btnGrid.repositionNow = true;
