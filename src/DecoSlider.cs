@@ -136,7 +136,7 @@ public class DecoSlider : MonoBehaviour {
 
 			// With a maximum of 0 this is NaN, every comparison below is false, and no chapter
 			// opens.
-			recordPercent = curDecoScore / maxDecoScore * 100;
+			recordPercent = curDecoScore / maxDecoScore * MAX_RATE;
 			
 			if(nextDecoSaveData.Equals("-1")==false && recordPercent <= nextSliderValue)
 			{
@@ -144,7 +144,7 @@ public class DecoSlider : MonoBehaviour {
 
 				if(i >= System.Convert.ToInt32(nextDecoSaveData))
 				{
-					if(recordPercent >= 100)
+					if(recordPercent >= MAX_RATE)
 					{
 						Singleton<GameBase>.Instance.dataManager.SaveCurData ("NextAlbumOpenIndex", "-1");
 						StartCoroutine( OpenNextAlbumAlertPop (System.Convert.ToInt32(nextDecoSaveData), i));	
@@ -161,7 +161,7 @@ public class DecoSlider : MonoBehaviour {
 
 		double percent = System.Math.Round (recordPercent);
 		decoSlider [(int)eSliderType.CurScore].value = curDecoScore / maxDecoScore;
-		if(percent < 100){
+		if(percent < MAX_RATE){
 			decoSlider[(int)eSliderType.NextScore].value = sliderValue * 0.01f;
 		}else{
 			decoSlider[(int)eSliderType.NextScore].gameObject.SetActive(false);
@@ -199,12 +199,12 @@ public class DecoSlider : MonoBehaviour {
 
 	double GetPercentByDecoScore(float _value)
 	{
-		return System.Math.Round( _value / maxDecoScore * 100);
+		return System.Math.Round( _value / maxDecoScore * MAX_RATE);
 	}
 
 	int GetScoreValueByPercent(double _percent)
 	{
-		float sliderValue = (float)(_percent / 100) * maxDecoScore;
+		float sliderValue = (float)(_percent / MAX_RATE) * maxDecoScore;
 		int result = System.Convert.ToInt32(sliderValue);
 
 		return result;
