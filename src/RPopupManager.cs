@@ -13,7 +13,6 @@ public class RPopupManager : MonoBehaviour {
 	public TweenAlpha 		TweenAlpha;
 	
 	private int popupDepth = 0;
-	private bool? m_OpenParticleCam = null;
 	
 	//팝업연결 대기 리스트
 	private List<RPopupController> m_WaitPopupList 	   = new List<RPopupController>();
@@ -119,13 +118,10 @@ public class RPopupManager : MonoBehaviour {
 		// first gets 1000 + 1 + 10.
 		popupDepth ++;
 
-		m_OpenParticleCam = _isUseParticleCam;
-		RPopupController newPop = CreatePopup(_popup);
-		m_OpenParticleCam = null;
+		RPopupController newPop = CreatePopup(_popup, _isUseParticleCam);
 		// Forced popups go to the front, so the next close event removes this one first.
 		m_ShowPopupList.Insert(0,newPop);
 		newPop.SetPanelDepth(m_ShowPopupList.Count + popupDepth*10+1000);
-		newPop.isUseParticleCam = _isUseParticleCam;
 	}
 	
 	public int GetCurPopupCount () {
@@ -138,15 +134,19 @@ public class RPopupManager : MonoBehaviour {
 		return resultInt;
 	}
 	
-	private RPopupController CreatePopup ( RPopupController _CopyPopup ) {
+	/// <summary>
+	/// A given particle camera flag is set before OnOpenPopup reads it; without one the copy keeps
+	/// the template's flag.
+	/// </summary>
+	private RPopupController CreatePopup ( RPopupController _CopyPopup, bool? _isUseParticleCam = null ) {
 		RPopupController mPopup = (RPopupController)Instantiate(_CopyPopup);
 		 
 		mPopup.isOpenPopup 		= true;
 		mPopup.transform.parent 	= popupRoot.transform;
 		mPopup.transform.localScale = Vector3.one;
 		mPopup.transform.localPosition = Vector3.zero;
-		if(m_OpenParticleCam.HasValue)
-			mPopup.isUseParticleCam = m_OpenParticleCam.Value;
+		if(_isUseParticleCam.HasValue)
+			mPopup.isUseParticleCam = _isUseParticleCam.Value;
 		
 		mPopup.OnOpenPopup();
 		
