@@ -50,6 +50,17 @@ public class DatesTests : TestWorld
         Tap("OutSideContents.OnClothCabinet");
     }
 
+    /// <summary>Buys her casual hair in the closet and closes the look popup; the unit is returned to press again.</summary>
+    private static CabinetMyLookUnit BuyCasualHair()
+    {
+        CabinetMyLookUnit hair = System.Array.Find(All<CabinetMyLookUnit>(), u => u.thisLookType == eGirlNormalLookType.Casual && u.thisLookPart == eNormalLookParts.Hair);
+        hair.OnSelectItem();
+        Frames(90);
+        Ok();
+        Tap("ChangeLookPop.OnClosePopup");
+        return hair;
+    }
+
     [Fact]
     public void ANormalDateStartsItsStory()
     {
@@ -241,11 +252,7 @@ public class DatesTests : TestWorld
         float charm = girl.GetGirlAttractionValue();
         string gold = (Gold() - 100).ToString();
 
-        CabinetMyLookUnit hair = System.Array.Find(All<CabinetMyLookUnit>(), u => u.thisLookType == eGirlNormalLookType.Casual && u.thisLookPart == eNormalLookParts.Hair);
-        hair.OnSelectItem();
-        Frames(90);
-        Ok();
-        Tap("ChangeLookPop.OnClosePopup");
+        CabinetMyLookUnit hair = BuyCasualHair();
         Assert.Equal(gold, Data.GetData("CanBuyValue", "0"));
         Assert.Contains("Casual_Hair", Data.GetData("GirlLookHaveData", ""));
         Assert.True(girl.IsGirlWearLook(eGirlNormalLookType.Casual, eNormalLookParts.Hair));
@@ -270,11 +277,7 @@ public class DatesTests : TestWorld
         Boot();
         OpenCloset();
 
-        CabinetMyLookUnit hair = System.Array.Find(All<CabinetMyLookUnit>(), u => u.thisLookType == eGirlNormalLookType.Casual && u.thisLookPart == eNormalLookParts.Hair);
-        hair.OnSelectItem();
-        Frames(90);
-        Ok();
-        Tap("ChangeLookPop.OnClosePopup");
+        BuyCasualHair();
         Assert.Equal("0,2,3,3,3", Data.GetData("GirlWearLookIndexList", ""));
     }
 
