@@ -57,9 +57,9 @@ public class RPopupController : MonoBehaviour {
 		
 		Singleton<GameBase>.Instance.pageEffectManager.SetParticleCamEnable(isUseParticleCam);
 		
-		// Manual popups are pushed to the front of the show list on top of the entry the manager
-		// adds.
-		if(isMenuallyPop)
+		// Manual popups opened outside the manager are pushed to the front of the show list; the
+		// manager lists the copies it opens itself.
+		if(isMenuallyPop && !isOpenPopup)
 			Singleton<GameBase>.Instance.popupManager.InsertForceMenuallyPopup(this);
 	}
 	
