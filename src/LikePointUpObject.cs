@@ -37,20 +37,20 @@ public class LikePointUpObject : StoryEndObjectController
 		System.Collections.Generic.List<LikePointInfo> pointInfoList = Singleton<GameBase>.Instance.dataManager.storyData.GetStoryLikePointList(resourceData.scriptType, StorySceneManager.Instance.GetCurStoryInfo().StoryKey);
 		for (int i = 0; i < pointInfoList.Count; i++) 
 		{
-			// A unit is created before the point check, so rows with zero or negative points still
-			// leave an empty unit in the grid.
-			LikePointUpUnit unit = Instantiate(pointUpUnit);
-			unit.transform.parent = unitRoot.transform;
-			unit.transform.localPosition = Vector3.zero;
-			unit.transform.localScale = Vector3.one;
-			unit.gameObject.SetActive(true);
-			
+			// Rows with zero or negative points get no unit in the grid.
 			int pointValue = pointInfoList[i].likePoint;
 			
 			if (pointValue <= 0)
 			{
 				continue;
 			}
+			
+			LikePointUpUnit unit = Instantiate(pointUpUnit);
+			unit.transform.parent = unitRoot.transform;
+			unit.transform.localPosition = Vector3.zero;
+			unit.transform.localScale = Vector3.one;
+			unit.gameObject.SetActive(true);
+			
 			// Normal dates cap the displayed gain at 30 the first time and at 20 once the reward
 			// was already received. For example, 50 shows as 30, then as 20.
 			if (resourceData.scriptType.Equals(CommonDefine.eScriptType.NormalDate_1) ||
