@@ -7,13 +7,12 @@ public class NPCObjectUnit : CharacterObjectController
 
     public void SetNPC(int _emotionNum, CommonDefine.eOldType _oldType)
     {
-        // Shows only the requested age pose before a possible fallback, so if that slot is null
-        // nothing is shown.
-        ResetPose(_oldType);
-
         // An age with no pose entry falls back to the default pose.
         if (poseArr[(int)_oldType] == null)
             _oldType = CommonDefine.eOldType.Default;
+
+        // Shows only the pose of that age, after the fallback.
+        ResetPose(_oldType);
 
         poseArr[(int)_oldType].SetPose(_oldType, thisCharacterType, _emotionNum, isUseVariableEmotion);
     }
