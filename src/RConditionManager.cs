@@ -109,8 +109,7 @@ public class RConditionManager : MonoBehaviour {
 	public bool CheckPopupCondition(Conditions _condition, string _prefKey)
 	{
 		System.Text.StringBuilder csb = new System.Text.StringBuilder ();
-		// The key is the condition type followed by the pref key, unlike GetConditionKey, which
-		// puts the pref key first with an underscore.
+		// The key is the condition type followed by the pref key, as GetConditionKey builds it.
 		csb.Append (_condition.conditionType);
 		csb.Append (_prefKey);
 
@@ -218,9 +217,8 @@ public class RConditionManager : MonoBehaviour {
 	public string GetConditionKey(CommonDefine.eCondition _condition, string _prefKey)
 	{
 		StringBuilder csb = new StringBuilder ();
+		csb.Append (_condition);
 		csb.Append (_prefKey);
-		csb.Append ("_");
-		csb.Append (_condition.ToString ());
 		return csb.ToString ();
 	}
 
