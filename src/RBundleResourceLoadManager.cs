@@ -42,10 +42,9 @@ public class RBundleResourceLoadManager : MonoBehaviour
     // 해당 타입으로 가져온다.
     //
 
-    public void SetResourceBundle<T>(T _targetObj, string _bundlename, BundleManager.BundleName _bundleType) where T : MonoBehaviour
+    public void SetResourceBundle<T>(ref T _targetObj, string _bundlename, BundleManager.BundleName _bundleType) where T : MonoBehaviour
     {
-        // Loaded asset is assigned only to the local variable, so the passed object is not changed
-        // by this method.
+        // The loaded asset replaces the caller's reference; on any failure it is left unchanged.
         bundleMng = BundleManager.BundleLogic.getAssetBundle(_bundleType);
 
         string resName = string.Format("{0}{1}", _bundlename, ".png");
@@ -68,7 +67,7 @@ public class RBundleResourceLoadManager : MonoBehaviour
             return;
         }
 
-        resTarget = bundleMng.LoadAsset<T>(resName);
+        _targetObj = bundleMng.LoadAsset<T>(resName);
     }
 
     /// <summary>
