@@ -102,7 +102,7 @@ public class EpisodeSaveInfoManager : MonoBehaviour
             if (!string.IsNullOrEmpty(m_SaveCurDataInfo.BGMFileName))
             {
                 m_SaveCurDataInfo.BGMFileName = value; 
-                Singleton<GameBase>.Instance.dataManager.SaveCurData(BGMFile, value);
+                Singleton<GameBase>.Instance.dataManager.storyData.SaveStoryBGMData(GetCurScriptType(), GetStoryNum(), value);
             }
         }
     }
