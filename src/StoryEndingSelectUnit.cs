@@ -95,8 +95,8 @@ public class StoryEndingSelectUnit : MonoBehaviour
 		
 		
 		
-		// Set after the scene change is requested; the change runs on the same call, so values
-		// read when the new scene loads must be set before it.
+		// Set after the scene change is requested; the load waits until the old scene is gone, so
+		// this is saved before the story scene loads. Only the wait room reads it.
 		Singleton<GameBase>.Instance.dataManager.storyData.endingBoy = m_BoyType;
 		
 		bool isAlreadyGetRewardGotya = Singleton<GameBase>.Instance.dataManager.storyData.IsAlreadyGetRewardItem( 
